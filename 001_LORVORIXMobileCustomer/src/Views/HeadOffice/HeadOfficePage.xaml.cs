@@ -1,0 +1,32 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using LORVORIX.MobileCustomer.Helpers.Constant;
+using LORVORIX.MobileCustomer.Helpers.EnumConstant;
+using LORVORIX.MobileCustomer.Helpers.Exceptions;
+using LORVORIX.MobileCustomer.Models;
+using LORVORIX.MobileCustomer.Models.Base;
+using LORVORIX.MobileCustomer.Services;
+using Acr.UserDialogs;
+using Autofac;
+using LORVORIX.MobileCustomer.Helpers.Setting;
+namespace LORVORIX.MobileCustomer.Views.HeadOffice
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HeadOfficePage : ContentPage
+    {
+        protected HeadOfficePageVM headOfficePageVM;
+
+        public HeadOfficePage()
+        {
+            InitializeComponent();
+            headOfficePageVM = new HeadOfficePageVM(Navigation);
+            // XAML binds BackCommand and CallServiceCenterCommand; the view model must expose
+            // both.
+            BindingContext = headOfficePageVM;
+            // The XAML hides the navigation bar; safe-area padding keeps the header below the iOS
+            // status bar.
+            On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using LORVORIX.MobileCustomer.Common;
+using GalaSoft.MvvmLight.Ioc;
+using Xamarin.Forms;
+
+namespace LORVORIX.MobileCustomer.Views.Maintenance
+{
+    public class MaintenancePageVM : BaseViewModel
+    {
+        public MaintenancePageVM(INavigation _Nav) : base(null)
+        {
+            Navigation = _Nav;
+            OkCommand = new DelegateCommand(OkCommandAsync);
+
+        }
+        public DelegateCommand OkCommand { get; }
+        /// <summary>
+        /// The name aside, this runs synchronously.
+        /// </summary>
+        private void OkCommandAsync(object obj)
+        {
+            // Closing the process's main window is what ends the app from the maintenance screen.
+            System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+        }
+
+     }
+}

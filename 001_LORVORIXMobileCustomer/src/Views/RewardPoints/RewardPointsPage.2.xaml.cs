@@ -1,0 +1,100 @@
+using LORVORIX.MobileCustomer.CustomControl;
+using LORVORIX.MobileCustomer.Helpers;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace LORVORIX.MobileCustomer.Views.RewardPoints {
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class RewardPointsPage : ContentPage {
+
+		/// <summary>
+		/// The part before '#' names the font file and the part after it names the family inside
+		/// that file.
+		/// </summary>
+		private const string TemplateFontFamily = "DBHelvethaicaXMedv3.2.ttf#DBHelvethaicaXMedv3.2";
+
+		private DataTemplate CreatePointsItemTemplate() {
+			// The factory runs once per created row, so every row gets its own grid and labels;
+			// only Year and Balance come from the item's binding context.
+			return new DataTemplate(() => {
+				var grid = new Grid {
+					HorizontalOptions = LayoutOptions.FillAndExpand,
+					VerticalOptions = LayoutOptions.FillAndExpand,
+					Padding = new Thickness(0),
+					ColumnSpacing = 0,
+					RowSpacing = 0
+				};
+				// Star widths are relative, so 0.6 and 0.4 give the validity text 60% of the row
+				// width and the balance 40%.
+				grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.6, GridUnitType.Star) });
+				grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(0.4, GridUnitType.Star) });
+
+				var validStack = new StackLayout {
+					Orientation = StackOrientation.Horizontal,
+					HorizontalOptions = LayoutOptions.Start,
+					VerticalOptions = LayoutOptions.FillAndExpand,
+					Padding = new Thickness(0),
+					Spacing = 0
+				};
+				Grid.SetColumn(validStack, 0);
+
+				var validLabel = CreateTemplateLabel(LayoutOptions.Start, TextAlignment.Start, Color.Black);
+				validLabel.Text = Translate("txtPointValid");
+				validStack.Children.Add(validLabel);
+
+				var yearLabel = CreateTemplateLabel(LayoutOptions.Start, TextAlignment.Start, Color.Black);
+				yearLabel.SetBinding(Label.TextProperty, new Binding("Year"));
+				validStack.Children.Add(yearLabel);
+
+				grid.Children.Add(validStack);
+
+				var balanceStack = new StackLayout {
+					Orientation = StackOrientation.Horizontal,
+					HorizontalOptions = LayoutOptions.EndAndExpand,
+					VerticalOptions = LayoutOptions.FillAndExpand,
+					Padding = new Thickness(0),
+					Spacing = 0
+				};
+				Grid.SetColumn(balanceStack, 1);
+
+				var balanceLabel = CreateTemplateLabel(LayoutOptions.EndAndExpand, TextAlignment.End, Color.Black);
+				balanceLabel.SetBinding(Label.TextProperty, new Binding("Balance"));
+				balanceStack.Children.Add(balanceLabel);
+
+				// The stacks use zero spacing, so this label holding one space is the only gap
+				// between the balance number and the translated points label.
+				var spaceLabel = CreateTemplateLabel(LayoutOptions.EndAndExpand, TextAlignment.End, Color.FromHex("#4B4E53"));
+				spaceLabel.Text = " ";
+				balanceStack.Children.Add(spaceLabel);
+
+				var pointsLabel = CreateTemplateLabel(LayoutOptions.EndAndExpand, TextAlignment.End, Color.Black);
+				pointsLabel.Text = Translate("LabelPoints");
+				balanceStack.Children.Add(pointsLabel);
+
+				grid.Children.Add(balanceStack);
+
+				return grid;
+			});
+		}
+
+		private static CustomLabel CreateTemplateLabel(LayoutOptions horizontalOptions, TextAlignment horizontalTextAlignment, Color textColor) {
+			return new CustomLabel {
+				StyleId = "Medium",
+				FontFamily = TemplateFontFamily,
+				FontSize = 20,
+				HorizontalOptions = horizontalOptions,
+				VerticalOptions = LayoutOptions.Start,
+				TextColor = textColor,
+				HorizontalTextAlignment = horizontalTextAlignment,
+				VerticalTextAlignment = TextAlignment.Start
+			};
+		}
+
+		private static string Translate(string key) {
+			var extension = new TranslateExtension { Text = key };
+			// ProvideValue gets no service provider, so the lookup can only use the key itself;
+			// this lets code-built labels reuse the XAML translation extension.
+			return (string)((IMarkupExtension)extension).ProvideValue(null);
+		}
+	}
+}

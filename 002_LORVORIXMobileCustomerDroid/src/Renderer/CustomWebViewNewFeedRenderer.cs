@@ -1,0 +1,26 @@
+using Android.Content;
+using LORVORIX.MobileCustomer.Droid.Renderer;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRenderer(typeof(WebView), typeof(CustomWebViewNewFeedRenderer))]
+namespace LORVORIX.MobileCustomer.Droid.Renderer
+{
+    /// <summary>
+    /// Exported for the same WebView type as CustomWebViewRenderer and adds nothing over
+    /// WebViewRenderer.
+    /// </summary>
+    public class CustomWebViewNewFeedRenderer : WebViewRenderer
+    {
+        public CustomWebViewNewFeedRenderer(Context context) : base(context)
+        {
+
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+
+        }
+    }
+}
