@@ -1,0 +1,3 @@
+// Stand-in: the insurer's back end (see README). Filled in by the back-end issues.
+var app = WebApplication.CreateBuilder(args).Build();
+app.Run();
