@@ -67,6 +67,18 @@ namespace Phone
             }
         }
 
+        /// <summary>
+        /// The phone's location as latitude and longitude, none until set on the phone: a location request
+        /// asks the user, who answers "LAT,LNG" (or CANCEL).
+        /// </summary>
+        public static double[] Location { get; set; }
+
+        /// <summary>The phone's location setting (on unless the user turned it off).</summary>
+        public static bool LocationServiceOn { get; set; } = true;
+
+        /// <summary>Permissions the user refused, by name ("Camera", "Photos", "Storage", "Location"); the rest are granted.</summary>
+        public static ISet<string> Refused { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
         /// <summary>The program that runs on the phone; set by the Android stand-in when it starts.</summary>
         public static IHost Host { get; set; }
 
