@@ -20,5 +20,10 @@ namespace LORVORIX.MobileCustomer.Models
             Code = code;
             Result = result;
         }
+
+        /// <summary>
+        /// Lets callers await a result that is already complete, as some do with Get.
+        /// </summary>
+        public System.Runtime.CompilerServices.TaskAwaiter<ApiResult<T>> GetAwaiter() => System.Threading.Tasks.Task.FromResult(this).GetAwaiter();
     }
 }
