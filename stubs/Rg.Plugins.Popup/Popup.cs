@@ -79,7 +79,8 @@ namespace Rg.Plugins.Popup.Services
         public Task PushAsync(PopupPage page, bool animate = true)
         {
             stack.Add(page);
-            page.Parent = Application.Current;
+            // Above the app's main page: the popup finds the app's resources, and its Navigation is the app's.
+            page.Parent = (Element)Application.Current?.MainPage ?? Application.Current;
             page.SendAppearing();
             return Task.CompletedTask;
         }
