@@ -20,9 +20,9 @@ namespace Acr.UserDialogs
         Task AlertAsync(string message, string title = null, string okText = null, CancellationToken? cancelToken = null);
         Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null);
         Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons);
-        void ShowLoading(string title = null);
+        void ShowLoading();
         void HideLoading();
-        IProgressDialog Loading(string title = null);
+        IProgressDialog Loading();
     }
 
     public static class UserDialogs
@@ -66,13 +66,13 @@ namespace Acr.UserDialogs
             return shown.FirstOrDefault(b => Is(answer, b)) ?? cancel;
         }
 
-        public void ShowLoading(string title = null) => Handset.ShowLoading(title);
+        public void ShowLoading() => Handset.ShowLoading(null);
 
         public void HideLoading() => Handset.HideLoading();
 
-        public IProgressDialog Loading(string title = null)
+        public IProgressDialog Loading()
         {
-            Handset.ShowLoading(title);
+            Handset.ShowLoading(null);
             return new Shown();
         }
     }

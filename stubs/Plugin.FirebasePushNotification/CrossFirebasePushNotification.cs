@@ -27,7 +27,7 @@ namespace Plugin.FirebasePushNotification
 
     public static class FirebasePushNotificationManager
     {
-        public static void ProcessIntent(Activity activity, Intent intent, bool enableDelayedResponse = true) { }
+        public static void ProcessIntent(Activity activity, Intent intent, bool enableDelayedResponse) { }
     }
 
     sealed class PushNotificationImplementation : IFirebasePushNotification

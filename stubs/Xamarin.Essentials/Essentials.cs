@@ -140,7 +140,7 @@ namespace Xamarin.Essentials
         }
     }
 
-    public enum BrowserLaunchMode { SystemPreferred, External }
+    public enum BrowserLaunchMode { External }
 
     public static class Browser
     {
@@ -172,7 +172,7 @@ namespace Xamarin.Essentials
 
     public class Location
     {
-        public Location(double latitude, double longitude)
+        internal Location(double latitude, double longitude)
         {
             Latitude = latitude;
             Longitude = longitude;
@@ -182,7 +182,7 @@ namespace Xamarin.Essentials
         public double Longitude { get; }
     }
 
-    public enum GeolocationAccuracy { Default, Best }
+    public enum GeolocationAccuracy { Best }
 
     public class GeolocationRequest
     {
