@@ -318,13 +318,13 @@ namespace LORVORIX.MobileCustomer.BusinessCode
                       { "Authorization", WebServiceDetails.BasicAuth }
                 };
 
-                var response = _apiProvider.Get<ObservableCollection<GameModel>>(url, headers);
+                var response = _apiProvider.Get<GameAppsModel>(url, headers);
                 var rawResult = response.RawResult;
-                ObservableCollection<GameModel> result = null;
+                GameAppsModel result = null;
                 var failedResult = "";
                 if (response.IsSuccessful)
                 {
-                    result = JsonConvert.DeserializeObject<ObservableCollection<GameModel>>(rawResult);
+                    result = JsonConvert.DeserializeObject<GameAppsModel>(rawResult);
                     if (response.RawResult != null)
                     {
                         success(result);
@@ -368,9 +368,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
                 var failedResult = "";
                 if (response.IsSuccessful)
                 {
-                    // Deserializing to object yields a JSON token rather than a typed model, so
-                    // callers must read fields from it themselves.
-                    result = JsonConvert.DeserializeObject<object>(rawResult.RawResult);
+                    result = JsonConvert.DeserializeObject<GameAppUserPrepareResponse>(rawResult.RawResult);
                     if (response.RawResult != null)
                     {
                         success(result);

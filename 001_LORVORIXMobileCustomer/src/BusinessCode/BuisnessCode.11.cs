@@ -3,7 +3,6 @@
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.ServiceClasses;
 using System;
-using LORVORIX.MobileCustomer.Resources;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.ServiceProviders;
 using Newtonsoft.Json;
@@ -167,15 +166,15 @@ namespace LORVORIX.MobileCustomer.BusinessCode
                 var headerList = new System.Collections.Generic.Dictionary<string, string>();
                 headerList.Add("ApiUserToken", LORVORIX.MobileCustomer.Helpers.Settings.GeneralAccessToken);
                 headerList.Add("Authorization", WebServiceDetails.BasicAuth);
-                // The request and response types differ here, so the result is deserialized as
-                // TelemedAcceptTermsResp and not as the request type.
-                var urlResult = _apiProvider.Post<TelemedAcceptTermsReq, TelemedAcceptTermsResp>(url, reqData, headerList);
+                // The request and response types differ here; callers read the answer as a
+                // TelemedAcceptTermsResponse.
+                var urlResult = _apiProvider.Post<TelemedAcceptTermsResponse, TelemedAcceptTermsReq>(url, reqData, headerList);
                 var rawResult = urlResult.Result.RawResult;
-                TelemedAcceptTermsResp response = null;
+                TelemedAcceptTermsResponse response = null;
 
                 if (urlResult.Result.IsSuccessful)
                 {
-                    response = JsonConvert.DeserializeObject<TelemedAcceptTermsResp>(urlResult.Result.RawResult);
+                    response = JsonConvert.DeserializeObject<TelemedAcceptTermsResponse>(urlResult.Result.RawResult);
                     success(response);
                 }
                 else
@@ -228,7 +227,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
         #region TELEMED VIRTUAL APPOINTMENT API
         /// <summary>
         /// Fetches the member's virtual appointment. The pattern is the same as the availability
-        /// call, and the response type is TelemedVirtualAppointmentResp.
+        /// call, and the response type is VirtualAppReponse.
         /// </summary>
         public async Task GetTelemedVirtualAppApi(Action<object> success, Action<object> failed)
         {
@@ -239,13 +238,13 @@ namespace LORVORIX.MobileCustomer.BusinessCode
                 var headerList = new System.Collections.Generic.Dictionary<string, string>();
                 headerList.Add("ApiUserToken", LORVORIX.MobileCustomer.Helpers.Settings.GeneralAccessToken);
                 headerList.Add("Authorization", WebServiceDetails.BasicAuth);
-                var urlResult = _apiProvider.Get<TelemedVirtualAppointmentResp>(url, headerList);
-                TelemedVirtualAppointmentResp response = null;
+                var urlResult = _apiProvider.Get<VirtualAppReponse>(url, headerList);
+                VirtualAppReponse response = null;
 
-                TelemedVirtualAppointmentResp result = new TelemedVirtualAppointmentResp();
+                VirtualAppReponse result = new VirtualAppReponse();
                 if (urlResult.IsSuccessful)
                 {
-                    response = JsonConvert.DeserializeObject<TelemedVirtualAppointmentResp>(urlResult.RawResult);
+                    response = JsonConvert.DeserializeObject<VirtualAppReponse>(urlResult.RawResult);
                     success(response);
                 }
                 else

@@ -278,12 +278,13 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
 
-                headers.Add("ApiUserToken", Settings.AccessToken);
+                headers.Add("ApiUserToken", Settings.GeneralAccessToken);
 
-                // Unlike the other calls, this one goes to ServiceBaseUri, sends only the user
-                // AccessToken with no Authorization or api-version header, and puts the member
-                // identifiers from Settings into the query string unencoded.
-                string url = string.Format("{0}/Benefit/CheckAnyTelemedAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.ServiceBaseUri, Settings.MobileNo, Settings.PolicyNumber, Settings.Email, Settings.PolicyMemberNumber);
+                // Unlike the other calls, this one sends only the user token with no
+                // Authorization or api-version header, and puts the member identifiers from
+                // Settings into the query string unencoded. No policy number is stored, so
+                // policyNo goes empty.
+                string url = string.Format("{0}/Benefit/CheckAnyTelemedAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.BaseUri, Settings.GeneralMobileNo, string.Empty, Settings.GeneralEmailAddress, Settings.GeneralMemberNo);
 
                 // This replaces the shared _apiProvider field with a new ApiProvider, so calls
                 // made afterwards through this instance, including the consent and benefit calls,
@@ -325,11 +326,11 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             {
                 Dictionary<string, string> headers = new Dictionary<string, string>();
 
-                headers.Add("ApiUserToken", Settings.AccessToken);
+                headers.Add("ApiUserToken", Settings.GeneralAccessToken);
 
                 // Same target, header set and unencoded query string as the telemedicine check;
                 // only the endpoint path differs.
-                string url = string.Format("{0}/Benefit/CheckAnyVirtualAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.ServiceBaseUri, Settings.MobileNo, Settings.PolicyNumber, Settings.Email, Settings.PolicyMemberNumber);
+                string url = string.Format("{0}/Benefit/CheckAnyVirtualAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.BaseUri, Settings.GeneralMobileNo, string.Empty, Settings.GeneralEmailAddress, Settings.GeneralMemberNo);
 
                 // As in the telemedicine check, this replaces the shared _apiProvider used by the
                 // other calls on this instance.
@@ -341,7 +342,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
                 {
                     if (result.RawResult != null)
                     {
-                        success(result.RawResult);
+                        success(JsonConvert.DeserializeObject<TelemedAppsCheckAnyResponse>(result.RawResult));
                     }
                     else
                     {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System;
-using LORVORIX.MobileCustomer.ServiceViewModels;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.ServiceProviders;
 using System.Collections.Generic;
@@ -8,11 +7,9 @@ using Xamarin.Essentials;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.ServiceClasses;
-using LORVORIX.MobileCustomer.ServiceModels;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Helpers;
-using static LORVORIX.MobileCustomer.Helpers.UserErrors;
 using PanCardView.Extensions;
 using System.Threading;
 

@@ -8,13 +8,10 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Pages;
 using LORVORIX.MobileCustomer.ServiceClasses;
 using LORVORIX.MobileCustomer.ServiceProviders;
 using Newtonsoft.Json;
 using Xamarin.Auth;
-using LORVORIX.MobileCustomer.Properties;
-using LORVORIX.MobileCustomer.ViewModels;
 
 namespace LORVORIX.MobileCustomer.BusinessCode
 {

@@ -1,9 +1,7 @@
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.MVVM;
 using LORVORIX.MobileCustomer.ServiceClasses;
-using LORVORIX.MobileCustomer.Services.AuthorizationService;
 using LORVORIX.MobileCustomer.ServiceProviders;
 using GalaSoft.MvvmLight.Views;
 using Newtonsoft.Json;

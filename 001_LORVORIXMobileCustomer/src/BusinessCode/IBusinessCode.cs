@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using LORVORIX.MobileCustomer.Constants;
 using LORVORIX.MobileCustomer.Enums;
 using LORVORIX.MobileCustomer.Models;
 using Plugin.Media.Abstractions;

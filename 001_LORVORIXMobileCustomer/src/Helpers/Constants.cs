@@ -1,10 +1,7 @@
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Pages;
-using LORVORIX.MobileCustomer.Singleton;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LORVORIX.MobileCustomer.Helpers.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Collections.ObjectModel;

@@ -58,7 +58,7 @@ using LORVORIX.MobileCustomer.Views.FAQ;
 using LORVORIX.MobileCustomer.Views.Questionnaire;
 using LORVORIX.MobileCustomer.Views.TermsCondition;
 using LORVORIX.MobileCustomer.Views.ContactSolrario;
-using LORVORIX.MobileCustomer.Views.Settings;
+using LORVORIX.MobileCustomer.Views.Setting;
 using LORVORIX.MobileCustomer.Views.PageNotHave;
 using LORVORIX.MobileCustomer.Views.SpecialBenefit;
 using LORVORIX.MobileCustomer.Views.HomepageCustomer.Biometric;

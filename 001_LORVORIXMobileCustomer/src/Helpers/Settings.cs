@@ -1447,6 +1447,27 @@ namespace LORVORIX.MobileCustomer.Helpers
             }
         }
 
+        private const string TotalStepsCounted = "TotalSteps";
+        private static readonly int TotalStepsCountedDefault = 0;
+        private const string UseKilometers = "UseKilometeres";
+        private static readonly bool UseKilometersDefault = true;
+
+        /// <summary>
+        /// Steps the phone counted itself; distances are shown in kilometres unless set otherwise.
+        /// Neither is migrated.
+        /// </summary>
+        public static int TotalSteps
+        {
+            get { return AppSettings.GetValueOrDefault(TotalStepsCounted, TotalStepsCountedDefault, SolrarioPreferences); }
+            set { AppSettings.AddOrUpdateValue(TotalStepsCounted, value, SolrarioPreferences); }
+        }
+
+        public static bool UseKilometeres
+        {
+            get { return AppSettings.GetValueOrDefault(UseKilometers, UseKilometersDefault, SolrarioPreferences); }
+            set { AppSettings.AddOrUpdateValue(UseKilometers, value, SolrarioPreferences); }
+        }
+
 
         #endregion
     }

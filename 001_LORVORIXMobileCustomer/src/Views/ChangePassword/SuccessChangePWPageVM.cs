@@ -6,7 +6,7 @@ using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Views.Login;
 using LORVORIX.MobileCustomer.Views.HomepageCustomer;
 using LORVORIX.MobileCustomer.Views.Other;
-using LORVORIX.MobileCustomer.Views.Settings;
+using LORVORIX.MobileCustomer.Views.Setting;
 using LORVORIX.MobileCustomer.Views.ChangePassword;
 
 namespace LORVORIX.MobileCustomer.Views.ChangePassword

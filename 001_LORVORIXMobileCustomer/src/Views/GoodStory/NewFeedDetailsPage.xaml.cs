@@ -9,7 +9,6 @@ using static LORVORIX.MobileCustomer.ViewModels.GoodStory.GoodStoryPageVM;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Extensions;
 using LORVORIX.MobileCustomer.Helpers;
-using String = LORVORIX.MobileCustomer.Helpers.String;
 using DLToolkit.Forms.Controls;
 using LORVORIX.MobileCustomer.Interfaces;
 using Acr.UserDialogs;

@@ -419,7 +419,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
             if (item.ImgLabel == "Setting" || item.ImgLabel == AppResource.LabelSetting)
             {
                 homepageCustomerPageVM.eventTracker.SendEvent("setting_home_menu", null);
-                await this.Navigation.PushAsync(new Views.Settings.SettingsPage(Pagetype));
+                await this.Navigation.PushAsync(new Views.Setting.SettingsPage(Pagetype));
             }
 
             if (item.ImgLabel == "Gift Box" || item.ImgLabel == AppResource.LabelGiftBox)

@@ -19,7 +19,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
         private AppVersionPopupPage _appVersionPopupPage;
         private int _currentIndex;
         private int BannerImageCount;
-        private StoppableTimer _stoppableTimer;
+        private Login.StoppableTimer _stoppableTimer;
 
         public int AnimationStyle { get; set; }
 

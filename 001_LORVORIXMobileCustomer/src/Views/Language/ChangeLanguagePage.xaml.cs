@@ -242,7 +242,7 @@ namespace LORVORIX.MobileCustomer.Views.Language
 			// the stack. It is swapped for a new SettingsPage, which is built under the culture
 			// just set, and the pop then lands on it.
 			Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
-			Navigation.InsertPageBefore(new Views.Settings.SettingsPage(null), this);
+			Navigation.InsertPageBefore(new Views.Setting.SettingsPage(null), this);
 			await Navigation.PopAsync();
 		}
 		else if (Constants.IsLandingPage)

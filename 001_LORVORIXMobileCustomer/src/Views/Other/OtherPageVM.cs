@@ -16,7 +16,7 @@ using LORVORIX.MobileCustomer.Views.Landing;
 using LORVORIX.MobileCustomer.Views.MyAccount;
 using LORVORIX.MobileCustomer.Views.Nationality;
 using LORVORIX.MobileCustomer.Views.PrivacyPolicy;
-using LORVORIX.MobileCustomer.Views.Settings;
+using LORVORIX.MobileCustomer.Views.Setting;
 using LORVORIX.MobileCustomer.Views.TermsCondition;
 using LORVORIX.MobileCustomer.Views.VAS;
 using Plugin.Connectivity;

@@ -23,7 +23,7 @@ namespace LORVORIX.MobileCustomer.Views.Promotion
         public IEventTracker eventTracker;
         PromotionCollectionModel _PromotionCollection;
         int _ItemWidth;
-        ObservableCollection<IndicatorListModel> _IndicatorList;
+        ObservableCollection<PromotionPage.IndicatorListModel> _IndicatorList;
         bool _Showloading;
 
         #endregion
@@ -84,7 +84,7 @@ namespace LORVORIX.MobileCustomer.Views.Promotion
         /// Gets or sets the indicator list.
         /// </summary>
         /// <value>The indicator list.</value>
-        public ObservableCollection<IndicatorListModel> IndicatorList
+        public ObservableCollection<PromotionPage.IndicatorListModel> IndicatorList
         {
             get { return _IndicatorList; }
             set

@@ -5,7 +5,7 @@ using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace LORVORIX.MobileCustomer.Views.Settings
+namespace LORVORIX.MobileCustomer.Views.Setting
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SettingsPage : ContentPage

@@ -25,7 +25,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 #endregion
 
-namespace LORVORIX.MobileCustomer.Views.Settings
+namespace LORVORIX.MobileCustomer.Views.Setting
 {
     #region Settings Page
     [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -7,7 +7,7 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using MobileCustomerPushNoti = Plugin.FirebasePushNotification;
-namespace LORVORIX.MobileCustomer.Views.Settings
+namespace LORVORIX.MobileCustomer.Views.Setting
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SettingsPage : ContentPage

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.Controller;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Services;
-using EventManager = LORVORIX.MobileCustomer.Helpers.EventManager;
 using PanCardView.EventArgs;
 using System.Net.NetworkInformation;
 
