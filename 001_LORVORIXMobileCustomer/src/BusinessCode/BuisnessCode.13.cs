@@ -7,10 +7,7 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.ServiceProviders;
-using LORVORIX.MobileCustomer.ApisSoapRequests;
 using Autofac;
-using LORVORIX.MobileCustomer.Shared.ServiceProviders;
-using LORVORIX.MobileCustomer.Shared.Models;
 
 namespace LORVORIX.MobileCustomer.BusinessCode
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.ServiceClasses;
-using LanguageResources;
 
 namespace LORVORIX.MobileCustomer.BusinessCode
 {

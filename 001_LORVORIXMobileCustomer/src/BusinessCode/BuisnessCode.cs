@@ -14,7 +14,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
     /// Each method builds its own header set; calls that include api-version 2 (register,
     /// verification, promotion) target version 2 of the endpoint, the rest send no version header.
     /// </summary>
-    public class BuisnessCode : IBusinessCode
+    public partial class BuisnessCode : IBusinessCode
     {
         #region  Define Contructor
         private IApiProvider _apiProvider;

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Popup
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class QuestionnairePopup : PopupPage
     {
         /// <summary>

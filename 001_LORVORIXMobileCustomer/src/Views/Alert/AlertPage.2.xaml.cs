@@ -19,11 +19,6 @@ namespace LORVORIX.MobileCustomer.Views.Alert
         private static readonly Color TabTextColor = Color.FromRgb(75, 78, 83);
         private static readonly Color LineColor = Color.FromRgb(205, 208, 207);
 
-        public AlertPage()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             NavigationPage.SetHasNavigationBar(this, false);

@@ -21,11 +21,6 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
         private Grid TappedSection;
         private Grid SecondGrd;
 
-        public CareCardMainPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the whole page in code. Every binding path here names a view-model property, so
         /// renaming one means changing the string too.

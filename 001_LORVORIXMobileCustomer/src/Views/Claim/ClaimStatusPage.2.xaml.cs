@@ -15,7 +15,6 @@ using LORVORIX.MobileCustomer.CustomControl;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClaimStatusPage : ContentPage
     {
         /// <summary>
@@ -32,12 +31,6 @@ namespace LORVORIX.MobileCustomer.Views.Claim
         public static StackLayout RetrospectiveStatus;
 
         public    static Grid SecondGrd;
-
-        public ClaimStatusPage()
-        {
-            InitializeComponent();
-            NavigationPage.SetHasNavigationBar(this, false);
-        }
 
         private void InitializeComponent()
         {
@@ -436,16 +429,6 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
         }
 
-        public void Retrospective_Tapped(object sender, EventArgs e)
-        {
-            HandleRetrospective_Tapped();
-        }
-
-        public void LatestItems_Tapped(object sender, EventArgs e)
-        {
-            HandleLatestItems_Tapped();
-        }
-
         public TabType CurrentTab { get; set; }
 
         public void HandleRetrospective_Tapped()
@@ -475,12 +458,6 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                     ShowRetrospective();
                     break;
             }
-        }
-
-        void Insured_Tapped(object sender, System.EventArgs e)
-        {
-            // Needs ClaimStatusViewModel.StaticInstance to be set before the first tap.
-            ClaimStatusViewModel.StaticInstance.ShowPeopleInsuredPopUpDropdownCommand.Execute(null);
         }
 
         /// <summary>

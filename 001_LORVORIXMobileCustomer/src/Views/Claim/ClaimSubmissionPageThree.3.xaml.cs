@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ClaimSubmissionPageThree : ContentPage
     {
         public ClaimSubmissionPageThree()

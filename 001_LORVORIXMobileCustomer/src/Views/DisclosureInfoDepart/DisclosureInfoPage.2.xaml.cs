@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DisclosureInfoPage : ContentPage
     {
         /// <summary>
@@ -41,11 +40,6 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
         private Frame ContinueBtn;
         private CustomLabel lblContinue;
         private Grid SecondGrd;
-
-        public DisclosureInfoPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds the whole visual tree in code. Bindings are created by path name only, so they

@@ -14,14 +14,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class DisclosureInfoPage : ContentPage
-    {
-        public DisclosureInfoPage()
-        {
-            InitializeComponent();
-        }
-    }
 
     /// <summary>
     /// View model for the tax disclosure screen: loads tax details and profile, and submits the

@@ -23,15 +23,9 @@ using Rg.Plugins.Popup.Pages;
 
 namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HomepageCustomerPage : ContentPage
     {
         #region ==========   Define  ==========
-
-        protected HomepageCustomerPageVM homepageCustomerPageVM;
-
-        LocationNoPopup LocationNoPopupPage;
-        LocationServicePopup LocationServicePopupPage;
 
         #endregion
 

@@ -13,11 +13,6 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 		private const string RegularFont = "DBHelvethaicaXv3.2.ttf#DBHelvethaicaXv3.2";
 		private const string MediumFont = "DBHelvethaicaXMedv3.2.ttf#DBHelvethaicaXMedv3.2";
 
-		public HomepageCustomerPage ()
-		{
-			InitializeComponent ();	
-		}
-
 		private static string Translate(string key)
 		{
 			// Runs the markup extension in code; the null service provider works here because the

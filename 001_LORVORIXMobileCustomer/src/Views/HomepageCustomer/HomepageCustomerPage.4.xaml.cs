@@ -6,7 +6,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class HomepageCustomerPage : ContentPage
 	{
 		/// <summary>

@@ -11,15 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.MyAccount
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class ChangeEmailPage : ContentPage
-    {
-        public ChangeEmailPage()
-        {
-            InitializeComponent();
-            BindingContext = new ChangeEmailPageVM(Navigation);
-        }
-    }
 
     public class ChangeEmailPageVM : BaseViewModel
     {

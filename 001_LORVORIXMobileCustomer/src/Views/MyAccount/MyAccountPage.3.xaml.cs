@@ -16,7 +16,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.MyAccount
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MyAccountPage : ContentPage
     {
         public MyAccountPage()

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.NewCustomer
 {
-    [XamlFilePath("Views/NewCustomer/RegisterMismatchPage.xaml")]
     public partial class RegisterMismatchPage : ContentPage
     {
         protected RegisterMismatchPageVM maintenancePageVM;

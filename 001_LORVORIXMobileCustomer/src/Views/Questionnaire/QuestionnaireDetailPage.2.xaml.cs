@@ -38,16 +38,6 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
 
         private Grid SecondGrd;
 
-        public QuestionnaireDetailPage()
-        {
-            InitializeComponent();
-
-            // InitializeComponent already sets this same text, so this line only repeats it; the
-            // header shows the questionnaire label either way.
-            lblHeader.Text = Resx.AppResources.LabelQuestionnaire;
-            NavigationPage.SetHasNavigationBar(this, false);
-        }
-
         /// <summary>
         /// Builds the whole page in code: header, bound question list, progress and buttons footer,
         /// then the loading overlay added last to the page grid so it draws above the rest.

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.RewardPoints {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RewardPointsPage : ContentPage {
 
 		/// <summary>
@@ -90,11 +89,5 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints {
 			};
 		}
 
-		private static string Translate(string key) {
-			var extension = new TranslateExtension { Text = key };
-			// ProvideValue gets no service provider, so the lookup can only use the key itself;
-			// this lets code-built labels reuse the XAML translation extension.
-			return (string)((IMarkupExtension)extension).ProvideValue(null);
-		}
 	}
 }

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.SearchHospital
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [XamlFilePath("Views/SearchHospital/SearchHospitalPage.xaml")]
     public partial class SearchHospitalPage : ContentPage
     {

@@ -28,14 +28,6 @@ using Xamarin.Forms.Xaml;
 namespace LORVORIX.MobileCustomer.Views.Settings
 {
     #region Settings Page
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class SettingsPage : ContentPage
-    {
-		public SettingsPage()
-        {
-            InitializeComponent();
-        }
-    }
     #endregion
 
     public class SettingsPageVM : BaseViewModel
