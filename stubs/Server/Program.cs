@@ -48,6 +48,7 @@ public static class Program
         });
         Accounts.Map(api, user, store);
         AppState.Map(api, user, store);
+        Policies.Map(api, user, store);
         api.MapFallback((HttpContext c) => Json.J(c, Json.E(null, "Not found", 404), 404));
         return app;
     }
