@@ -89,7 +89,7 @@ public static class Accounts
             if (type != "1" && !Changes.ContainsKey(type))
                 return J(c, new { BatchNo = "", IsSuccess = false });
             var batch = s.Next("CH");
-            if (type == "1") u.Messages.Add(new JsonObject { ["batchNo"] = batch, ["change"] = b.DeepClone() });
+            if (type == "1") u.Requests.Add(new JsonObject { ["batchNo"] = batch, ["change"] = b.DeepClone() });
             else foreach (var k in Changes[type]) u.P[k] = b.Str(k) ?? "";
             u.P["version"] = u.P.Int("version") + 1;
             u.P["modifiedDate"] = DateTime.Now.ToString("s");

@@ -44,7 +44,7 @@ public static class AppState
         user.MapPost("/api/Device", async (HttpContext c) =>
         {
             var (b, u) = (await Body(c) as JsonObject, U(c));
-            b["Id"] = u.Device?.Str("Serial") == b.Str("Serial") ? u.Device.Str("Id") : Guid.NewGuid().ToString();
+            b["Id"] = u.Device != null && u.Device.Str("Serial") == b.Str("Serial") ? u.Device.Str("Id") : Guid.NewGuid().ToString();
             b["CreatedDate"] = u.Device?.Str("CreatedDate") ?? DateTime.Now.ToString("s");
             b["ModifiedDate"] = DateTime.Now.ToString("s");
             b["Version"] = (u.Device?.Int("Version") ?? -1) + 1;
@@ -57,14 +57,14 @@ public static class AppState
             s.List("urlConfig").FirstOrDefault(u => string.Equals(u.Str("UrlTypeName"), Q(c, "typeName"), StringComparison.OrdinalIgnoreCase))
             ?? new JsonObject { ["Url"] = "", ["UrlTypeCode"] = "", ["UrlTypeName"] = Q(c, "typeName") }));
 
-        // Messages to the insurer and claim suggestions: kept with the user, as the insurer's mailbox would.
+        // Requests to the insurer and claim suggestions: kept with the user, as the insurer's mailbox would.
         user.MapPost("/Mail", async (HttpContext c) =>
         {
             var b = await Body(c) as JsonObject;
             if (!b.Has("message")) return J(c, E(null, "Message is required", 400));
             b["id"] = s.Next("MS");
             b["sentDate"] = DateTime.Now.ToString("s");
-            U(c).Messages.Add(b);
+            U(c).Requests.Add(b);
             return J(c, E(new { id = b.Str("id") }));
         });
     }

@@ -35,7 +35,9 @@ public static class Program
                 return;
             }
             await gate.WaitAsync();
-            try { await next(c); } finally { gate.Release(); }
+            try { await next(c); }
+            catch (System.Text.Json.JsonException) { await Json.J(c, Json.E(null, "The request is not valid JSON", 400), 400).ExecuteAsync(c); }
+            finally { gate.Release(); }
         });
 
         var api = app.MapGroup("/api/mobile-api");
@@ -49,6 +51,10 @@ public static class Program
         Accounts.Map(api, user, store);
         AppState.Map(api, user, store);
         Policies.Map(api, user, store);
+        Content.Map(api, user, store);
+        Points.Map(api, user, store);
+        Surveys.Map(api, user, store);
+        Services.Map(api, user, store);
         api.MapFallback((HttpContext c) => Json.J(c, Json.E(null, "Not found", 404), 404));
         return app;
     }

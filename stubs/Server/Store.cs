@@ -13,7 +13,7 @@ public class User
     public Guid Id;
     public JsonObject P = new();          // the profile as registered and changed since
     public JsonObject M;                  // the seed member the user is, or null
-    public List<JsonObject> Consents = new(), Earned = new(), Answers = new(), Messages = new();
+    public List<JsonObject> Consents = new(), Earned = new(), Answers = new(), Requests = new();
     public JsonObject Setting, Tax, Device, Advertise, Steps, Fitness, Terms;
     public HashSet<string> Read = new(), Deleted = new();
     public string MemberNo => M?.Str("memberNo") ?? "";
@@ -113,7 +113,7 @@ public static class Json
     public static async Task<JsonNode> Body(HttpContext c)
     {
         var text = await new StreamReader(c.Request.Body).ReadToEndAsync();
-        return string.IsNullOrWhiteSpace(text) ? new JsonObject() : JsonNode.Parse(text, Store.NodeOptions);
+        return (string.IsNullOrWhiteSpace(text) ? null : JsonNode.Parse(text, Store.NodeOptions)) ?? new JsonObject();
     }
 
     // Every answer is JSON; image paths written "~/..." in the seed point back at this server.
