@@ -1,9 +1,11 @@
 // Stand-in: the insurer's back end — accounts and sign-in: identity and policy verification, OTPs,
 // registration and its token, passcode log-in, consent, user and relative info, profile changes.
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class Accounts
+namespace Server;
+
+internal static class Accounts
 {
     static readonly string[] Profile = { "nationality", "idCardNo", "passportNo", "firstNameTH", "lastNameTH", "firstNameEN", "lastNameEN",
         "middleNameTH", "middleNameEN", "mobileNo", "email", "birthDate", "gender", "lineID", "facebookID" };

@@ -1,9 +1,11 @@
 // Stand-in: the insurer's back end — settings and app state: app version (maintenance, update), user
 // settings, notifications with their read state, device and advertising id, URL config, messages.
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class AppState
+namespace Server;
+
+internal static class AppState
 {
     public static void Map(RouteGroupBuilder api, RouteGroupBuilder user, Store s)
     {

@@ -3,9 +3,11 @@
 // videos and podcasts with their view counts.
 using System.Globalization;
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class Content
+namespace Server;
+
+internal static class Content
 {
     static readonly (string Path, string Seed, string List)[] Feed = { ("Article", "articles", "articleList"), ("Video", "videos", "videoList"), ("Podcast", "podcasts", "podcastList") };
 

@@ -1,9 +1,11 @@
 // Stand-in: the insurer's back end — loyalty points from the user's earn and burn history (the member's
 // history in the seed plus what the user earned here), the point lists, and the gift box transaction.
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class Points
+namespace Server;
+
+internal static class Points
 {
     public static void Map(RouteGroupBuilder api, RouteGroupBuilder user, Store s)
     {

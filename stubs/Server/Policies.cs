@@ -1,9 +1,11 @@
 // Stand-in: the insurer's back end — policies, care cards and benefits, claims with their attachments and
 // status, bank names and accounts, tax details, documents.
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class Policies
+namespace Server;
+
+internal static class Policies
 {
     public static void Map(RouteGroupBuilder api, RouteGroupBuilder user, Store s)
     {
@@ -106,28 +108,11 @@ public static class Policies
     static JsonObject Relative(Store s, User u, string memberNo) =>
         string.IsNullOrWhiteSpace(memberNo) ? u.M : s.Family(u).FirstOrDefault(m => m.Str("memberNo") == memberNo);
 
-    // BenefitAndCardResponseModel: the member and their policies, each with what remains of its benefits
-    // after the member's paid claims of that kind.
-    static object Card(Store s, JsonObject m, string policyNo) => Card(s, m, Covers(s, m, policyNo));
-
-    static List<JsonObject> Covers(Store s, JsonObject m, string policyNo) => m.Strs("policies").Where(n => string.IsNullOrWhiteSpace(policyNo) || n == policyNo).Select(n =>
-        {
-            var p = s.Policy(n).Clone();
-            foreach (var (to, from) in new[] { ("MemberNo", "memberNo"), ("InsuredType", "insuredType"), ("InsuredFirstNameEn", "firstNameEN"), ("InsuredLastNameEn", "lastNameEN"),
-                ("InsuredFirstNameTh", "firstNameTH"), ("InsuredLastNameTh", "lastNameTH") }) p[to] = m.Str(from);
-            var main = s.Member(m.Str("mainMemberNo")) ?? m;
-            foreach (var (to, from) in new[] { ("MiFirstNameEn", "firstNameEN"), ("MiLastNameEn", "lastNameEN"), ("MiFirstNameTh", "firstNameTH"), ("MiLastNameTh", "lastNameTH") }) p[to] = main.Str(from);
-            p["memberEffDate"] = p.Str("policyEffDate");
-            p["memberExpDate"] = p.Str("policyExpDate");
-            foreach (var benefit in p.Arr("benefits").Where(x => x.Int("claimType") > 0))
-            {
-                var paid = s.Claims.Where(k => k.Str("memberNo") == m.Str("memberNo") && k.Str("policyNo") == n && k.Int("claimType") == benefit.Int("claimType")).Sum(k => k.Num("paid"));
-                benefit["benefitRemaining"] = new JsonArray(new JsonObject { ["benefitRemainingNameEn"] = "Baht", ["benefitRemainingNameTh"] = "Baht", ["benefitRemainingValue"] = Amt(benefit.Num("limit") - paid) });
-            }
-            return p;
-        }).ToList();
-
-    static object Card(Store s, JsonObject m, List<JsonObject> policies) => new
+    // BenefitAndCardResponseModel: the member and their policies (the one named, if any).
+    static object Card(Store s, JsonObject m, string policyNo)
+    {
+        var policies = Covers(s, m, policyNo);
+        return new
         {
             transactionId = Guid.NewGuid(), responseCode = policies.Count > 0 ? "0000" : "1001", responseMsg = policies.Count > 0 ? "Success" : "No policy found",
             responseData = new
@@ -138,6 +123,26 @@ public static class Policies
                 memberPassport = m.Str("passportNo"), memberNationality = m.Str("nationality"), policies,
             },
         };
+    }
+
+    // The member's policies as their card shows them, each benefit with what remains after the member's
+    // paid claims of its kind.
+    static List<JsonObject> Covers(Store s, JsonObject m, string policyNo) => m.Strs("policies").Where(n => string.IsNullOrWhiteSpace(policyNo) || n == policyNo).Select(n =>
+    {
+        var p = s.Policy(n).Clone();
+        var main = s.Member(m.Str("mainMemberNo")) ?? m;
+        foreach (var (to, from) in new[] { ("MemberNo", "memberNo"), ("InsuredType", "insuredType"), ("InsuredFirstNameEn", "firstNameEN"), ("InsuredLastNameEn", "lastNameEN"),
+            ("InsuredFirstNameTh", "firstNameTH"), ("InsuredLastNameTh", "lastNameTH") }) p[to] = m.Str(from);
+        foreach (var (to, from) in new[] { ("MiFirstNameEn", "firstNameEN"), ("MiLastNameEn", "lastNameEN"), ("MiFirstNameTh", "firstNameTH"), ("MiLastNameTh", "lastNameTH") }) p[to] = main.Str(from);
+        p["memberEffDate"] = p.Str("policyEffDate");
+        p["memberExpDate"] = p.Str("policyExpDate");
+        foreach (var benefit in p.Arr("benefits").Where(x => x.Int("claimType") > 0))
+        {
+            var paid = s.Claims.Where(k => k.Str("memberNo") == m.Str("memberNo") && k.Str("policyNo") == n && k.Int("claimType") == benefit.Int("claimType")).Sum(k => k.Num("paid"));
+            benefit["benefitRemaining"] = new JsonArray(new JsonObject { ["benefitRemainingNameEn"] = "Baht", ["benefitRemainingNameTh"] = "Baht", ["benefitRemainingValue"] = Amt(benefit.Num("limit") - paid) });
+        }
+        return p;
+    }).ToList();
 
     static IResult Submit(HttpContext c, Store s, JsonNode b, bool envelope)
     {

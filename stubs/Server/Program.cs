@@ -3,6 +3,8 @@
 // Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080
 using Microsoft.Extensions.FileProviders;
 
+namespace Server;
+
 public static class Program
 {
     public static void Main(string[] args) => Create(args).Run();

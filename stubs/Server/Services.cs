@@ -2,9 +2,11 @@
 // services, game apps with their prepare and step-saving calls, fitness data.
 using System.Text;
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class Services
+namespace Server;
+
+internal static class Services
 {
     public static void Map(RouteGroupBuilder api, RouteGroupBuilder user, Store s)
     {

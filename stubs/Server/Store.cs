@@ -8,7 +8,9 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
-public class User
+namespace Server;
+
+internal class User
 {
     public Guid Id;
     public JsonObject P = new();          // the profile as registered and changed since
@@ -19,7 +21,7 @@ public class User
     public string MemberNo => M?.Str("memberNo") ?? "";
 }
 
-public class Store
+internal class Store
 {
     public readonly JsonObject Seed;
     public readonly Dictionary<Guid, User> Users = new();
@@ -90,7 +92,7 @@ public class Store
     }
 }
 
-public static class Json
+internal static class Json
 {
     public static string Str(this JsonNode n, string k) => n?[k] switch
     {

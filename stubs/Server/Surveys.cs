@@ -1,9 +1,11 @@
 // Stand-in: the insurer's back end — survey groups (questionnaires): the one to offer, all of them, and
 // the answers, stored with their score; a group's reward points go to the user the first time.
 using System.Text.Json.Nodes;
-using static Json;
+using static Server.Json;
 
-public static class Surveys
+namespace Server;
+
+internal static class Surveys
 {
     public static void Map(RouteGroupBuilder api, RouteGroupBuilder user, Store s)
     {
