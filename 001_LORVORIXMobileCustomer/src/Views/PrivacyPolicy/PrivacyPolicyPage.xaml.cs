@@ -6,6 +6,7 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.PrivacyPolicy
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PrivacyPolicyPage : ContentPage
     {
         protected PrivacyPolicyPageVM _privacyPolicyPageVM;

@@ -3,6 +3,7 @@ using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.InfoTemplates
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LipmiPayerTemplate : ContentView
     {
         public LipmiPayerTemplate()
