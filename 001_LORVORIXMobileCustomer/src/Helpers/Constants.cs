@@ -101,6 +101,34 @@ namespace LORVORIX.MobileCustomer.Helpers
         public static ConsentState ConsentTelemedPart2 = ConsentState.Idle;
         public static bool SendConsentClaimPart1 = false;
         public static bool DeeplinkFlag = false;
+        /// <summary>
+        /// Marks a hospital that also takes car insurance.
+        /// </summary>
+        public static string Car = "C";
+        /// <summary>
+        /// Name prefix of the member the identity check found, in the app's language.
+        /// </summary>
+        public static string ID_PreName = string.Empty;
+
+        /// <summary>
+        /// The name prefix in the given language: the Thai one for "Thai" (from the English title
+        /// when no Thai one is given, e.g. "Mrs" gives "นาง"), the English title otherwise.
+        /// </summary>
+        public static string GetPrefixID(string titleTH, string titleEN, string language)
+        {
+            if (language != "Thai")
+                return titleEN;
+            if (!string.IsNullOrEmpty(titleTH))
+                return titleTH;
+            switch ((titleEN ?? string.Empty).Trim().TrimEnd('.').ToLowerInvariant())
+            {
+                case "mr": return "นาย";
+                case "mrs": return "นาง";
+                case "miss":
+                case "ms": return "นางสาว";
+                default: return titleEN;
+            }
+        }
 
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Xamarin.Auth;
@@ -17,5 +18,16 @@ namespace LORVORIX.MobileCustomer.Helpers
             Settings.AppSettings.AddOrUpdateValue(serviceId, JsonConvert.SerializeObject(account.Properties), Store);
             return Task.CompletedTask;
         }
+
+        /// <summary>
+        /// The saved account's properties (access_token, oauth_token...), or null when none is saved.
+        /// </summary>
+        public static Dictionary<string, string> Find(string serviceId)
+        {
+            var saved = Settings.AppSettings.GetValueOrDefault(serviceId, string.Empty, Store);
+            return string.IsNullOrEmpty(saved) ? null : JsonConvert.DeserializeObject<Dictionary<string, string>>(saved);
+        }
+
+        public static void Delete(string serviceId) => Settings.AppSettings.Remove(serviceId, Store);
     }
 }

@@ -37,6 +37,18 @@ namespace LORVORIX.MobileCustomer.Models
         public string id { get; set; }
         public string addressTH { get; set; }
         public string addressEN { get; set; }
+        /// <summary>
+        /// Whether the hospital also takes car insurance.
+        /// </summary>
+        public bool car { get; set; }
+
+        /// <summary>
+        /// The map pin's place: the coordinates (list rows without them are dropped before the
+        /// map is drawn) and the address in the app's language.
+        /// </summary>
+        public double lat => latitude.GetValueOrDefault();
+        public double lng => longitude.GetValueOrDefault();
+        public string address => Helpers.Settings.GeneralSelectedLanguage == "Thai" ? addressTH : addressEN;
 
         /// <summary>
         /// Read-only and recomputed on every read, so it follows a language switch. Only the exact

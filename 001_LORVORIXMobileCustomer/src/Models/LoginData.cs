@@ -4,9 +4,11 @@ namespace LORVORIX.MobileCustomer.Models
 {
     /// <summary>
     /// Values are implicit from 0 in listed order, so adding a member in the middle shifts the
-    /// numbers that follow.
+    /// numbers that follow. The pages also name a signed-in policyholder (UserLogin,
+    /// HasPolicyUser) and a signed-in user without a policy (LoginNonMember, RegisterOnly); those
+    /// names stand for Member and Prospect.
     /// </summary>
-    public enum UserStatus { Anonymous, Prospect, Member }
+    public enum UserStatus { Anonymous, Prospect, Member, UserLogin = Member, LoginNonMember = Prospect, HasPolicyUser = Member, RegisterOnly = Prospect }
 
     public enum BauSpecificType
     {
@@ -40,6 +42,7 @@ namespace LORVORIX.MobileCustomer.Models
     {
         Idle,
         Accept,
-        Reject
+        Reject,
+        NotAccept
     }
 }

@@ -33,5 +33,48 @@ namespace LORVORIX.MobileCustomer.Models
         public bool VerifyStatus { get; set; }
         public bool MismatchStatus { get; set; }
         public bool HasMemberNo { get; set; }
+        public string MemberNo { get; set; }
+        public string ResponseCode { get; set; }
+        /// <summary>
+        /// The member and account records found for the person, and the details they gave.
+        /// </summary>
+        public PolicyVerifyMemberDetail MemberDetail { get; set; }
+        public PolicyVerifyAccountDetail AccountDetail { get; set; }
+        public PolicyVerifyYourInformation YourInformation { get; set; }
+    }
+
+    public class PolicyVerifyMemberDetail
+    {
+        public string MemberNo { get; set; }
+        public string FirstNameTH { get; set; }
+        public string MiddleNameTH { get; set; }
+        public string LastNameTH { get; set; }
+        public string FirstNameEN { get; set; }
+        public string MiddelNameEN { get; set; }
+        public string LastNameEN { get; set; }
+        public string Birthday { get; set; }
+        public string IDCard { get; set; }
+    }
+
+    public class PolicyVerifyAccountDetail
+    {
+        public string MemberNo { get; set; }
+        public string FirstnameTH { get; set; }
+        public string MiddleNameTH { get; set; }
+        public string LastNameTH { get; set; }
+        public string FirstnameEN { get; set; }
+        public string MiddleNameEN { get; set; }
+        public string LastnameEN { get; set; }
+    }
+
+    public class PolicyVerifyYourInformation
+    {
+        public string TitleEN { get; set; }
+        public string FirstnameTH { get; set; }
+        public string MiddlenameTH { get; set; }
+        public string LastnameTH { get; set; }
+        public string FirstnameEN { get; set; }
+        public string MiddlenameEN { get; set; }
+        public string LastnameEN { get; set; }
     }
 }

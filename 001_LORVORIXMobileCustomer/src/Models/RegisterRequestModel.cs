@@ -41,5 +41,18 @@ namespace LORVORIX.MobileCustomer.Models
         public List<string> imgDocChangeName { get; set; }
         public List<string> imgDocCardPersonal { get; set; }
         public int version { get; set; }
+
+        /// <summary>
+        /// The member record the identity check found, as the insurer holds it.
+        /// </summary>
+        public string memberStatus { get; set; }
+        public string memberFirstnameTH { get; set; }
+        public string memberMiddlenameTH { get; set; }
+        public string memberLastnameTH { get; set; }
+        public string memberFirstnameEN { get; set; }
+        public string memberMiddlenameEN { get; set; }
+        public string memberLastnameEN { get; set; }
+        public string memberBirthday { get; set; }
+        public string memberIDCard { get; set; }
     }
 }

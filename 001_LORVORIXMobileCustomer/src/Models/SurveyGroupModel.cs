@@ -88,6 +88,7 @@ namespace LORVORIX.MobileCustomer.Models
         public Guid SurveyCategolyId { get; set; }
         public int? Flag { get; set; }
         public int? Sequence { get; set; }
+        public bool Required { get; set; }
 
 
         #region Slider
