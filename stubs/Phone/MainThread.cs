@@ -115,6 +115,8 @@ namespace Phone
                         continue;
                     }
                 }
+                // A repeating timer's later ticks are not work: the app settles around them.
+                var ticking = timer != null && timer.Repeated;
                 if (work != null)
                     Run(work);
                 else
@@ -128,7 +130,8 @@ namespace Phone
                                 timers.Add(timer);
                             }
                     });
-                lastWork = clock.Elapsed;
+                if (!ticking)
+                    lastWork = clock.Elapsed;
             }
         }
 
