@@ -9,6 +9,8 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Phone
@@ -161,7 +163,7 @@ namespace Phone
             get
             {
                 var main = Application.Current?.MainPage;
-                var page = Popups().LastOrDefault() ?? main?.Navigation.ModalStack.LastOrDefault() ?? main;
+                var page = PopupNavigation.Instance.PopupStack.LastOrDefault() ?? main?.Navigation.ModalStack.LastOrDefault() ?? main;
                 while (true)
                     switch (page)
                     {
@@ -171,13 +173,6 @@ namespace Phone
                         default: return page;
                     }
             }
-        }
-
-        static IEnumerable<Page> Popups()
-        {
-            var navigation = Type.GetType("Rg.Plugins.Popup.Services.PopupNavigation, Rg.Plugins.Popup")?.GetProperty("Instance")?.GetValue(null);
-            var stack = navigation?.GetType().GetInterfaces().Select(i => i.GetProperty("PopupStack")).FirstOrDefault(p => p != null)?.GetValue(navigation);
-            return (stack as IEnumerable)?.OfType<Page>() ?? Enumerable.Empty<Page>();
         }
 
         static void Capture()
@@ -190,7 +185,7 @@ namespace Phone
                 lines.Add("(nothing on the screen)");
                 return;
             }
-            lines.Add($"== {(Popups().Contains(page) ? "popup " : "")}{page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : ": " + Flat(page.Title))} ==");
+            lines.Add($"== {(page is PopupPage ? "popup " : "")}{page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : ": " + Flat(page.Title))} ==");
             foreach (var item in page.ToolbarItems)
                 Add(item, "toolbar " + Flat(item.Text), ((IMenuItemController)item).Activate);
             Walk(page, false);
