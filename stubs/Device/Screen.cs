@@ -59,7 +59,8 @@ namespace Phone
                 case "answer":
                     if (rest == "")
                         return "Say answer OK, CANCEL, a button or a text.";
-                    return Handset.Answer(rest) ? null : "No dialog is open.";
+                    var buttons = Handset.Requests.LastOrDefault()?.Buttons;
+                    return Handset.Answer(buttons?.FirstOrDefault(b => string.Equals(b, rest, StringComparison.OrdinalIgnoreCase)) ?? rest) ? null : "No dialog is open.";
                 case "back":
                 case "sleep":
                 case "resume":
@@ -87,7 +88,7 @@ namespace Phone
         static string Act(string verb, string rest)
         {
             var words = rest.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-            var text = verb == "type" && rest.IndexOf(' ') > 0 ? rest.Substring(rest.IndexOf(' ') + 1) : words.Length > 1 ? words[1] : "";
+            var text = words.Length > 1 ? words[1].Trim() : "";
             if (words.Length == 0 || !int.TryParse(words[0], NumberStyles.None, CultureInfo.InvariantCulture, out var n))
                 return $"Say {verb} N{(verb == "type" ? " TEXT" : verb == "pick" ? " INDEX" : verb == "date" ? " yyyy-MM-dd" : "")}.";
             Capture();
