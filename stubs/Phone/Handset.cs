@@ -79,6 +79,24 @@ namespace Phone
         /// <summary>Permissions the user refused, by name ("Camera", "Photos", "Storage", "Location"); the rest are granted.</summary>
         public static ISet<string> Refused { get; } = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>What the screen shows, as text; set by the phone's display (a capture of the screen holds it).</summary>
+        public static Func<string> Screen { get; set; }
+
+        /// <summary>The phone's advertising id: made once for the phone and kept in its data folder.</summary>
+        public static string AdvertisingId
+        {
+            get
+            {
+                var file = Path.Combine(DataFolder, "advertising-id");
+                lock (gate)
+                {
+                    if (!File.Exists(file))
+                        File.WriteAllText(file, Guid.NewGuid().ToString());
+                    return File.ReadAllText(file);
+                }
+            }
+        }
+
         /// <summary>The program that runs on the phone; set by the Android stand-in when it starts.</summary>
         public static IHost Host { get; set; }
 
