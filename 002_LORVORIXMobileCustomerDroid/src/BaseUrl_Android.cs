@@ -1,6 +1,7 @@
 using LORVORIX.MobileCustomer.Droid;
 using LORVORIX.MobileCustomer.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BaseUrl_Android))]
 namespace LORVORIX.MobileCustomer.Droid
 {
     /// <summary>
