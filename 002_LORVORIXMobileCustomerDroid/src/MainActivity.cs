@@ -34,7 +34,6 @@ using Xamarin.Forms;
 using System.Collections.Generic;
 using AndroidX.Core.Content;
 using AndroidX.Core.App;
-using LORVORIX.MobileCustomer.Prioritizer;
 using Android.Net.Wifi;
 using Android.Gms.Location;
 using Android.Locations;

@@ -135,7 +135,7 @@ namespace Android.Content.PM
     [Flags]
     public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400 }
 
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1 }
+    public enum ScreenOrientation { Landscape = 0, Portrait = 1 }
 }
 
 namespace Android.OS
@@ -245,6 +245,8 @@ namespace Android.App
     /// <summary>An activity; Phone.AndroidHost creates it and runs its lifecycle as Android does.</summary>
     public class Activity : Android.Views.ContextThemeWrapper
     {
+        bool finishing;
+
         sealed class Screen : Android.Views.IWindowManager
         {
             public Android.Views.Display DefaultDisplay { get; } = new Android.Views.Display();
@@ -255,7 +257,6 @@ namespace Android.App
         public Application Application => Android.App.Application.Context;
         public virtual Android.Views.IWindowManager WindowManager { get; } = new Screen();
         public virtual Android.Views.Window Window { get; } = new Android.Views.Window();
-        public bool IsFinishing { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -274,9 +275,9 @@ namespace Android.App
 
         public virtual void Finish()
         {
-            if (IsFinishing)
+            if (finishing)
                 return;
-            IsFinishing = true;
+            finishing = true;
             MainThread.Post(() => AndroidHost.Started.Finish(this));
         }
 

@@ -64,8 +64,6 @@ namespace Xamarin.Forms.Platform.Android
             CheckForAppLink(intent);
         }
 
-        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data) => base.OnActivityResult(requestCode, resultCode, data);
-
         /// <summary>The top modal page, else the main page, handles Back; a modal page that doesn't is closed.</summary>
         public override void OnBackPressed()
         {

@@ -64,7 +64,7 @@ namespace Android.Content.Res
 
 namespace Android.Util
 {
-    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
+    public enum LogPriority { Info = 4 }
 
     public static class Log
     {

@@ -49,7 +49,7 @@ namespace Android.Views
         public virtual View DecorView { get; } = new View();
     }
 
-    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
+    public enum LayerType { Software = 1, Hardware = 2 }
 
     [Flags]
     public enum GravityFlags { Start = 0x800003 }
@@ -131,7 +131,7 @@ namespace Android.Webkit
         public abstract void SetRenderPriority(RenderPriority priority);
     }
 
-    public enum CacheModes { Default = -1, NoCache = 2 }
+    public enum CacheModes { NoCache = 2 }
 }
 
 namespace Android.Graphics
