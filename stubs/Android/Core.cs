@@ -159,24 +159,18 @@ namespace Android.OS
         }
     }
 
-    public static class Environment
-    {
-        public const string DirectoryDcim = "DCIM";
-
-        /// <summary>The phone's shared storage ("Internal Storage" to its user), kept in the phone's data folder.</summary>
-        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Path.Combine(Handset.DataFolder, "storage"));
-
-        public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(Path.Combine(ExternalStorageDirectory.AbsolutePath, type));
-    }
 }
 
 namespace Java.IO
 {
+    /// <summary>A file on the phone; the phone's file system lives in its data folder.</summary>
     public class File : Java.Lang.Object
     {
-        public File(string path) { AbsolutePath = Path.GetFullPath(path); }
+        public File(string path) { AbsolutePath = Path.Combine(Handset.DataFolder, path.TrimStart('/')); }
 
         public string AbsolutePath { get; }
+
+        public bool Mkdirs() => Directory.CreateDirectory(AbsolutePath).Exists;
     }
 }
 

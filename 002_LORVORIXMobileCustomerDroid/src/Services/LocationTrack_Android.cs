@@ -10,10 +10,10 @@ using Xamarin.Forms;
 namespace LORVORIX.MobileCustomer.Droid.Services
 {
     /// <summary>
-    /// Android implementation of both ILocationTrack interfaces. Location_Track is only asked for on
-    /// iOS; here the status comes from the location setting first, then the app's location permission.
+    /// Android implementation of ILocationTrack. Location_Track is only asked for on iOS; here the status
+    /// comes from the location setting first, then the app's location permission.
     /// </summary>
-    public class LocationTrack_Android : Interfaces.ILocationTrack, Interface.ILocationTrack
+    public class LocationTrack_Android : Interfaces.ILocationTrack
     {
         public void Location_Track()
         {

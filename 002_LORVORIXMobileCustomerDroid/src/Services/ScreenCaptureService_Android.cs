@@ -16,6 +16,9 @@ namespace LORVORIX.MobileCustomer.Droid.Services
     /// </summary>
     public class ScreenCaptureService_Android : IScreenCaptureService
     {
+        // "Internal Storage/DCIM/Screenshots" to the user, as the care card pages tell them.
+        const string ScreenshotsFolder = "/storage/emulated/0/DCIM/Screenshots";
+
         public Task<byte[]> CaptureAsync()
         {
             var view = ((Activity)Forms.Context).Window.DecorView.RootView;
@@ -31,9 +34,9 @@ namespace LORVORIX.MobileCustomer.Droid.Services
 
         public async void CaptureScreenshotAsync()
         {
-            var folder = System.IO.Path.Combine(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDcim).AbsolutePath, "Screenshots");
-            Directory.CreateDirectory(folder);
-            File.WriteAllBytes(System.IO.Path.Combine(folder, $"Screenshot_{DateTime.Now:yyyyMMdd-HHmmss}.png"), await CaptureAsync());
+            var folder = new Java.IO.File(ScreenshotsFolder);
+            folder.Mkdirs();
+            File.WriteAllBytes(System.IO.Path.Combine(folder.AbsolutePath, $"Screenshot_{DateTime.Now:yyyyMMdd-HHmmss}.png"), await CaptureAsync());
         }
     }
 }
