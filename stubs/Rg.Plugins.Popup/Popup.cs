@@ -81,6 +81,7 @@ namespace Rg.Plugins.Popup.Services
             stack.Add(page);
             // Above the app's main page: the popup finds the app's resources, and its Navigation is the app's.
             page.Parent = (Element)Application.Current?.MainPage ?? Application.Current;
+            page.IsPlatformEnabled = true; // shown: its DisplayAlert calls reach the phone
             page.SendAppearing();
             return Task.CompletedTask;
         }
