@@ -7,8 +7,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using LORVORIX.MobileCustomer.ServiceClasses;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -26,6 +28,20 @@ namespace Phone
         static readonly ConditionalWeakTable<ItemsView, Dictionary<object, View>> built = new ConditionalWeakTable<ItemsView, Dictionary<object, View>>();
         static List<string> lines = new List<string>();
         static List<Target> targets = new List<Target>();
+
+        /// <summary>
+        /// Points the app at its back end, gives the phone its data folder (a new one is a fresh install) and
+        /// launches the app; returns when its first screen is up, before the app settles.
+        /// </summary>
+        public static void Launch(string api, string data)
+        {
+            if (api != null)
+                WebServiceDetails.BaseUri = api;
+            if (data != null)
+                Handset.DataFolder = data;
+            MainThread.Post(() => AndroidHost.Launch(Assembly.Load("LORVORIX.MobileCustomer.Droid")));
+            MainThread.RunUntilSettled(TimeSpan.FromSeconds(0.5), TimeSpan.FromSeconds(0.5));
+        }
 
         /// <summary>Runs the app's main thread until it settles: nothing queued for half a second, ten seconds at most.</summary>
         public static void Settle() => MainThread.RunUntilSettled(TimeSpan.FromSeconds(0.5), TimeSpan.FromSeconds(10));
@@ -181,9 +197,9 @@ namespace Phone
             lines = new List<string>();
             targets = new List<Target>();
             var page = Page;
-            if (page == null)
+            if (page == null || AndroidHost.Current != null && AndroidHost.Current.Top == null)
             {
-                lines.Add("(nothing on the screen)");
+                lines.Add(page == null ? "(nothing on the screen)" : "(the app is closed)");
                 return;
             }
             lines.Add($"== {(page is PopupPage ? "popup " : "")}{page.GetType().Name}{(string.IsNullOrEmpty(page.Title) ? "" : ": " + Flat(page.Title))} ==");
