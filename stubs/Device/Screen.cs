@@ -39,6 +39,7 @@ namespace Phone
                 WebServiceDetails.BaseUri = api;
             if (data != null)
                 Handset.DataFolder = data;
+            Handset.Screen = () => { Capture(); return string.Join(Environment.NewLine, lines); };
             MainThread.Post(() => AndroidHost.Launch(Assembly.Load("LORVORIX.MobileCustomer.Droid")));
             MainThread.RunUntilSettled(TimeSpan.FromSeconds(0.5), TimeSpan.FromSeconds(0.5));
         }
