@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace LORVORIX.MobileCustomer.CustomControl
+{
+    /// <summary>
+    /// The web view the benefits guide page uses in place of WebView.
+    /// </summary>
+    public class GifWebView : WebView
+    {
+    }
+}
