@@ -1,0 +1,24 @@
+using System.Globalization;
+using LORVORIX.MobileCustomer.Helpers;
+using LORVORIX.MobileCustomer.Resources;
+using Plugin.Multilingual;
+using Xamarin.Forms.Xaml;
+using Xunit;
+
+namespace LORVORIX.MobileCustomer.Tests
+{
+    public class StringsTests
+    {
+        [Fact]
+        public void TheXamlExtensionAndTheClassGiveTheResourceText()
+        {
+            // Thai has no text of its own yet, so it reads the neutral (English) text.
+            CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo("th");
+            AppResource.Culture = CrossMultilingual.Current.CurrentCultureInfo;
+
+            Assert.Equal("Next", AppResource.LabelNext);
+            Assert.Equal("Find a hospital", ((IMarkupExtension)new TranslateExtension { Text = "LabelFindHospitalInApp" }).ProvideValue(null));
+            Assert.Equal("NoSuchKey", ((IMarkupExtension)new TranslateExtension { Text = "NoSuchKey" }).ProvideValue(null));
+        }
+    }
+}
