@@ -7,7 +7,7 @@ namespace LORVORIX.MobileCustomer.Popup
 {
     public partial class QuestionnairePopup : PopupPage
     {
-        private sealed partial class MultipleChoiceItemTemplate
+        private sealed partial class MultipleChoiceTemplate
         {
             /// <summary>
             /// Builds the view for one multiple-choice answer. It returns a ViewCell so that a list

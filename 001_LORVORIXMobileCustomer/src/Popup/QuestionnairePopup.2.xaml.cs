@@ -1,7 +1,5 @@
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Modules.Model.Request;
-using LORVORIX.MobileCustomer.Modules.Model.Response;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

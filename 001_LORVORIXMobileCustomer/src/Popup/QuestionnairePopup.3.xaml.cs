@@ -9,10 +9,15 @@ namespace LORVORIX.MobileCustomer.Popup
     public partial class QuestionnairePopup : PopupPage
     {
         /// <summary>
-        /// Each read of this property builds a new DataTemplate around the factory, and the list
-        /// calls the factory once per cell it realizes.
+        /// The single-choice list's loader: the list calls it once per cell it realizes.
         /// </summary>
-        private DataTemplate SingleChoiceTemplate => new DataTemplate(CreateSingleChoiceCell);
+        private sealed class SingleChoiceTemplate
+        {
+            internal object[] parentValues;
+            internal QuestionnairePopup root;
+
+            internal object LoadDataTemplate() => root.CreateSingleChoiceCell();
+        }
 
         private ViewCell CreateSingleChoiceCell()
         {

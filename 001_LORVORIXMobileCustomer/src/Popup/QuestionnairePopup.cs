@@ -9,6 +9,37 @@ namespace LORVORIX.MobileCustomer.Popup
 {
 	public partial class QuestionnairePopup : PopupPage
 	{
+		private Grid GridFramePopup;
+		private Frame FramePopup, ContinueBtn;
+		private Image ClosePopup;
+		private CustomLabel slideScoreLb, lblContinue;
+		private RatingSlider positionSlider;
+		private RepeaterView SingleChoiceList, RankingList, MultipleChoiceList;
+
+		/// <summary>
+		/// The free-text list's loader: an answer box from CreateTextAnswerTemplate.
+		/// </summary>
+		private sealed class OptionListTemplate
+		{
+			internal object[] parentValues;
+			internal QuestionnairePopup root;
+
+			internal object LoadDataTemplate() => root.CreateTextAnswerTemplate().CreateContent();
+		}
+
+		// What the ranking and multiple-choice loaders are given.
+		private sealed partial class RankingTemplate
+		{
+			internal object[] parentValues;
+			internal QuestionnairePopup root;
+		}
+
+		private sealed partial class MultipleChoiceTemplate
+		{
+			internal object[] parentValues;
+			internal QuestionnairePopup root;
+		}
+
 		/// <summary>
 		/// Builds the popup in code; exactly one question grid shows, chosen by Flag plus
 		/// ShowQuest.

@@ -1,7 +1,6 @@
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interface;
-using LORVORIX.MobileCustomer.ViewModels.Alert;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -18,6 +17,9 @@ namespace LORVORIX.MobileCustomer.Views.Alert
         private static readonly Color AccentColor = Color.FromRgb(21, 15, 150);
         private static readonly Color TabTextColor = Color.FromRgb(75, 78, 83);
         private static readonly Color LineColor = Color.FromRgb(205, 208, 207);
+
+        private ListView AlertList;
+        private Grid SecondGrd;
 
         private void InitializeComponent()
         {

@@ -1,8 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using LORVORIX.MobileCustomer.Models.ServiceModel.CareCard;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl;
+using LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.CareCardViewTemplates;
 using LORVORIX.MobileCustomer.Helpers;
 using FFImageLoading.Forms;
 
@@ -387,6 +387,15 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
             holder.Children.Add(bar);
             return holder;
         }
+
+        // The card faces the template selector picks from.
+        private object LoadStandardTemplate() => new StandardTemplate();
+        private object LoadAllInOneTemplate() => new AllInOneTemplate();
+        private object LoadBauDefaultTemplate() => new BauDefaultTemplate();
+        private object LoadBauTpaTemplate() => new BauTpaTemplate();
+        private object LoadBauSolrarioTemplate() => new BauSolrarioTemplate();
+        private object LoadBauSolrarioDetailTemplate() => new BauSolrarioDetailTemplate();
+        private object LoadCyraNixTemplate() => new CyraNixTemplate();
 
         private static string Translate(string key)
         {

@@ -3,8 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.Helpers;
 using Autofac;
-using LORVORIX.MobileCustomer.ViewModels;
-using LORVORIX.MobileCustomer.Messages;
 using GalaSoft.MvvmLight.Messaging;
 using LORVORIX.MobileCustomer.Models;
 using Plugin.Share.Abstractions;
@@ -428,6 +426,12 @@ namespace LORVORIX.MobileCustomer.Views.Claim
         {
             return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
         }
+
+        // The rows: the insured picker's from LoadDataTemplate, both claim lists' from
+        // CreateClaimStatusItem.
+        private object LoadPolicyRelationshipItem() => LoadDataTemplate();
+        private object LoadLatestItemsItem() => CreateClaimStatusItem();
+        private object LoadRetrospectiveItem() => CreateClaimStatusItem();
 
         public TabType CurrentTab { get; set; }
 

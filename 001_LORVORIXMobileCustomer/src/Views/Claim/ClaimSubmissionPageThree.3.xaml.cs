@@ -4,7 +4,6 @@ using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services.Business.Claim;
 using LORVORIX.MobileCustomer.Views.Claim;
 using LORVORIX.MobileCustomer.Views.OTPNumber;
 using Plugin.Connectivity;

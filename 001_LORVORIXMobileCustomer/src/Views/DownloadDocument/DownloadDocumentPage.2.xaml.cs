@@ -6,7 +6,6 @@ using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interfaces;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Resources;
-using LORVORIX.MobileCustomer.ViewModels;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;

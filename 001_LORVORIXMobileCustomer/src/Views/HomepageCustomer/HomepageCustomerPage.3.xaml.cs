@@ -1,10 +1,7 @@
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Model;
-using LORVORIX.MobileCustomer.ViewModels.HomepageCustomer;
 using DLToolkit.Forms.Controls;
 using Xamarin.Forms;
-using static LORVORIX.MobileCustomer.Helpers.ConstantData;
 
 namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 {
@@ -12,6 +9,14 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 	{
 		private const string RegularFont = "DBHelvethaicaXv3.2.ttf#DBHelvethaicaXv3.2";
 		private const string MediumFont = "DBHelvethaicaXMedv3.2.ttf#DBHelvethaicaXMedv3.2";
+
+		private Image homeprofilebgnew, trackequipblue;
+		private Grid gridstep, SecondGrd;
+		private Frame RowStep;
+		private RepeaterView ListHello;
+		private CustomLabel UserName, LblSteps, LabelSteps, LblCalories, LabelCal;
+		private StackLayout GroupPointText;
+		private FlowListView HomeflowListView;
 
 		private static string Translate(string key)
 		{

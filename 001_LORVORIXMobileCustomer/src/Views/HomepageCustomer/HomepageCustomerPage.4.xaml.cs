@@ -19,6 +19,16 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 			public bool IsFrameVisible { get; set; }
 		}
 
+		/// <summary>
+		/// Makes the greeting list's rows from CreateHelloItemTemplate.
+		/// </summary>
+		private class SayHiTemplateLoader
+		{
+			public HomepageCustomerPage root;
+
+			public object LoadDataTemplate() => root.CreateHelloItemTemplate().CreateContent();
+		}
+
 		private DataTemplate CreateHelloItemTemplate()
 		{
 			// The factory runs once per cell, so every cell gets its own label.

@@ -6,6 +6,8 @@ using Xamarin.Forms.Internals;
 
 namespace LORVORIX.MobileCustomer.Views.MyAccount {
 	public partial class MyAccountPage : ContentPage {
+		private Grid Information, GrdPersonalInfo, SecondGrd;
+
 		/// <summary>
 		/// Builds the whole visual tree in code instead of loading markup; it must run before
 		/// anything reads Information, GrdPersonalInfo or SecondGrd, because those fields are only

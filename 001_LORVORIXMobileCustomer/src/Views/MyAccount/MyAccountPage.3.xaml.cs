@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.DBService;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interface;
 using LORVORIX.MobileCustomer.Models;

@@ -1,14 +1,10 @@
 using System;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels.Questionnaire;
 using GalaSoft.MvvmLight.Ioc;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Extensions;
-using LORVORIX.MobileCustomer.Models.Questionnaire;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Views.GenericSearch;
 using System.Runtime.CompilerServices;
 using LORVORIX.MobileCustomer.CustomControl;
 using FFImageLoading.Forms;

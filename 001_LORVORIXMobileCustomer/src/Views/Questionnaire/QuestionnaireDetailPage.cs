@@ -3,18 +3,13 @@ using Xamarin.Forms.Xaml;
 using System;
 using Newtonsoft.Json;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.ViewModels;
 using LORVORIX.MobileCustomer.Resources;
 using LORVORIX.MobileCustomer.CustomControl;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Entities;
 using Autofac;
 using Plugin.Connectivity;
 using Plugin.Multilingual;
 using Microsoft.AppCenter.Analytics;
 using LORVORIX.MobileCustomer.Helpers;
-using static LORVORIX.MobileCustomer.Helpers.LabelMarkupHelper;
-using LORVORIX.MobileCustomer.Models.Payload;
 using Plugin.Connectivity.Abstractions;
 using FFImageLoading.Forms;
 
@@ -27,6 +22,21 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
         private const string RegularFont = "DBHelvethaicaXv3.2.ttf#DBHelvethaicaXv3.2";
         private const string BoldFont = "DBHelvethaicaXBdv3.2.ttf#DBHelvethaicaXBdv3.2";
         private const string MediumFont = "DBHelvethaicaXMedv3.2.ttf#DBHelvethaicaXMedv3.2";
+
+        /// <summary>
+        /// Makes the question list's rows from CreateQuestionCell.
+        /// </summary>
+        private class QuestionTemplateLoader
+        {
+            public QuestionnaireDetailPage root;
+            public object[] parentValues;
+
+            public object LoadDataTemplate() => root.CreateQuestionCell();
+        }
+
+        // A free-text question's answer box and a single-choice question's options.
+        private object CreateOptionCell() => CreateTextAnswerCell();
+        private object CreateSingleChoiceCell() => LoadDataTemplate().CreateContent();
 
         private ViewCell CreateQuestionCell()
         {

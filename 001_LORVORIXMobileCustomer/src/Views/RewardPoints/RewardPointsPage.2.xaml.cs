@@ -12,6 +12,16 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints {
 		/// </summary>
 		private const string TemplateFontFamily = "DBHelvethaicaXMedv3.2.ttf#DBHelvethaicaXMedv3.2";
 
+		/// <summary>
+		/// Makes the point balance list's rows from CreatePointsItemTemplate.
+		/// </summary>
+		private class PointBalanceItemTemplate {
+			public object[] parentValues;
+			public RewardPointsPage root;
+
+			public object LoadDataTemplate() => root.CreatePointsItemTemplate().CreateContent();
+		}
+
 		private DataTemplate CreatePointsItemTemplate() {
 			// The factory runs once per created row, so every row gets its own grid and labels;
 			// only Year and Balance come from the item's binding context.

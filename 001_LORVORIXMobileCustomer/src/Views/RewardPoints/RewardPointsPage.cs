@@ -15,6 +15,12 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints
         private static readonly Color LightGrayColor = Color.FromHex("#F4F4F4");
         private static readonly Color InactiveTabColor = Color.FromHex("#AFAFAF");
 
+        private CustomLabel lblHeader, lblGetPoint, lblUsagePoint, lblContinue1, lblContinue2;
+        private StackLayout ExchangePoint;
+        private Grid BTNGetPoint, BTNUsePoint, GetPoint, UsePoint, GetPointAll, UsePointAll, SecondGrd;
+        private ListView GetPointList, UsePointList;
+        private Frame ContinueBtn1, ContinueBtn2;
+
         private static string Translate(string key)
         {
             // Calls the translate markup extension from code with no service provider, so the

@@ -4,7 +4,6 @@ using Plugin.Multilingual;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using static LORVORIX.MobileCustomer.CustomControl.HeaderCustom;
 
 namespace LORVORIX.MobileCustomer.Views.RewardPoints
 {

@@ -7,6 +7,11 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
 {
     public partial class SearchHospitalPage : ContentPage
     {
+        private CustomMap MyMap;
+        private CustomEntry txtSearch;
+        private ListView AllHospitalList;
+        private Grid isAllHospitalList, isNoHospital, isNoHospitalInInsurance, SecondGrd;
+
         /// <summary>
         /// Builds the page in code; later children in each grid draw on top of earlier ones.
         /// </summary>

@@ -1,6 +1,5 @@
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,6 +16,16 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
         public SearchHospitalPage()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Makes the hospital list's rows from CreateHospitalItemTemplate.
+        /// </summary>
+        private class HospitalItemTemplate
+        {
+            public SearchHospitalPage root;
+
+            public object LoadDataTemplate() => root.CreateHospitalItemTemplate().CreateContent();
         }
 
         private DataTemplate CreateHospitalItemTemplate()

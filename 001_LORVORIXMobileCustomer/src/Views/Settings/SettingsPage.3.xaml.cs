@@ -11,7 +11,6 @@ using LORVORIX.MobileCustomer.Interface;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Popup;
 using LORVORIX.MobileCustomer.Views.ChangePassword;
-using LORVORIX.MobileCustomer.Views.Fingerprint;
 using LORVORIX.MobileCustomer.Views.HomepageCustomer;
 using LORVORIX.MobileCustomer.Views.Landing;
 using LORVORIX.MobileCustomer.Views.Language;

@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.BusinessEntities;
 using LORVORIX.MobileCustomer.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

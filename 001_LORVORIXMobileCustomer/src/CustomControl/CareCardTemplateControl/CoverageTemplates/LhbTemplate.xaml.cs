@@ -30,6 +30,8 @@ namespace LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.Coverage
             Content = benefitsLayout;
         }
 
+        private object LoadBenefitTemplate() => CreateBenefitItem();
+
         private void BenefitHead_Tapped(object sender, EventArgs e)
         {
             var benefit = (sender as Grid).BindingContext as Benefit;

@@ -1,7 +1,5 @@
 using LORVORIX.MobileCustomer.CustomControl;
-using LORVORIX.MobileCustomer.Entities;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
