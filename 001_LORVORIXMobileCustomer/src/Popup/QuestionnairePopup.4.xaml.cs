@@ -1,17 +1,11 @@
 namespace LORVORIX.MobileCustomer.Popup {
 	using LORVORIX.MobileCustomer.CustomControl;
-	using LORVORIX.MobileCustomer.DataObject;
 	using LORVORIX.MobileCustomer.Helpers;
-	using LORVORIX.MobileCustomer.Service;
-	using LORVORIX.MobileCustomer.Service.Interface;
 	using Rg.Plugins.Popup.Services;
 	using Xamarin.Forms;
 	using Rg.Plugins.Popup.Pages;
 	using Plugin.Media.Abstractions;
 	using Newtonsoft.Json;
-	using LORVORIX.MobileCustomer.DataObject.Helpers;
-	using LORVORIX.MobileCustomer.Service.Interface.Questionnaire;
-	using LORVORIX.MobileCustomer.ServiceAgent.Questionnaire;
 	using Plugin.Connectivity;
 	using LORVORIX.MobileCustomer.Views;
 	using FFImageLoading.Forms;

@@ -1,8 +1,6 @@
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Shared;
 using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Services;
 using System;

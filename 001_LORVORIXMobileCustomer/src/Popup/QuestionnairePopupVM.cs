@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Abstractions;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Views;

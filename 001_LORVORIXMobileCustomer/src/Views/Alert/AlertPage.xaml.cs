@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LORVORIX.MobileCustomer.Controls;
 using LORVORIX.MobileCustomer.Interface;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Utilities;
 using Plugin.Settings;
 using Xamarin.Essentials;
 using Xamarin.Forms;

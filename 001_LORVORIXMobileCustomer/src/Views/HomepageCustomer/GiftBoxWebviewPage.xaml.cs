@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using LORVORIX.MobileCustomer.Services;
 using Plugin.Connectivity;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -21,6 +21,9 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
     using Xamarin.Forms;
     using Xamarin.Forms.PlatformConfiguration;
     using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+    using Application = Xamarin.Forms.Application;
+    using ListView = Xamarin.Forms.ListView;
+    using NavigationPage = Xamarin.Forms.NavigationPage;
     using Xamarin.Forms.Xaml;
 
     #endregion NameSpaces

@@ -10,7 +10,6 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
     using Xamarin.Auth.Presenters;
     using Acr.UserDialogs;
     using LORVORIX.MobileCustomer.Common;
-    using LORVORIX.MobileCustomer.Fitbit;
     using LORVORIX.MobileCustomer.Helpers;
     using LORVORIX.MobileCustomer.Interfaces;
     using LORVORIX.MobileCustomer.Models;
@@ -40,7 +39,6 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 
         ProspectPopup ProspectPopupPage;
         LocationNoPopup LocationNoPopupPage;
-        ClaimStepTwoPopup ClaimStepTwoPopupPage;
 
         #endregion
         public string IsPage = "HomePage";

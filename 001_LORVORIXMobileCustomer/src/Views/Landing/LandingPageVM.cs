@@ -10,14 +10,12 @@ using Plugin.Settings.Abstractions;
 using LORVORIX.MobileCustomer.Models;
 using Newtonsoft.Json;
 using System.Net.Http;
-using LORVORIX.MobileCustomer.Services.EndPoint;
 using Plugin.Connectivity;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Views.Landing;
 using System.Collections.ObjectModel;
 using System.IO.Compression;
 using System.Linq;
-using LORVORIX.MobileCustomer.Services;
 using LORVORIX.MobileCustomer.Views.GoodStory;
 using LORVORIX.MobileCustomer.Views.Telemed;
 using LORVORIX.MobileCustomer.Views.SearchHospital;
@@ -27,7 +25,6 @@ using LORVORIX.MobileCustomer.Views.WhatsNew;
 using LORVORIX.MobileCustomer.Views.Login;
 using SimpleAuth;
 using Microsoft.AppCenter.Analytics;
-using LORVORIX.MobileCustomer.Helpers.Connectivity;
 using Plugin.FirebasePushNotification;
 
 namespace LORVORIX.MobileCustomer.Views.Landing

@@ -5,12 +5,14 @@ namespace LORVORIX.MobileCustomer.Views.Language
 	using System.Linq;
 	using LORVORIX.MobileCustomer.Helpers;
 	using LORVORIX.MobileCustomer.Models;
-	using LORVORIX.MobileCustomer.ViewModels.Language;
 	using Plugin.Multilingual;
 	using Xamarin.Essentials;
 	using Xamarin.Forms;
 	using Xamarin.Forms.PlatformConfiguration;
 	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+	using Application = Xamarin.Forms.Application;
+	using ListView = Xamarin.Forms.ListView;
+	using NavigationPage = Xamarin.Forms.NavigationPage;
 	using Xamarin.Forms.Xaml;
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	

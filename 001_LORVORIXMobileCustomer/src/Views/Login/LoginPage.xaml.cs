@@ -1,12 +1,13 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Application = Xamarin.Forms.Application;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Views.HomepageCustomer;
-using LORVORIX.MobileCustomer.Views.Popup;
 using LORVORIX.MobileCustomer.Views.TermsCondition;
 
 namespace LORVORIX.MobileCustomer.Views.Login

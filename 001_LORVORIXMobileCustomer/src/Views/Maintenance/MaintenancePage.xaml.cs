@@ -1,18 +1,10 @@
-using LORVORIX.MobileCustomer.API.Models;
-using LORVORIX.MobileCustomer.Implementations;
 using LORVORIX.MobileCustomer.Resources;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Services.ApiServices;
-using LORVORIX.MobileCustomer.Services.Libs;
-using LORVORIX.MobileCustomer.Statics;
-using LORVORIX.MobileCustomer.ViewModels.Base;
 using FormsControls.Base;
 using GalaSoft.MvvmLight.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using static LORVORIX.MobileCustomer.API.Models.CustomerServiceTeam;
 
 namespace LORVORIX.MobileCustomer.Views.Maintenance
 {

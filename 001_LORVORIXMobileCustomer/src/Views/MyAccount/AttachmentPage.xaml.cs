@@ -14,6 +14,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.MyAccount
 {
@@ -22,7 +23,6 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
     {
 		#region Propertise
 		protected AttachmentPageVM attachmentPageVM;
-		public Popup.AttachmentPopupPage attachmentPopupPage;
 		public ChangeNameSurnameVM _ChangeNameSurnameVM;
 		#endregion
 		/// <summary>

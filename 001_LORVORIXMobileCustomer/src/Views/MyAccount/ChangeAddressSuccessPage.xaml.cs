@@ -1,11 +1,6 @@
 using Acr.UserDialogs;
-using LORVORIX.MobileCustomer.Common.Client.WS_LinkNonRon;
-using LORVORIX.MobileCustomer.Config;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Models.Common;
-using LORVORIX.MobileCustomer.Services.SAP;
-using LORVORIX.MobileCustomer.ViewModels.MyMO;
 using FFImageLoading.Transformations;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;

@@ -1,7 +1,5 @@
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Models.Dto;
-using LORVORIX.MobileCustomer.Services;
 using Plugin.Multilingual;
 using System;
 using Xamarin.Forms;

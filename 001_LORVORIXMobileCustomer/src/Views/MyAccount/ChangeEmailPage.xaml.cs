@@ -1,9 +1,4 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Models.RequestModel.Masters;
-using LORVORIX.MobileCustomer.Models.RequestModel.PurchaseTransaction;
-using LORVORIX.MobileCustomer.Models.ResponseModel.Masters;
-using LORVORIX.MobileCustomer.Models.ResponseModel.PurchaseTransaction;
-using LORVORIX.MobileCustomer.ViewModels.MyAccountVM;
 using LORVORIX.MobileCustomer.Views.MyAccount;
 using Rg.Plugins.Popup.Services;
 using System;

@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels.MyAccount;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

@@ -1,14 +1,12 @@
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Acr.UserDialogs;
 using Plugin.Connectivity;
-using LORVORIX.MobileCustomer.Services.Interface;
 using Xamarin.Auth;
 
 

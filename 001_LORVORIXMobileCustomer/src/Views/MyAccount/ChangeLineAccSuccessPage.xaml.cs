@@ -3,7 +3,6 @@ using System.Linq;
 using Autofac;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.iModel;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Popup;
 using LORVORIX.MobileCustomer.ViewModels;

@@ -23,7 +23,6 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
         public string IsPageType = "ChangeNameSurnamePage";
         private const string _thaiText = "[ก-๙,.\\s-']+$";
         protected ChangeNameSurnameVM changeNameSurnameVM;
-        public AttachmentPopupPage attachmentPopupPage = null;
         public AttachmentPageVM _attachmentPageVM;
         private const string _name = "^[a-zA-Z][a-zA-Z\\s]+$";
 
@@ -311,6 +310,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                 LORVORIX.MobileCustomer.Helpers.Constants.NewUserRegitration.lastNameEN = changeNameSurnameVM.SureNameEnglish;
                 LORVORIX.MobileCustomer.Helpers.Constants.NewUserRegitration.firstNameTH = changeNameSurnameVM.FirstName;
                 LORVORIX.MobileCustomer.Helpers.Constants.NewUserRegitration.lastNameTH = changeNameSurnameVM.LastName;
+                await changeNameSurnameVM.GetOtpCode();
                 await Navigation.PushAsync(new KeyOTPNumberPage(IsPageType));
             }
         }

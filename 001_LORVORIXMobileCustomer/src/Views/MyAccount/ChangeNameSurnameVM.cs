@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services.Business;
 using Plugin.Connectivity;
 using System;
 using System.Collections.Generic;

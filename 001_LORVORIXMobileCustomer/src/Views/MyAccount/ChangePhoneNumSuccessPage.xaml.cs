@@ -3,6 +3,7 @@ using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.ViewModels;
 using Xamarin.Auth;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using static LORVORIX.MobileCustomer.Helpers.Constants;

@@ -1,10 +1,6 @@
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.DependencyServices;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.MVVM;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Views.Authentication;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using System;

@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Config;
 using LORVORIX.MobileCustomer.Helpers;
 using MelbeVex.Connection.MelbeVex_iGop_Service;
 using GalaSoft.MvvmLight.Views;

@@ -5,7 +5,6 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels.NewCustomer;
 using Constants = LORVORIX.MobileCustomer.Helpers.Constants;
 using LORVORIX.MobileCustomer.Views.NoPolicy;
 using LORVORIX.MobileCustomer.Views.ForeignerInfo;

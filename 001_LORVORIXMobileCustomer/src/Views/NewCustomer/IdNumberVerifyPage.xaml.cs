@@ -8,7 +8,6 @@ using Rg.Plugins.Popup.Animations;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Popup;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModel.NewCustomer;
 using FFImageLoading.Forms;
 
 namespace LORVORIX.MobileCustomer.Views.NewCustomer

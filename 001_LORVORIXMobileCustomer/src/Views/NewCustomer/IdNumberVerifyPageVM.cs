@@ -299,7 +299,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                         else
                         {
                             Constants.Policy = "NotYetHavePolicy";
-                            await Navigation.PushAsync(new RegisterInfoPage(false));
+                            await Navigation.PushAsync(new RegisterInfoPage(false, null));
                         }
                     }
                 }

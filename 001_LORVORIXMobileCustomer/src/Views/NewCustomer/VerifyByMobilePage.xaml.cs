@@ -1,8 +1,5 @@
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Model;
-using LORVORIX.MobileCustomer.ViewModel;
-using LORVORIX.MobileCustomer.ViewModel.NewCustomer;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -23,6 +20,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
         public VerifyByMobilePage()
         {
             InitializeComponent();
+            BindingContext = new VerifyByMobilePageVM(Navigation);
 
             // Hides the navigation bar so the orange header grid stands in for it.
             this.SetValue(NavigationPage.HasNavigationBarProperty, false);

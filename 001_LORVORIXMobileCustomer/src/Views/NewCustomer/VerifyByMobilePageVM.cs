@@ -674,6 +674,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
         private async Task RedirectPage()
         {
             // The one-time-code page is always opened with a null argument from this screen.
+            await GetOtpCode();
             await Navigation.PushAsync(new KeyOTPNumberPage(null));
         }
 
@@ -783,7 +784,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                         string PassportNo = Constants.NewUserRegitration.passportNo == null ? String.Empty : Constants.NewUserRegitration.passportNo;
                         // Unlike the other fields, policyStatus is read as is, without a null
                         // fallback.
-                        string PolicyStatus = Constants.NewUserRegitration.policyStatus;
+                        bool PolicyStatus = Constants.NewUserRegitration.policyStatus;
                         if (_businessCode != null)
                         {
                             await _businessCode.MemberVerifyApi(new PolicyVerifyRequestModel()

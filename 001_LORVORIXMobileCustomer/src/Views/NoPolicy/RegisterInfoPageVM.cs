@@ -363,6 +363,7 @@ namespace LORVORIX.MobileCustomer.Views.NoPolicy
                 {
                     // forget pass user
                     UserDialogs.Instance.HideLoading();
+                    await GetOtpCode();
                     await Navigation.PushAsync(new KeyOTPNumberPage(null));
                 }
                 else
@@ -377,6 +378,7 @@ namespace LORVORIX.MobileCustomer.Views.NoPolicy
                 // OTP EMAIL
                 Constants.RegisFlag = true;
                 UserDialogs.Instance.HideLoading();
+                await GetOtpCode();
                 await Navigation.PushAsync(new KeyOTPNumberPage(null));
             }
         }

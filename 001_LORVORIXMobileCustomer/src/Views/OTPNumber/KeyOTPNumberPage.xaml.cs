@@ -55,9 +55,23 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
         /// Builds the whole layout in code; bindings resolve against whatever BindingContext is
         /// assigned afterwards.
         /// </summary>
-        public KeyOTPNumberPage()
+        public KeyOTPNumberPage() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// PageType names the change the code is for ("ChangePhoneNumber", "ChangeEmail",
+        /// "ChangeNameSurnamePage"), or null for registration and a forgotten passcode; it picks
+        /// the title and where Continue leads.
+        /// </summary>
+        public KeyOTPNumberPage(string PageType)
         {
             InitializeComponent();
+            BindingContext = new KeyOTPNumberPageVM(Navigation, PageType);
+            lblChangenamesurename.IsVisible = PageType == "ChangeNameSurnamePage";
+            lblChangeEmail.IsVisible = PageType == "ChangeEmail";
+            lblregister.IsVisible = PageType == null && Constants.RegisFlag;
+            lblotp.IsVisible = !(lblChangenamesurename.IsVisible || lblChangeEmail.IsVisible || lblregister.IsVisible);
         }
 
         private void InitializeComponent()

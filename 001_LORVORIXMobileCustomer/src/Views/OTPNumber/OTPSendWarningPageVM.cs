@@ -3,9 +3,6 @@ using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Views.AccountMenu.Forms.EditForm;
-using LORVORIX.MobileCustomer.Views.Payment.BillPayment;
-using LORVORIX.MobileCustomer.Views.Payment.MobileBillPayment;
 using Plugin.Connectivity;
 using Xamarin.Forms;
 

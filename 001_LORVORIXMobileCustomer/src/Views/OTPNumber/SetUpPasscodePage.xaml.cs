@@ -4,7 +4,6 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.ViewModels;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels.OTPNumber;
 using LORVORIX.MobileCustomer.CustomControl;
 
 namespace LORVORIX.MobileCustomer.Views.OTPNumber

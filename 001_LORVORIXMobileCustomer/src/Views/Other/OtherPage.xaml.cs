@@ -1,6 +1,5 @@
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interface;
-using LORVORIX.MobileCustomer.ViewModels.Other;
 using System;
 using System.Threading;
 using Xamarin.Forms;

@@ -6,7 +6,6 @@ using LORVORIX.MobileCustomer.Models;
 using Plugin.Connectivity;
 using LORVORIX.MobileCustomer.Helpers;
 using Rg.Plugins.Popup.Extensions;
-using LORVORIX.MobileCustomer.Client.Super;
 
 namespace LORVORIX.MobileCustomer.Views.PageNotHave
 {

@@ -1,14 +1,10 @@
 namespace LORVORIX.MobileCustomer.Views.PageNotHave
 {
     using LORVORIX.MobileCustomer.Common;
-    using LORVORIX.MobileCustomer.Infrastructure;
     using LORVORIX.MobileCustomer.Interfaces;
-    using LORVORIX.MobileCustomer.LanguageResource;
-    using LORVORIX.MobileCustomer.Model;
     using SimpleAuth;
     using System;
     using Xamarin.Forms;
-    using LORVORIX.MobileCustomer.CN.MobileCustomer.Models;
     using LORVORIX.MobileCustomer.Helpers;
     using Plugin.Settings;
     using Plugin.Settings.Abstractions;

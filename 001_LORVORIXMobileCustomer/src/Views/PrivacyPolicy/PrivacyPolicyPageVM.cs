@@ -1,8 +1,6 @@
 using System;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.DataAccess.DAO.ConnectApiRepositories;
-using LORVORIX.MobileCustomer.DataAccess.DAO.Records;
 using LORVORIX.MobileCustomer.Views.Landing;
 
 namespace LORVORIX.MobileCustomer.Views.PrivacyPolicy

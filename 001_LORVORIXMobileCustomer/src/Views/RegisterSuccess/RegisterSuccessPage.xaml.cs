@@ -1,7 +1,4 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.iOSDelegate;
-using LORVORIX.MobileCustomer.Service;
-using LORVORIX.MobileCustomer.ViewModel.Setting;
 using DLToolkit.Forms.Controls;
 using FFImageLoading.Forms;
 using Microsoft.AppCenter.Analytics;

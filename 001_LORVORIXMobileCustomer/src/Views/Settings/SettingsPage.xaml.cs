@@ -5,6 +5,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Application = Xamarin.Forms.Application;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 using Xamarin.Forms.Xaml;
 using MobileCustomerPushNoti = Plugin.FirebasePushNotification;
 namespace LORVORIX.MobileCustomer.Views.Settings

@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.Views.Authentication;
 using LORVORIX.MobileCustomer.Views.Landing;
 using System;
 using Xamarin.Forms;

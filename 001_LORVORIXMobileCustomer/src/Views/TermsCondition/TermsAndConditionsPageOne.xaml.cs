@@ -1,7 +1,6 @@
 using System;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Models.httpResponseModel;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
@@ -9,7 +8,6 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace LORVORIX.MobileCustomer.Views.TermsCondition
 {
-    [Xamarin.Forms.Xaml.XamlFilePath("Views/TermsCondition/TermsAndConditionsPageOne.xaml")]
     public partial class TermsAndConditionsPageOne : ContentPage
     {
         /// <summary>

@@ -139,8 +139,8 @@ namespace LORVORIX.MobileCustomer.Views.TermsCondition
                                                 {
                                                     // Only the exact string "Y" counts as accepted. Any
                                                     // other value, such as "N" or "y", maps to
-                                                    // NotAccept.
-                                                    Part2Flag = response.FirstOrDefault(o => o.Part == 2).AcceptFlag.Equals("Y") ? ConsentState.Accept : ConsentState.NotAccept;
+                                                    // Reject.
+                                                    Part2Flag = response.FirstOrDefault(o => o.Part == 2).AcceptFlag.Equals("Y") ? ConsentState.Accept : ConsentState.Reject;
                                                     // The settings copy is written from Part2Flag
                                                     // itself, so it always holds "Y" or "N" matching the
                                                     // flag just set.

@@ -1,6 +1,5 @@
 using System;
 using LORVORIX.MobileCustomer.ViewModels;
-using LORVORIX.MobileCustomer.ViewModels.D2CSale;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;

@@ -253,6 +253,7 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                         await VerifyUserData();
                         if (Verify)
                         {
+                            await GetOtpCode();
                             await Navigation.PushAsync(new KeyOTPNumberPage());
                         }
                         else
@@ -285,6 +286,7 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                             }
                             else
                             {
+                                await GetOtpCode();
                                 await Navigation.PushAsync(new KeyOTPNumberPage());
                             }
                         }
@@ -327,6 +329,7 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                             }
                             else
                             {
+                                await GetOtpCode();
                                 await Navigation.PushAsync(new KeyOTPNumberPage());
                             }
                         }
@@ -341,6 +344,7 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                             }
                             else
                             {
+                                await GetOtpCode();
                                 await Navigation.PushAsync(new KeyOTPNumberPage());
                             }
                         }
@@ -365,6 +369,7 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                         await VerifyUserData();
                         if (Verify)
                         {
+                            await GetOtpCode();
                             await Navigation.PushAsync(new KeyOTPNumberPage());
                         }
                         else
@@ -385,6 +390,7 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                     // Users without a policy who are not recovering a password skip server
                     // verification and go directly to code entry.
                     Constants.RegisFlag = true;
+                    await GetOtpCode();
                     await Navigation.PushAsync(new KeyOTPNumberPage());
                 }
             }

@@ -1,0 +1,29 @@
+using System;
+using LORVORIX.MobileCustomer.Helpers;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace LORVORIX.MobileCustomer.Views.ContactSolrario
+{
+    /// <summary>
+    /// Contact us: calls the call center, as the landing page's contact button does.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ContactSolrarioPage : ContentPage
+    {
+        public ContactSolrarioPage()
+        {
+            InitializeComponent();
+        }
+
+        private async void Back_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PopAsync();
+        }
+
+        private async void Call_Clicked(object sender, EventArgs e)
+        {
+            await LauncherExtension.Launcher(new Uri("tel:5550199"));
+        }
+    }
+}
