@@ -26,7 +26,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
             this.SetValue(NavigationPage.HasNavigationBarProperty, false);
         }
 
-        public VerifyByMobilePage(int type, Model.Response.RegisterResponse _registerResponse, string _countrycode, RegisterAccountResquest registerAccountRequest)
+        public VerifyByMobilePage(int type, Models.RegisterResponseModel _registerResponse, string _countrycode, Models.RegisterRequestModel registerAccountRequest)
         {
             InitializeComponent();
             this.SetValue(NavigationPage.HasNavigationBarProperty, false);

@@ -18,7 +18,6 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
     public class KeyOTPNumberPageVM : BaseViewModel
     {
         string _OTP = string.Empty;
-        string _RefNo = Settings.GeneralOtpCode;
         bool _Showloading;
 
         public KeyOTPNumberPageVM(INavigation _Nav, string pageType) : base(null)
@@ -55,11 +54,7 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
             }
         }
 
-        public string RefNo
-        {
-            get { return _RefNo; }
-            set { if (_RefNo != value) { _RefNo = value; OnPropertyChanged(nameof(RefNo)); } }
-        }
+        public string RefNo => Settings.GeneralOtpCode;
 
         public Color ContinueBtnColor => Color.FromHex(OTP.Length == 6 ? "#150F96" : "#D7D7D7");
         public Color ContinueBtnColorText => Color.FromHex(OTP.Length == 6 ? "#FFFFFF" : "#AFAFAF");
@@ -84,7 +79,7 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
                 if (res is ResponseOtpModel otp && otp.message == "OK")
                     Settings.GeneralOtpCode = otp.content.refNumber;
             }, err => { }));
-            RefNo = Settings.GeneralOtpCode;
+            OnPropertyChanged(nameof(RefNo));
         }
 
         private async Task ContinueAsync()
