@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.ViewModels.Activities;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl;
-using LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.CareCardViewTemplates;
 using LORVORIX.MobileCustomer.Helpers;
 using FFImageLoading.Forms;
 
@@ -388,14 +387,18 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
             return holder;
         }
 
-        // The card faces the template selector picks from.
-        private object LoadStandardTemplate() => new StandardTemplate();
-        private object LoadAllInOneTemplate() => new AllInOneTemplate();
-        private object LoadBauDefaultTemplate() => new BauDefaultTemplate();
-        private object LoadBauTpaTemplate() => new BauTpaTemplate();
-        private object LoadBauSolrarioTemplate() => new BauSolrarioTemplate();
-        private object LoadBauSolrarioDetailTemplate() => new BauSolrarioDetailTemplate();
-        private object LoadCyraNixTemplate() => new CyraNixTemplate();
+        // The card faces the template selector picks from: each card shows its picture under the
+        // policy number with the arrows and taps of this page (LoadCareCardTemplate); a payer,
+        // who holds no card, gets the notice instead (LoadDataTemplate).
+        private object LoadStandardTemplate() => LoadCareCardTemplate();
+        private object LoadAllInOneTemplate() => LoadCareCardTemplate();
+        private object LoadPayerTemplate() => LoadDataTemplate();
+        private object LoadBauDefaultTemplate() => LoadCareCardTemplate();
+        private object LoadBauNoneTemplate() => LoadCareCardTemplate();
+        private object LoadBauTpaTemplate() => LoadCareCardTemplate();
+        private object LoadBauSolrarioTemplate() => LoadCareCardTemplate();
+        private object LoadBauSolrarioDetailTemplate() => LoadCareCardTemplate();
+        private object LoadCyraNixTemplate() => LoadCareCardTemplate();
 
         private static string Translate(string key)
         {

@@ -3,8 +3,6 @@ using LORVORIX.MobileCustomer.CustomControl;
 using Newtonsoft.Json;
 using System.Net.Http;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Models.CN.Requests;
-using LORVORIX.MobileCustomer.Models.CN.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Media;
@@ -13,16 +11,11 @@ using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Acr.UserDialogs;
 using Xamarin.Essentials;
-using static LORVORIX.MobileCustomer.Helpers.CNSettingsHelper;
 using Plugin.Share.Abstractions;
 using Plugin.Share;
 using LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl;
 using SuaveControls.DynamicStackLayout;
-using LORVORIX.MobileCustomer.Technicals;
-using LORVORIX.MobileCustomer.Views.OtherView;
 using SimpleAuth;
-using LORVORIX.MobileCustomer.Views.Service;
-using LORVORIX.MobileCustomer.Views.NotifyMe;
 using RestSharp;
 
 namespace LORVORIX.MobileCustomer.Views.CareCard

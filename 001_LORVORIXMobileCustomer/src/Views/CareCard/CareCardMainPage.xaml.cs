@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using LORVORIX.MobileCustomer.ViewModels.CareCard;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Popup;
@@ -23,7 +22,7 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
         public CareCardMainPage(int _tap = 0)
         {
             InitializeComponent();
-            Page.SetUseSafeArea(this.On<iOS>(), true);
+            On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
             _careCardMainPageVM = new CareCardMainPageVM(Navigation);
             this.BindingContext = _careCardMainPageVM;
 

@@ -1,9 +1,7 @@
-using LORVORIX.MobileCustomer.Api;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interface;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Views.Popup;
 using RestSharp;
 using System;
 using System.Runtime.InteropServices.ComTypes;

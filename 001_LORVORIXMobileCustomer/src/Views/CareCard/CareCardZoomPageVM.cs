@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.Api;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;

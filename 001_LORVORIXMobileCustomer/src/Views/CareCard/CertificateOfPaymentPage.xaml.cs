@@ -1,6 +1,5 @@
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.ViewModels.CareCard;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Helper;
 using System;
 using Xamarin.Forms;
 

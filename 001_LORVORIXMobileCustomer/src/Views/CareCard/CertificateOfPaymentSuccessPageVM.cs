@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Views.Request;
 using System;
 using Xamarin.Forms;
 

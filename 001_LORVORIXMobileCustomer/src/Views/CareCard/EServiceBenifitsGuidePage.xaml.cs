@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.ViewModels.CareCard;
 using System;
 using Plugin.Connectivity;
 using Xamarin.Forms;
@@ -7,9 +6,7 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
-using LORVORIX.MobileCustomer.Constants;
 using System.Net.NetworkInformation;
-using WebView = LORVORIX.MobileCustomer.CustomControl.GifWebView;
 namespace LORVORIX.MobileCustomer.Views.CareCard
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -30,7 +27,7 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
             {
                 InitializeComponent();
 
-                EServiceBenifitsGuideVM = new ViewModels.CareCard.EServiceBenifitsGuidePageVM(this.Navigation);
+                EServiceBenifitsGuideVM = new EServiceBenifitsGuidePageVM(this.Navigation);
                 this.BindingContext = EServiceBenifitsGuideVM;
                 // The navigation bar is hidden, so this keeps the 50-unit header row clear of the
                 // iOS status area.
@@ -65,7 +62,7 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
             {
                 InitializeComponent();
 
-                EServiceBenifitsGuideVM = new ViewModels.CareCard.EServiceBenifitsGuidePageVM(this.Navigation);
+                EServiceBenifitsGuideVM = new EServiceBenifitsGuidePageVM(this.Navigation);
                 this.BindingContext = EServiceBenifitsGuideVM;
 
                 On<iOS>().SetUseSafeArea(true);

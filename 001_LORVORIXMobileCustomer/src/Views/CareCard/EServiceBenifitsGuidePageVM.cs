@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using LORVORIX.MobileCustomer.Businesses;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interfaces;

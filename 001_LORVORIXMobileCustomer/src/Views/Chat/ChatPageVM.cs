@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Services;
 using LORVORIX.MobileCustomer.Resources;
 using Plugin.Connectivity;
 using Acr.UserDialogs;

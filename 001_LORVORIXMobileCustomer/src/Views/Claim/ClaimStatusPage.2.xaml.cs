@@ -10,6 +10,7 @@ using Plugin.Share;
 using LORVORIX.MobileCustomer.Interface;
 using Plugin.Connectivity;
 using LORVORIX.MobileCustomer.CustomControl;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {

@@ -256,7 +256,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 }
                 else if(item.BackGrdColor == "#FF6600" && item.claimStatus == "ClaimApprove" )
                 {
-                    await Navigation.PushAsync(new DetailsCaseNoPageNew(item));
+                    await Navigation.PushAsync(new DetailsCaseNoPage(item));
                 }
                 else if(item.BackGrdColor == "#FFB617" )
                 {

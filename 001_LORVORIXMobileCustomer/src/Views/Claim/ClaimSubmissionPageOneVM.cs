@@ -7,8 +7,6 @@ using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Dependencies;
-using LORVORIX.MobileCustomer.Services;
 using Rg.Plugins.Popup.Services;
 using Plugin.Connectivity;
 

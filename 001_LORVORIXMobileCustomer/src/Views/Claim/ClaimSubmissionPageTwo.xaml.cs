@@ -5,6 +5,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {

@@ -1,6 +1,4 @@
-using LORVORIX.MobileCustomer.RESTModel;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.RESTController;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Helpers;
 using System;

@@ -1,9 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using LORVORIX.MobileCustomer.BottomMenu;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.CustomControl;
 

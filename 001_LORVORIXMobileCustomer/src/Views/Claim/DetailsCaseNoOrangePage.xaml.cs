@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {

@@ -1,17 +1,13 @@
-using LORVORIX.MobileCustomer.Controllers;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Helpers.Constants;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Service;
-using LORVORIX.MobileCustomer.Service.BaseService;
-using LORVORIX.MobileCustomer.Service.ClaimStatus;
 using LORVORIX.MobileCustomer.ViewModels;
 using Rg.Plugins.Popup.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using System.Runtime.CompilerServices;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {
@@ -40,6 +36,26 @@ namespace LORVORIX.MobileCustomer.Views.Claim
         public DetailsCaseNoPage()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Shows one approved claim; the grey page's view model carries the same case fields.
+        /// </summary>
+        public DetailsCaseNoPage(Result _result) : this()
+        {
+            var vm = new DetailsCaseNoGrayPageVM(Navigation);
+            BindingContext = vm;
+            vm.HeadCaseNo = AppResource.LabelDetailCaseNo + " " + _result.caseNo;
+            vm.BatchNo = _result.batchNo;
+            vm.CaseNo = _result.caseNo;
+            vm.ClaimDate = _result.receivedDate;
+            vm.TreatMent = _result.claimType;
+            vm.MedicalCare = _result.MedicalCare;
+            vm.ClaimAmount = _result.paidAmt;
+            vm.DateOfPay = _result.paidDate;
+            vm.HowToPay = _result.nameClaimPaidShow;
+            vm.AccNo = _result.accountNo;
+            vm.AccName = _result.bankName;
         }
 
         /// <summary>

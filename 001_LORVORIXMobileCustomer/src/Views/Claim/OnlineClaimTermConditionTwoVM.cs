@@ -1,7 +1,6 @@
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.ModelsResource;
 using LORVORIX.MobileCustomer.Resources;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Helpers.Hellper;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -10,6 +8,7 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using static LORVORIX.MobileCustomer.Helpers.Constants;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.Claim
 {

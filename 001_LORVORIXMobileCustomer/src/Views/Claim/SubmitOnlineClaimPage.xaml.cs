@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.SQLite.Service;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;

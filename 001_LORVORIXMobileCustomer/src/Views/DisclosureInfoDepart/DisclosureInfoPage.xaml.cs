@@ -29,7 +29,7 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
                 _DisclosureInfoPageVM.IsTexIdVisible = false;
             }
             // Keeps the content inside the iOS safe area, clear of the notch and home indicator.
-            Page.SetUseSafeArea(On<Xamarin.Forms.PlatformConfiguration.iOS>(), true);
+            On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
         }
         protected override async void OnAppearing()
         {

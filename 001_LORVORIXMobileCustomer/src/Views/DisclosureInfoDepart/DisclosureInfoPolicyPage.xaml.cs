@@ -1,7 +1,5 @@
 using System;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Model;
-using LORVORIX.MobileCustomer.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.Services;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;

@@ -1,10 +1,10 @@
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 using System.Collections.ObjectModel;
+using ListView = Xamarin.Forms.ListView;
 
 namespace LORVORIX.MobileCustomer.Views.ElectronicPolicy
 {

@@ -3,7 +3,6 @@ using LORVORIX.MobileCustomer.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
 
 namespace LORVORIX.MobileCustomer.Views.ElectronicPolicy
 {

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Model;
 
 namespace LORVORIX.MobileCustomer.Views.ElectronicPolicy
 {

@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.Constant;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

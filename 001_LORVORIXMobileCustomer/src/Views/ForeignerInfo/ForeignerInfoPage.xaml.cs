@@ -21,29 +21,6 @@ namespace LORVORIX.MobileCustomer.Views.ForeignerInfo {
 
         #endregion
 
-
-
-        #region Xaml Fields
-        Grid gdBirthday;
-        CustomLabel lbYearType;
-        CustomDatePicker DDatePicker;
-        Grid GrdDatePicker;
-        CustomLabel lbDate;
-        CustomLabel lbDateCut;
-        CustomLabel lbMonth;
-        CustomLabel lbMonthCut;
-        CustomLabel lbYear;
-        CustomLabel lbMale;
-        CustomLabel lbFemale;
-        Grid GrdTelephone;
-        CustomLabel lbTel;
-        Grid GrdEmail;
-        CustomLabel lbEmail;
-        Frame ContinueBtn;
-        CustomLabel lblContinue;
-        Grid SecondGrd;
-        #endregion
-
         public ForeignerInfoPage()
 		{
 			InitializeComponent ();

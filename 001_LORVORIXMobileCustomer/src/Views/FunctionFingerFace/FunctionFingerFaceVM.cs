@@ -8,12 +8,10 @@ using LORVORIX.MobileCustomer.Views.RegisterSuccess;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Services;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Views.Wearable;
 using LORVORIX.MobileCustomer.Views.Login;
 using LORVORIX.MobileCustomer.Popup;
-using LORVORIX.MobileCustomer.Popup.PopupServices;
 using Rg.Plugins.Popup.Services;
 
 namespace LORVORIX.MobileCustomer.Views.FunctionFingerFace

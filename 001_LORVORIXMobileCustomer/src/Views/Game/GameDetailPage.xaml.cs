@@ -4,13 +4,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using LORVORIX.MobileCustomer.DataServices.Models;
-using LORVORIX.MobileCustomer.DataServices.Services;
 using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.Helpers;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using LORVORIX.MobileCustomer.DataServices.ViewModels;
 using SettingKeys = LORVORIX.MobileCustomer.Helpers.Settings;
 
 namespace LORVORIX.MobileCustomer.Views.Game
@@ -23,7 +20,7 @@ namespace LORVORIX.MobileCustomer.Views.Game
         {
             InitializeComponent();
 
-            Page.SetUseSafeArea(On<iOS>(), true);
+            On<iOS>().SetUseSafeArea(true);
             gameDetailPageVM = new GameDetailPageVM(Navigation);
             BindingContext = gameDetailPageVM;
 
@@ -35,7 +32,7 @@ namespace LORVORIX.MobileCustomer.Views.Game
         {
             InitializeComponent();
 
-            Page.SetUseSafeArea(On<iOS>(), true);
+            On<iOS>().SetUseSafeArea(true);
 
             Browser.Navigating += Browser_Navigating;
             Browser.Navigated += Browser_Navigated;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LORVORIX.MobileCustomer.Api;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interface;
 using LORVORIX.MobileCustomer.Models;
@@ -11,6 +10,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using ListView = Xamarin.Forms.ListView;
 
 namespace LORVORIX.MobileCustomer.Views.GoodStory
 {

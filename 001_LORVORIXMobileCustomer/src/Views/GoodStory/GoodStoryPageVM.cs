@@ -12,7 +12,6 @@ using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.BusinessCode;
 using LORVORIX.MobileCustomer.Resources;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Service;
 using LORVORIX.MobileCustomer.Helpers;
 using GalaSoft.MvvmLight.Command;
 using Xamarin.Auth;
@@ -23,10 +22,7 @@ using SimpleAuth.Shared.Services;
 using SimpleAuth;
 using SimpleAuth.Shared.Models;
 using LORVORIX.MobileCustomer.Views.Login;
-using LORVORIX.MobileCustomer.Models.GoldRank;
 using LORVORIX.MobileCustomer.Interfaces;
-using LORVORIX.MobileCustomer.Models.FEngagement;
-using LORVORIX.MobileCustomer.Views.Consent;
 
 namespace LORVORIX.MobileCustomer.Views.GoodStory
 {

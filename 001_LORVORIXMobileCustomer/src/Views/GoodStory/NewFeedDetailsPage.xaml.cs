@@ -1,13 +1,10 @@
 using LORVORIX.MobileCustomer.CustomControl;
-using LORVORIX.MobileCustomer.ViewModels.GoodStory;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using System.Linq;
-using static LORVORIX.MobileCustomer.ViewModels.GoodStory.GoodStoryPageVM;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Extensions;
 using LORVORIX.MobileCustomer.Helpers;
 using DLToolkit.Forms.Controls;
 using LORVORIX.MobileCustomer.Interfaces;

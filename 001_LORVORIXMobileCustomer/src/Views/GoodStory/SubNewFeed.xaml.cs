@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.Framework;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interface;
 using LORVORIX.MobileCustomer.Models;

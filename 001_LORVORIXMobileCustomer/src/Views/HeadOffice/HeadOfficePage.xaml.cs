@@ -1,15 +1,9 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using LORVORIX.MobileCustomer.Helpers.Constant;
-using LORVORIX.MobileCustomer.Helpers.EnumConstant;
-using LORVORIX.MobileCustomer.Helpers.Exceptions;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Models.Base;
-using LORVORIX.MobileCustomer.Services;
 using Acr.UserDialogs;
 using Autofac;
-using LORVORIX.MobileCustomer.Helpers.Setting;
 namespace LORVORIX.MobileCustomer.Views.HeadOffice
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]

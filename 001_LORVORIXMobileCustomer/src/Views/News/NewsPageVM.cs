@@ -201,7 +201,7 @@ namespace LORVORIX.MobileCustomer.Views.News
                                             catch (Exception)
                                             {
                                             }
-                                        }, onError: objj =>
+                                        }, failed: objj =>
                                        {
                                            UserDialog.HideLoading();
                                        });

@@ -5,9 +5,6 @@ using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interfaces;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Services.RequestProvider;
-using LORVORIX.MobileCustomer.Views.PromotionPage;
 using Plugin.Connectivity;
 using Xamarin.Forms;
 

@@ -5,6 +5,7 @@ using LORVORIX.MobileCustomer.Views.HomepageCustomer;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using ListView = Xamarin.Forms.ListView;
 
 namespace LORVORIX.MobileCustomer.Views.Questionnaire
 {

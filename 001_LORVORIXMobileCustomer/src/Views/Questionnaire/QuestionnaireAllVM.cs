@@ -1,11 +1,8 @@
 using Acr.UserDialogs;
-using LORVORIX.MobileCustomer.Business;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interfaces;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Views.BrochuresAndLiterature;
-using LORVORIX.MobileCustomer.Views.ConnectWithUs;
 using LORVORIX.MobileCustomer.Views.Login;
 using Plugin.Connectivity;
 using System;

@@ -8,6 +8,7 @@ using LORVORIX.MobileCustomer.Models;
 using System.Runtime.CompilerServices;
 using LORVORIX.MobileCustomer.CustomControl;
 using FFImageLoading.Forms;
+using Image = Xamarin.Forms.Image;
 
 namespace LORVORIX.MobileCustomer.Views.Questionnaire
 {

@@ -1,3 +1,4 @@
+using System;
 using LORVORIX.MobileCustomer.CustomControl;
 using FFImageLoading.Forms;
 using Xamarin.Forms;
@@ -8,9 +9,10 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
     {
         /// <summary>
         /// Builds the row template for the answer list; each row wraps an option with its selection
-        /// marker, optional picture and text, and the whole row is the tap target.
+        /// marker, optional picture and text, and the whole row is the tap target: the single
+        /// choice handler, or the one given.
         /// </summary>
-        DataTemplate LoadDataTemplate()
+        DataTemplate LoadDataTemplate(EventHandler tapped = null)
         {
             return new DataTemplate(() =>
             {
@@ -25,7 +27,7 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
                 // anywhere in the row selects the option, including on the picture and the
                 // padding.
                 var tapSingleAnswerOption = new TapGestureRecognizer();
-                tapSingleAnswerOption.Tapped += SingleChoiceSelected_Tapped;
+                tapSingleAnswerOption.Tapped += tapped ?? SingleChoiceSelected_Tapped;
                 SingleAnswerOptionGrid.GestureRecognizers.Add(tapSingleAnswerOption);
 
                 // Four columns: a 10-unit left gutter, the marker at its natural width, the option

@@ -34,9 +34,12 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
             public object LoadDataTemplate() => root.CreateQuestionCell();
         }
 
-        // A free-text question's answer box and a single-choice question's options.
+        // A free-text question's answer box, and the options of a single-choice, ranking or
+        // multiple-choice question.
         private object CreateOptionCell() => CreateTextAnswerCell();
         private object CreateSingleChoiceCell() => LoadDataTemplate().CreateContent();
+        private object CreateRankingCell() => LoadDataTemplate(RankingSelected_Tapped).CreateContent();
+        private object CreateMultipleChoiceCell() => LoadDataTemplate(MultipleChoiceSelected_Tapped).CreateContent();
 
         private ViewCell CreateQuestionCell()
         {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Views.Ext;
-using LORVORIX.MobileCustomer.Views.LoginRegist;
-using LORVORIX.MobileCustomer.Views.UserInfo;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
@@ -471,9 +468,9 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
             try
             {
                 var item = questionnaireDetailPageVM.CurrentIndex;
-                // Moving forward, or submitting on the last question, depends on the current
-                // question's Required flag. Otherwise only the alert is shown.
-                if (!questionnaireDetailPageVM.SurveyCollection.Questions[questionnaireDetailPageVM.CurrentIndex].Required)
+                // Moving forward, or submitting on the last question, needs a valid answer to the
+                // current question. Otherwise only the alert is shown.
+                if (questionnaireDetailPageVM.SurveyAnswersCollection.Questions[questionnaireDetailPageVM.CurrentIndex].CheckValid)
                 {
                     if (item < questionnaireDetailPageVM.SurveyCollection.Questions.Count - 1)
                     {
@@ -489,30 +486,22 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
                     {
                         // The last question leads to a confirmation dialog before submitting, not
                         // to another question.
-                        var confirm = await questionnaireDetailPageVM._dialogService.ConfirmAsync("Thank you for the questionnaire prepared for you, please confirm to submit?", "Remind", "Cancel", "Yes");
+                        var confirm = await questionnaireDetailPageVM.UserDialog.ConfirmAsync("Thank you for the questionnaire prepared for you, please confirm to submit?", "Remind", "Yes", "Cancel");
                         if (confirm)
                         {
-                            questionnaireDetailPageVM.ShowPageLoading(true);
-                            // The result is fetched and the result page opened only when the
-                            // submit succeeded. The loading indicator is hidden either way.
-                            if(await questionnaireDetailPageVM.SurveyAnswerSet())
-                            {
-                                await questionnaireDetailPageVM.MarketingService.GetSurveyResult(questionnaireDetailPageVM.SurveyAnswersCollection.SurveyId);
-                                await questionnaireDetailPageVM._navService.PushAsync(new QuestionnaireResultShowPage());
-                            }
-                            questionnaireDetailPageVM.ShowPageLoading(false);
+                            // Submits the answers; on success the score page shows the result.
+                            await questionnaireDetailPageVM.SubmitAnswerApi();
                         }
                     }
                 }
                 else
                 {
-                    await questionnaireDetailPageVM._dialogService.AlertAsync("Please answer this question first!", "Remind", "ok");
+                    await questionnaireDetailPageVM.UserDialog.AlertAsync("Please answer this question first!", "Remind", "ok");
                 }
             }
             catch (Exception)
             {
-                // Resets FlagClick after a failure, matching the Previous handler. A failure
-                // between ShowPageLoading(true) and (false) leaves the loading indicator shown.
+                // Resets FlagClick after a failure, matching the Previous handler.
                 questionnaireDetailPageVM.FlagClick = true;
             }
         }

@@ -1,11 +1,6 @@
 using System;
-using LORVORIX.MobileCustomer.Controllers;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Managers;
-using LORVORIX.MobileCustomer.Memory;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.ViewModels.RewardPoints;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
 using Xamarin.Forms;

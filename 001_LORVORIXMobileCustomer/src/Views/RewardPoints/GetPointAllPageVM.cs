@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.Common;
-using LORVORIX.MobileCustomer.Business;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Helpers;
 using System.Linq;

@@ -1,9 +1,9 @@
 using LORVORIX.MobileCustomer.Helpers;
-using LORVORIX.MobileCustomer.Services;
 using Plugin.Multilingual;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using ListView = Xamarin.Forms.ListView;
 
 namespace LORVORIX.MobileCustomer.Views.RewardPoints
 {

@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.ViewModels.RewardPoints;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.Helpers;

@@ -3,33 +3,12 @@ using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interfaces;
 using Plugin.Connectivity;
-using LORVORIX.MobileCustomer.Model.Request;
 using Xamarin.Essentials;
-using LORVORIX.MobileCustomer.Model.Response;
 using Plugin.Media;
-using LORVORIX.MobileCustomer.Views.AccessingTheCustomerFileByPhoneOnly;
-using LORVORIX.MobileCustomer.Views.ChangeRequestData;
-using LORVORIX.MobileCustomer.Views.ProfileCustomer;
-using LORVORIX.MobileCustomer.Views.HistoryOfServices;
-using LORVORIX.MobileCustomer.Model;
-using LORVORIX.MobileCustomer.Views.ConsentForExchangingMedicalInformation;
-using LORVORIX.MobileCustomer.Views.DeliveryAreas;
-using LORVORIX.MobileCustomer.Helpers.HospitalData;
-using LORVORIX.MobileCustomer.Views.ListOfPatients;
-using LORVORIX.MobileCustomer.Views.ConsentInformation;
-using LORVORIX.MobileCustomer.Views.HospitalView;
-using LORVORIX.MobileCustomer.Views.RequestForMedicalReport;
-using LORVORIX.MobileCustomer.Views.PersonalInformation;
-using LORVORIX.MobileCustomer.Views.MedRecord;
 using Rg.Plugins.Popup.Extensions;
-using LORVORIX.MobileCustomer.Views.PaymentPage;
-using LORVORIX.MobileCustomer.Views.HospitalBalance;
 using LORVORIX.MobileCustomer.Views.HomepageCustomer;
-using LORVORIX.MobileCustomer.Views.SearchTreatment;
 using LORVORIX.MobileCustomer.Views.ChangePassword;
-using LORVORIX.MobileCustomer.Views.Regis;
 using LORVORIX.MobileCustomer.Views.Landing;
-using LORVORIX.MobileCustomer.Views.HospitalNearYou;
 
 namespace LORVORIX.MobileCustomer.Views.SearchHospital
 {

@@ -98,7 +98,7 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
 
                         if (checkpage.Title == "HospitalDetails")
                         {
-                            Navigation.InsertPageBefore(new AffiliatHospital.HospitalDetail(), Navigation.NavigationStack.Last());
+                            Navigation.InsertPageBefore(new AffiliatHospital.HospitalDetails(null, null, null), Navigation.NavigationStack.Last());
                             await Navigation.PopAsync();
                         }
                         else
@@ -267,20 +267,14 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
                 int i = 1;
                 foreach (var item in searchHospitalPageVM.AllHospitalList)
                 {
-                    Position _position = new Position(item.lat, item.lng);
-
-                    string _CarInsuranceLetter = string.Empty;
-                    if (item.car == true)
-                    {
-                        _CarInsuranceLetter = Constants.Car;
-                    }
+                    Position _position = new Position(item.latitude.Value, item.longitude.Value);
 
                     Pin Pin = new Pin()
                     {
                         Type = Xamarin.Forms.Maps.PinType.Place,
                         Position = _position,
                         Label = item.hospitalTH,
-                        Address = item.address,
+                        Address = item.addressTH,
                         Id = item.id.ToString()
                     };
 

@@ -2,9 +2,6 @@ using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Interfaces;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.ModelsRequest;
-using LORVORIX.MobileCustomer.Services;
-using LORVORIX.MobileCustomer.Translate.Languages;
 using LORVORIX.MobileCustomer.Views.AffiliatHospital;
 using LORVORIX.MobileCustomer.Views.SelectProvince;
 using System;
@@ -410,6 +407,26 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
                 Showloading = false;
                 UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
             }
+        }
+
+        /// <summary>
+        /// The hospitals the name search keeps; the page clears it and refills it from the search.
+        /// </summary>
+        public ObservableCollection<AllHospital> HospitalList { get; set; } = new ObservableCollection<AllHospital>();
+        public string MapOrHospital { get; set; }
+        public bool allowToGetPhysician { get; set; }
+
+        /// <summary>
+        /// Replaces AllHospitalList with the nearby hospitals whose name contains the given text.
+        /// </summary>
+        public async Task GetOrganization_ByName(string name)
+        {
+            if (!CrossConnectivity.Current.IsConnected || _businessCode == null)
+                return;
+            GetOrganizationModel result = null;
+            await Task.Run(() => _businessCode.GetOrganizationApi((resObj) => result = resObj as GetOrganizationModel, (obj) => { }, CancelTokenSource.Token));
+            AllHospitalList = new ObservableCollection<AllHospital>((result?.content ?? new List<AllHospital>())
+                .Where(x => x.latitude != null && (x.HospitalName ?? "").IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0));
         }
     }
 } 

@@ -7,13 +7,10 @@ using LORVORIX.MobileCustomer.Models;
 using System.Collections.ObjectModel;
 using LORVORIX.MobileCustomer.Interfaces;
 using SimpleAuth.Providers;
-using LORVORIX.MobileCustomer.Views.SelectLanguage;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Views.SearchHospital;
 using Plugin.Connectivity;
-using LORVORIX.MobileCustomer.Views.DoctorList;
-using LORVORIX.MobileCustomer.Views.AboutCN;
 using Xamarin.Forms;
 
 namespace LORVORIX.MobileCustomer.Views.SelectProvince

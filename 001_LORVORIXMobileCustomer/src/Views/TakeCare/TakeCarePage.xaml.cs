@@ -1,4 +1,3 @@
-using LORVORIX.MobileCustomer.Common.Interface;
 using LORVORIX.MobileCustomer.Views.Landing;
 using System;
 using Xamarin.Forms;

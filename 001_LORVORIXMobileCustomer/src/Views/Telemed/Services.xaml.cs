@@ -1,5 +1,4 @@
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.ViewModel;
 using System;
 using System.Linq;
 using Xamarin.Forms;

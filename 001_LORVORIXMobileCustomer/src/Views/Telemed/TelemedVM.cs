@@ -392,12 +392,12 @@ namespace LORVORIX.MobileCustomer.Views.Telemed
 
         private async void GoToApplicationTapCommandAsync(string param)
         {
-            var result = await Helpers.LauncherExtension.Launcher(param);
+            await Helpers.LauncherExtension.Launcher(param);
         }
 
         public async void GoToAppTap(string param)
         {
-            var result = await Helpers.LauncherExtension.Launcher(param);
+            await Helpers.LauncherExtension.Launcher(param);
         }
 
         private async void AcceptTermsConditionsCommandAsync(object obj)
@@ -691,7 +691,7 @@ namespace LORVORIX.MobileCustomer.Views.Telemed
                             new ConsentRequestModel
                             {
                                 UserID = !string.IsNullOrWhiteSpace(Settings.GeneralAccessUserId) ? new Guid(Settings.GeneralAccessUserId) : Guid.NewGuid(),
-                                UserStatusType = string.IsNullOrEmpty(Settings.GeneralUserId) ? default(UserStatus) : Settings.GeneralPolicyStatus.Equals("True") ? UserStatus.HasPolicyUser : UserStatus.RegisterOnly,
+                                UserStatusType = string.IsNullOrEmpty(Settings.GeneralUserId) ? default(UserStatus) : Settings.GeneralPolicyStatus.Equals("True") ? UserStatus.Member : UserStatus.Prospect,
                                 MemberNo = Settings.GeneralPolicyStatus.Equals("True") ? Settings.GeneralMemberNo : string.Empty,
                                 IdCardNo = Settings.GeneralPolicyStatus.Equals("True") ? string.Empty : !string.IsNullOrWhiteSpace(idCard) ? idCard : string.Empty,
                                 PassportNo = Settings.GeneralPolicyStatus.Equals("True") ? string.Empty : !string.IsNullOrWhiteSpace(passport) ? passport : string.Empty,

@@ -4,7 +4,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Repositories;
 namespace LORVORIX.MobileCustomer.Views.Telemed
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]

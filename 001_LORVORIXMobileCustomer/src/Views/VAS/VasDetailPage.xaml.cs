@@ -5,9 +5,7 @@ using Plugin.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using LORVORIX.MobileCustomer.Controller;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services;
 using PanCardView.EventArgs;
 using System.Net.NetworkInformation;
 

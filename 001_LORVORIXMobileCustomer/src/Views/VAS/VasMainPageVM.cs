@@ -7,7 +7,6 @@ using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Views.BillPayment;
 using LORVORIX.MobileCustomer.Views.HomepageCustomer;
 using Plugin.Connectivity;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using System;
-using LORVORIX.MobileCustomer.ViewModels.Base;
 using LORVORIX.MobileCustomer.Views.CareCard;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.BusinessCode;
 using LORVORIX.MobileCustomer.Models;
-using LORVORIX.MobileCustomer.Services.CareCard;
 using LORVORIX.MobileCustomer.Views.CareCard;
 using GalaSoft.MvvmLight.Ioc;
 using Plugin.Connectivity;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using static LORVORIX.MobileCustomer.Resource.FontKey;
 using Xamarin.Forms;
 using LORVORIX.MobileCustomer.Views.CareCard;
 using LORVORIX.MobileCustomer.Models;

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using LORVORIX.MobileCustomer.Extensions;
 using LORVORIX.MobileCustomer.Helpers;
 
 namespace LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.CoverageTemplates
