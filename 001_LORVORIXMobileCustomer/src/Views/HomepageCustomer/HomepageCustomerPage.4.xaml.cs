@@ -29,6 +29,34 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 			public object LoadDataTemplate() => root.CreateHelloItemTemplate().CreateContent();
 		}
 
+		/// <summary>
+		/// Makes the menu's tiles: a HomeList's picture, caption and subtext on a grid that hands
+		/// taps to HomeItem_Tapped; a tile whose IsFrameVisible is false is hidden.
+		/// </summary>
+		private class FlowColumnTemplateLoader
+		{
+			public HomepageCustomerPage root;
+
+			public object LoadDataTemplate()
+			{
+				var tile = new Grid { RowSpacing = 5, Margin = new Thickness(5) };
+				tile.SetBinding(VisualElement.IsVisibleProperty, "IsFrameVisible");
+				var tap = new TapGestureRecognizer();
+				tap.Tapped += root.HomeItem_Tapped;
+				tile.GestureRecognizers.Add(tap);
+				var image = new Image { HeightRequest = 30 };
+				image.SetBinding(Image.SourceProperty, "img");
+				var caption = new CustomLabel { StyleId = "Bold", FontSize = 17, HorizontalTextAlignment = TextAlignment.Center };
+				caption.SetBinding(Label.TextProperty, "ImgLabel");
+				var subText = new CustomLabel { StyleId = "Regular", FontSize = 14, HorizontalTextAlignment = TextAlignment.Center };
+				subText.SetBinding(Label.TextProperty, "SubText");
+				tile.Children.Add(image, 0, 0);
+				tile.Children.Add(caption, 0, 1);
+				tile.Children.Add(subText, 0, 2);
+				return tile;
+			}
+		}
+
 		private DataTemplate CreateHelloItemTemplate()
 		{
 			// The factory runs once per cell, so every cell gets its own label.

@@ -22,6 +22,37 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints {
 			public object LoadDataTemplate() => root.CreatePointsItemTemplate().CreateContent();
 		}
 
+		/// <summary>
+		/// Make the earned and used point lists' rows: what the points were for, when, and how
+		/// many.
+		/// </summary>
+		private class EarnPointItemTemplate {
+			public object[] parentValues;
+			public RewardPointsPage root;
+
+			public object LoadDataTemplate() => CreatePointHistoryCell();
+		}
+
+		private class BurnPointItemTemplate {
+			public object[] parentValues;
+			public RewardPointsPage root;
+
+			public object LoadDataTemplate() => CreatePointHistoryCell();
+		}
+
+		private static ViewCell CreatePointHistoryCell() {
+			var row = new Grid { Padding = new Thickness(15, 10), ColumnDefinitions = { new ColumnDefinition(), new ColumnDefinition { Width = GridLength.Auto } } };
+			var name = new CustomLabel { StyleId = "Medium", FontFamily = TemplateFontFamily, FontSize = 22 };
+			name.SetBinding(Label.TextProperty, "NameShow");
+			var date = new CustomLabel { StyleId = "Regular", FontSize = 18, TextColor = Color.Gray };
+			date.SetBinding(Label.TextProperty, "DateString");
+			var points = new CustomLabel { StyleId = "Medium", FontFamily = TemplateFontFamily, FontSize = 22, VerticalOptions = LayoutOptions.Center };
+			points.SetBinding(Label.TextProperty, "AbsoluteBalance");
+			row.Children.Add(new StackLayout { Spacing = 0, Children = { name, date } }, 0, 0);
+			row.Children.Add(points, 1, 0);
+			return new ViewCell { View = row };
+		}
+
 		private DataTemplate CreatePointsItemTemplate() {
 			// The factory runs once per created row, so every row gets its own grid and labels;
 			// only Year and Balance come from the item's binding context.
