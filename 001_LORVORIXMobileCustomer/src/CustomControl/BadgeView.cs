@@ -3,30 +3,33 @@ using Xamarin.Forms;
 namespace LORVORIX.MobileCustomer.CustomControl
 {
     /// <summary>
-    /// A small coloured badge showing a count, such as the unread notifications on the alert tab.
+    /// The round badge over the alert tab's bell, showing the unread count.
     /// </summary>
     public class BadgeView : Frame
     {
-        public static readonly BindableProperty TextProperty = BindableProperty.Create("Text", typeof(string), typeof(BadgeView),
-            propertyChanged: (b, o, n) => ((BadgeView)b).label.Text = (string)n);
-        public static readonly BindableProperty TextColorProperty = BindableProperty.Create("TextColor", typeof(Color), typeof(BadgeView), Color.White,
-            propertyChanged: (b, o, n) => ((BadgeView)b).label.TextColor = (Color)n);
-        public static readonly BindableProperty BadgeColorProperty = BindableProperty.Create("BadgeColor", typeof(Color), typeof(BadgeView), Color.Red,
-            propertyChanged: (b, o, n) => ((BadgeView)b).BackgroundColor = (Color)n);
-        public static readonly BindableProperty FontFamilyProperty = BindableProperty.Create("FontFamily", typeof(string), typeof(BadgeView),
-            propertyChanged: (b, o, n) => ((BadgeView)b).label.FontFamily = (string)n);
-        public static readonly BindableProperty StyleIdProperty = BindableProperty.Create("StyleId", typeof(string), typeof(BadgeView),
-            propertyChanged: (b, o, n) => ((BadgeView)b).label.StyleId = (string)n);
-
-        private readonly CustomLabel label = new CustomLabel { FontSize = 12, TextColor = Color.White, HorizontalTextAlignment = TextAlignment.Center };
+        public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(BadgeView), null);
+        public static readonly BindableProperty TextColorProperty = BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(BadgeView), Color.White);
+        public static readonly BindableProperty BadgeColorProperty = BindableProperty.Create(nameof(BadgeColor), typeof(Color), typeof(BadgeView), Color.Default);
+        public static readonly BindableProperty FontFamilyProperty = BindableProperty.Create(nameof(FontFamily), typeof(string), typeof(BadgeView), null);
+        public static readonly BindableProperty StyleIdProperty = BindableProperty.Create(nameof(StyleId), typeof(string), typeof(BadgeView), null);
 
         public BadgeView()
         {
-            Padding = new Thickness(5, 1);
+            var label = new Label { FontSize = 12, HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
+            label.SetBinding(Label.TextProperty, new Binding(nameof(Text), source: this));
+            label.SetBinding(Label.TextColorProperty, new Binding(nameof(TextColor), source: this));
+            label.SetBinding(Label.FontFamilyProperty, new Binding(nameof(FontFamily), source: this));
+            SetBinding(BackgroundColorProperty, new Binding(nameof(BadgeColor), source: this));
+            Padding = new Thickness(4, 0);
             CornerRadius = 10;
             HasShadow = false;
-            BackgroundColor = Color.Red;
             Content = label;
         }
+
+        public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
+        public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
+        public Color BadgeColor { get => (Color)GetValue(BadgeColorProperty); set => SetValue(BadgeColorProperty, value); }
+        public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
+        public new string StyleId { get => (string)GetValue(StyleIdProperty); set => SetValue(StyleIdProperty, value); }
     }
 }

@@ -21,6 +21,9 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
     using Xamarin.Forms;
     using Xamarin.Forms.PlatformConfiguration;
     using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+    using Application = Xamarin.Forms.Application;
+    using ListView = Xamarin.Forms.ListView;
+    using NavigationPage = Xamarin.Forms.NavigationPage;
     using Xamarin.Forms.Xaml;
 
     #endregion NameSpaces
@@ -419,7 +422,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
             if (item.ImgLabel == "Setting" || item.ImgLabel == AppResource.LabelSetting)
             {
                 homepageCustomerPageVM.eventTracker.SendEvent("setting_home_menu", null);
-                await this.Navigation.PushAsync(new Views.Settings.SettingsPage(Pagetype));
+                await this.Navigation.PushAsync(new Views.Setting.SettingsPage(Pagetype));
             }
 
             if (item.ImgLabel == "Gift Box" || item.ImgLabel == AppResource.LabelGiftBox)

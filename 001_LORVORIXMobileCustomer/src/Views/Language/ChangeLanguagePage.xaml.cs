@@ -5,12 +5,14 @@ namespace LORVORIX.MobileCustomer.Views.Language
 	using System.Linq;
 	using LORVORIX.MobileCustomer.Helpers;
 	using LORVORIX.MobileCustomer.Models;
-	using LORVORIX.MobileCustomer.ViewModels.Language;
 	using Plugin.Multilingual;
 	using Xamarin.Essentials;
 	using Xamarin.Forms;
 	using Xamarin.Forms.PlatformConfiguration;
 	using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+	using Application = Xamarin.Forms.Application;
+	using ListView = Xamarin.Forms.ListView;
+	using NavigationPage = Xamarin.Forms.NavigationPage;
 	using Xamarin.Forms.Xaml;
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	
@@ -242,7 +244,7 @@ namespace LORVORIX.MobileCustomer.Views.Language
 			// the stack. It is swapped for a new SettingsPage, which is built under the culture
 			// just set, and the pop then lands on it.
 			Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
-			Navigation.InsertPageBefore(new Views.Settings.SettingsPage(null), this);
+			Navigation.InsertPageBefore(new Views.Setting.SettingsPage(null), this);
 			await Navigation.PopAsync();
 		}
 		else if (Constants.IsLandingPage)

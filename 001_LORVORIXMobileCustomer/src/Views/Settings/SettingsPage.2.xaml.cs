@@ -4,7 +4,7 @@ using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace LORVORIX.MobileCustomer.Views.Settings
+namespace LORVORIX.MobileCustomer.Views.Setting
 {
 	public partial class SettingsPage : ContentPage
 	{

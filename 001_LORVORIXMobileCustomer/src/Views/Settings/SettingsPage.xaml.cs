@@ -5,9 +5,11 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Application = Xamarin.Forms.Application;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 using Xamarin.Forms.Xaml;
 using MobileCustomerPushNoti = Plugin.FirebasePushNotification;
-namespace LORVORIX.MobileCustomer.Views.Settings
+namespace LORVORIX.MobileCustomer.Views.Setting
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SettingsPage : ContentPage
