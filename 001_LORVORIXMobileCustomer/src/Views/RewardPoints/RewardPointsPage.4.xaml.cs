@@ -1,12 +1,16 @@
 using System;
 using Acr.UserDialogs;
+using LORVORIX.MobileCustomer.Controls;
 using LORVORIX.MobileCustomer.CustomControl;
 using LORVORIX.MobileCustomer.Helpers;
+using LORVORIX.MobileCustomer.Models.Core;
+using LORVORIX.MobileCustomer.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace LORVORIX.MobileCustomer.Views.RewardPoints
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RewardPointsPage: ContentPage
 	{
         /// <summary>
@@ -14,6 +18,13 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints
         /// so both halves must change together if the font is replaced.
         /// </summary>
         private const string RegularFontFamily = "DBHelvethaicaXv3.2.ttf#DBHelvethaicaXv3.2";
+
+        public string TitlePage { get; set; }
+
+		public RewardPointsPage()
+		{
+			XamarinUtil.InitializeComponent(this);
+		}
 
 
 		#region Events
@@ -26,25 +37,6 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints
 		#endregion
 
         #region Templates
-
-        /// <summary>
-        /// Make the earned and used points lists' rows from CreateRewardPointItemCell.
-        /// </summary>
-        private class EarnPointItemTemplate
-        {
-            public object[] parentValues;
-            public RewardPointsPage root;
-
-            public object LoadDataTemplate() => CreateRewardPointItemCell();
-        }
-
-        private class BurnPointItemTemplate
-        {
-            public object[] parentValues;
-            public RewardPointsPage root;
-
-            public object LoadDataTemplate() => CreateRewardPointItemCell();
-        }
 
         /// <summary>
         /// Builds one reward point row: a light grey container around a white 100-unit-high card,
