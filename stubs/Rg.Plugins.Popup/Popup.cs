@@ -79,7 +79,8 @@ namespace Rg.Plugins.Popup.Services
         public Task PushAsync(PopupPage page, bool animate = true)
         {
             stack.Add(page);
-            // Above the app's main page: the popup finds the app's resources, and its Navigation is the app's.
+            // Above the app's main page: the popup finds the app's resources, and its Navigation is the app's,
+            // also after it closes (popups navigate on once they have closed themselves).
             page.Parent = (Element)Application.Current?.MainPage ?? Application.Current;
             page.IsPlatformEnabled = true; // shown: its DisplayAlert calls reach the phone
             page.SendAppearing();
@@ -100,7 +101,6 @@ namespace Rg.Plugins.Popup.Services
             if (!stack.Remove(page))
                 return Task.FromException(new InvalidOperationException("The page is not in the popup stack."));
             page.SendDisappearing();
-            page.Parent = null;
             return Task.CompletedTask;
         }
     }

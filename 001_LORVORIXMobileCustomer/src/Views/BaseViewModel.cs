@@ -26,7 +26,7 @@ namespace LORVORIX.MobileCustomer.Views
 
         public CancellationTokenSource CancelTokenSource { get; set; } = new CancellationTokenSource();
 
-        public bool FlagClick { get; set; }
+        public bool FlagClick { get; set; } = true;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
