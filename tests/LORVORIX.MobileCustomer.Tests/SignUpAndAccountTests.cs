@@ -9,15 +9,10 @@ using Xunit;
 
 namespace LORVORIX.MobileCustomer.Tests
 {
-    /// <summary>The app is one per process: the tests that drive it on the phone run alone, one at a time.</summary>
-    [CollectionDefinition("Phone", DisableParallelization = true)]
-    public class PhoneCollection { }
-
     /// <summary>
     /// Sign-up and the account pages, driven on the phone's screen against the back-end stand-in; the
     /// OTPs are read where the back end sends them (its console), as the user would read the SMS.
     /// </summary>
-    [Collection("Phone")]
     public class SignUpAndAccountTests : IDisposable
     {
         readonly StringWriter sent = new StringWriter();
