@@ -137,7 +137,6 @@ namespace LORVORIX.MobileCustomer.Droid
             if(Xamarin.Essentials.VersionTracking.IsFirstLaunchEver == true)
             {
                 //Migration Preferance
-                Helpers.Settings.MigratePrefers();
                 LORVORIX.MobileCustomer.Helpers.Settings.MigratePreferences();
 
             }
