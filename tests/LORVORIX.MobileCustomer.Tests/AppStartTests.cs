@@ -12,7 +12,7 @@ namespace LORVORIX.MobileCustomer.Tests
 {
     public class AppStartTests
     {
-        [Fact(Skip = "waits for the app to compile")]
+        [Fact]
         public void TheAppStartsAndItsBusinessCallsGoToTheServer()
         {
             var server = Server.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });

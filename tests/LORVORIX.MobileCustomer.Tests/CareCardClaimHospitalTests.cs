@@ -82,7 +82,7 @@ namespace LORVORIX.MobileCustomer.Tests
             }
         }
 
-        [Fact(Skip = "waits for the app to compile")]
+        [Fact]
         public void CareCardShowsThePolicyAndItsCoverage() => FromHome(() =>
         {
             var card = Tap("Care Card");
@@ -91,7 +91,7 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("In-patient (IPD)", Tap("Coverage"));
         });
 
-        [Fact(Skip = "waits for the app to compile")]
+        [Fact]
         public void PendingClaimGetsItsDocumentAndGoesOnToProcessing() => FromHome(() =>
         {
             Tap("Claims");
@@ -109,7 +109,7 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("In process", Tap("Past claims"));
         });
 
-        [Fact(Skip = "waits for the app to compile")]
+        [Fact]
         public void HospitalsOfAProvince() => FromHome(() =>
         {
             // The first time the home page asks for the location (after a second), then opens the search.

@@ -15,7 +15,7 @@ namespace LORVORIX.MobileCustomer.Tests
         static int Number(string screen, string text) =>
             int.Parse(Regex.Match(screen, @"^\[(\d+)\] .*" + Regex.Escape(text), RegexOptions.Multiline).Groups[1].Value);
 
-        [Fact(Skip = "waits for the app to compile")]
+        [Fact]
         public void SplashThenLandingPageThenLoginPageAndBack()
         {
             var server = Server.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });

@@ -70,7 +70,7 @@ namespace LORVORIX.MobileCustomer.Tests
         /// a wrong code), reads and deletes alerts, and changes the phone number with the OTP sent to
         /// the e-mail.
         /// </summary>
-        [Fact(Skip = "waits for the app to compile")]
+        [Fact]
         public void SignUpThenAlertsAndANewPhoneNumber()
         {
             CloseNews();
