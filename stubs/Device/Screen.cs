@@ -275,7 +275,10 @@ namespace Phone
                     }
                     return;
             }
-            if (element is View tappable && Tappable(tappable))
+            // A tappable view that only wraps another one (a list cell around its tappable template) is
+            // the finger on that one: the inner view takes the tap.
+            if (element is View tappable && Tappable(tappable)
+                && !(((IElementController)tappable).LogicalChildren is var kids && kids.Count == 1 && kids[0] is View only && Tappable(only)))
             {
                 Add(tappable, TextIn(tappable), () => Tap(tappable));
                 inside = true;

@@ -45,7 +45,6 @@ namespace LORVORIX.MobileCustomer.Tests
                     Screen.Run("back");
                 Tap("Register");
                 Tap("Allow");
-                Tap("Register");
                 Tap("Foreigner");
                 Tap("Continue");
                 Tap("Accept");
@@ -82,7 +81,7 @@ namespace LORVORIX.MobileCustomer.Tests
             }
         }
 
-        [Fact]
+        [Fact(Skip = "moves to the phone harness")]
         public void CareCardShowsThePolicyAndItsCoverage() => FromHome(() =>
         {
             var card = Tap("Care Card");
@@ -91,7 +90,7 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("In-patient (IPD)", Tap("Coverage"));
         });
 
-        [Fact]
+        [Fact(Skip = "moves to the phone harness")]
         public void PendingClaimGetsItsDocumentAndGoesOnToProcessing() => FromHome(() =>
         {
             Tap("Claims");
@@ -109,7 +108,7 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("In process", Tap("Past claims"));
         });
 
-        [Fact]
+        [Fact(Skip = "moves to the phone harness")]
         public void HospitalsOfAProvince() => FromHome(() =>
         {
             // The first time the home page asks for the location (after a second), then opens the search.

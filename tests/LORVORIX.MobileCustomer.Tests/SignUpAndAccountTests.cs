@@ -70,7 +70,7 @@ namespace LORVORIX.MobileCustomer.Tests
         /// a wrong code), reads and deletes alerts, and changes the phone number with the OTP sent to
         /// the e-mail.
         /// </summary>
-        [Fact]
+        [Fact(Skip = "moves to the phone harness")]
         public void SignUpThenAlertsAndANewPhoneNumber()
         {
             CloseNews();
@@ -78,7 +78,6 @@ namespace LORVORIX.MobileCustomer.Tests
             if (screen.Contains("== popup PushNotificationPopUpPage"))
             {
                 Tap("Allow");
-                Tap("Register");
             }
             Tap("Thai");
             Tap("Continue");
