@@ -93,11 +93,14 @@ internal static class Policies
         });
         user.MapGet("/api/Bank", (HttpContext c) => J(c, s.List("banks").OrderBy(x => x.Int("Squence")).ToArr()));
 
-        user.MapGet("/Tax", (HttpContext c) => J(c, U(c).Tax == null ? E(null, "Not found") : E(U(c).Tax)));
+        // The user's tax details, nationality as a country code ("TH" for a Thai); none sent yet is version 0.
+        static JsonObject Tax(User u, string taxNo, bool purpose, int version) => new JsonObject { ["nationality"] = u.P.Str("nationality") == "Thai" ? "TH" : u.P.Str("nationality"),
+            ["taxNo"] = taxNo, ["purpose"] = purpose, ["version"] = version };
+        user.MapGet("/Tax", (HttpContext c) => J(c, E(U(c).Tax ?? Tax(U(c), "", false, 0))));
         user.MapPost("/Tax", async (HttpContext c) =>
         {
             var (b, u) = (await Body(c), U(c));
-            u.Tax = new JsonObject { ["nationality"] = u.P.Str("nationality"), ["taxNo"] = b.Str("taxNo") ?? "", ["purpose"] = b.Bool("purpose"), ["version"] = (u.Tax?.Int("version") ?? 0) + 1 };
+            u.Tax = Tax(u, b.Str("taxNo") ?? "", b.Bool("purpose"), (u.Tax?.Int("version") ?? 0) + 1);
             return J(c, E(u.Tax));
         });
 
