@@ -224,12 +224,14 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 if (Constants.AddBankFlag == "M" && ImgEllipse == "greenright.png"
                     && ContinueBtnColor == Color.FromHex("#150F96"))
                 {
+                    await GetOtpCode();
                     await Navigation.PushAsync(new KeyOTPNumberPage(IsPageType));
                 }
                 // Any other AddBankFlag, including null, needs only the active button colour. The
                 // two conditions cannot both hold, so at most one OTP page is pushed per tap.
                 if (Constants.AddBankFlag != "M" && ContinueBtnColor == Color.FromHex("#150F96"))
                 {
+                    await GetOtpCode();
                     await Navigation.PushAsync(new KeyOTPNumberPage(IsPageType));
                 }
             }

@@ -61,7 +61,7 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
 
         /// <summary>
         /// PageType names the change the code is for ("ChangePhoneNumber", "ChangeEmail",
-        /// "ChangeNameSurnamePage"), or null for registration and a forgotten passcode; it picks
+        /// "ChangeNameSurnamePage", "ClaimSubmissionPageThree" for a claim), or null for registration and a forgotten passcode; it picks
         /// the title and where Continue leads.
         /// </summary>
         public KeyOTPNumberPage(string PageType)

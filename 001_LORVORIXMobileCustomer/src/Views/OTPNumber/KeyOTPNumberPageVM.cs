@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Helpers;
 using LORVORIX.MobileCustomer.Models;
+using LORVORIX.MobileCustomer.Views.Claim;
 using LORVORIX.MobileCustomer.Views.MyAccount;
 using Plugin.Connectivity;
 using Xamarin.Forms;
@@ -12,7 +15,7 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
     /// <summary>
     /// Entry of the one-time code the previous page requested (its reference and destination are
     /// in Settings). Continue checks the 6 digits with the back end, then goes on by PageType:
-    /// a phone number, e-mail or name change is sent and its result page opens; without a page
+    /// a phone number, e-mail or name change, or a claim, is sent and its result page opens; without a page
     /// type (registration, forgotten passcode) the passcode is set up next.
     /// </summary>
     public class KeyOTPNumberPageVM : BaseViewModel
@@ -111,10 +114,38 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
                 await new ChangeNameSurnameVM(Navigation).PersonalUpdateApi();
                 await Navigation.PushAsync(new ChangeNameSuccessPage());
             }
+            else if (PageType == "ClaimSubmissionPageThree")
+            {
+                await SubmitClaim();
+            }
             else
             {
                 await Navigation.PushAsync(new SetUpPasscodePage());
             }
+        }
+
+        /// <summary>
+        /// Sends the claim the three steps built, a newly added bank account first, then shows
+        /// whether the claim was received (its batch number) or not.
+        /// </summary>
+        private async Task SubmitClaim()
+        {
+            List<string> Files(IEnumerable<OnlineClaimImageList> list) => list?.Select(x => x.AttachImageBase64).ToList() ?? new List<string>();
+            var claim = Constants.ObjClaimRequestModel;
+            claim.mainMemberNo = Settings.GeneralMemberNo;
+            claim.memberNo = Constants.ClaimMemberNo;
+            claim.identificationCardAttachment = Files(Constants.iDCardImageListPictureList);
+            claim.certificateAttachment = Files(Constants.medicalList);
+            claim.billAttachment = Files(Constants.recieptList);
+            claim.claimFormAttachment = Files(Constants.claimFormList);
+            claim.otherAttachment = Files(Constants.otherDocList);
+            if (Constants.AddNewBank)
+                await Call(() => _businessCode.SendBankAccountApi(new BankAccountRequestModel { MainMemberNo = claim.mainMemberNo, MemberNo = claim.memberNo, accountNumber = Constants.BankAcountData.accountNumber,
+                    bankName = Constants.BankAcountData.bankName, bankAttachment = Constants.BankAcountData.bankAttachment?.AttachImageBase64 }, res => { }, err => { }));
+            ClaimContent result = null;
+            await Call(() => _businessCode.ClaimSubmissionApi(claim, res => result = res as ClaimContent, err => { }));
+            Constants.BatchNumber = result?.responseData?.batchNo;
+            await Navigation.PushAsync(result?.responseCode == "0000" ? new SubmitOnlineClaimPage() : new SubmitOnlineClaimPage(false));
         }
 
         private async Task Call(Func<Task> call)
