@@ -61,7 +61,6 @@ internal static class Accounts
         api.MapPost("/Personal", async (HttpContext c) =>
         {
             var b = await Body(c);
-            if (!b.Has("idCardNo") && !b.Has("passportNo")) return J(c, new { Token = "" });
             var u = s.FindUser(b.Str("idCardNo"), b.Str("passportNo")) ?? new User { Id = Guid.NewGuid() };
             u.M = s.FindMember(b.Str("idCardNo"), b.Str("passportNo"));
             u.P = new JsonObject();

@@ -98,6 +98,49 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Matches(batch + " .* In process", phone.Tap("Claim status"));
         }
 
+        /// <summary>The phone number, its OTP and a passcode, the same for signing up and upgrading.</summary>
+        static string Confirm(PhoneApp phone, Member member)
+        {
+            phone.Key("823456789");
+            phone.Tap("Continue");
+            phone.Key(member.BackEnd.LastOtp());
+            phone.Tap("Continue");
+            for (var i = 0; i < 2; i++)
+            {
+                phone.Key("222222");
+                phone.Tap("Continue");
+            }
+            phone.Tap("Activate later");
+            return phone.Tap("Continue");
+        }
+
+        [Fact]
+        public void ProspectUpgradesToCustomerWithTheIdCardOfTheirPolicy()
+        {
+            // Chai, insured on Malee's policy, first signs up without a policy (a prospect).
+            var phone = new PhoneApp(member.BackEnd.Api);
+            phone.Run("wait 1");
+            phone.CloseNews();
+            phone.Tap("Register");
+            if (phone.Screen.Contains("== popup PushNotificationPopUpPage"))
+                phone.Tap("Allow");
+            foreach (var step in new[] { "Thai", "Continue", "Accept", "Continue", "Accept", "Continue", "I don't have a policy", "Continue" })
+                phone.Tap(step);
+            phone.Type("ชัย");
+            phone.Run($"type {phone.Number("entry", "Surname")} ศรีสุข");
+            phone.Tap("Continue");
+            Confirm(phone, member);
+            phone.Tap("Log in");
+            phone.Tap("More");
+            phone.Tap("Upgrade to a customer");
+            foreach (var step in new[] { "Thai", "Continue", "Accept", "Continue", "Accept", "Continue", "I have a policy", "Continue" })
+                phone.Tap(step);
+            phone.Type("1100100123462");
+            phone.Tap("Continue");
+            Assert.Contains("registered", Confirm(phone, member));
+            Assert.Contains("Care Card", phone.Tap("Log in"));
+        }
+
         [Fact]
         public void ElectronicPolicyGoesToTheEmailGiven()
         {
