@@ -4,6 +4,7 @@
 // gives to them. stubs/Device prints it and takes the user's input; tests do the same.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -72,6 +73,19 @@ namespace Phone
         /// asks the user, who answers "LAT,LNG" (or CANCEL).
         /// </summary>
         public static double[] Location { get; set; }
+
+        /// <summary>The phone's location, asking the user for it ("LAT,LNG", or CANCEL) while it has none.</summary>
+        public static async Task<double[]> Locate()
+        {
+            if (Location == null)
+            {
+                var parts = ((await Ask("location", "Location", "Where is the phone? LAT,LNG", "CANCEL").ConfigureAwait(false)) ?? "").Split(',');
+                if (parts.Length == 2 && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var lat)
+                    && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var lng))
+                    Location = new[] { lat, lng };
+            }
+            return Location;
+        }
 
         /// <summary>The phone's location setting (on unless the user turned it off).</summary>
         public static bool LocationServiceOn { get; set; } = true;

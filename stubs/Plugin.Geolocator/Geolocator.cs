@@ -3,7 +3,6 @@
 // the phone keeps it. The phone has no geocoder, so a position has no addresses.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -27,15 +26,7 @@ namespace Plugin.Geolocator
         {
             if (!Handset.LocationServiceOn)
                 return null;
-            if (Handset.Location == null)
-            {
-                var answer = await Handset.Ask("location", "Location", "Where is the phone? LAT,LNG", "CANCEL").ConfigureAwait(false);
-                var parts = (answer ?? "").Split(',');
-                if (parts.Length != 2 || !double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var lat)
-                    || !double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var lng))
-                    return null;
-                Handset.Location = new[] { lat, lng };
-            }
+            await Handset.Locate().ConfigureAwait(false);
             return Known();
         }
 

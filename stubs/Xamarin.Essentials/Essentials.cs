@@ -191,12 +191,11 @@ namespace Xamarin.Essentials
 
     public static class Geolocation
     {
-        /// <summary>The phone's location when it has one, its location setting is on and the user allowed it; else null.</summary>
-        public static Task<Location> GetLastKnownLocationAsync()
+        /// <summary>The phone's location (asked of the user while it has none) when its location setting is on and the user allowed it; else null.</summary>
+        public static async Task<Location> GetLastKnownLocationAsync()
         {
-            var at = Handset.Location;
-            var known = at != null && Handset.LocationServiceOn && !Handset.Refused.Contains("Location");
-            return Task.FromResult(known ? new Location(at[0], at[1]) : null);
+            var at = Handset.LocationServiceOn && !Handset.Refused.Contains("Location") ? await Handset.Locate().ConfigureAwait(false) : null;
+            return at != null ? new Location(at[0], at[1]) : null;
         }
     }
 
