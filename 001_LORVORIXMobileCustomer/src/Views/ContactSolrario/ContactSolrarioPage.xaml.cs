@@ -6,7 +6,7 @@ using Xamarin.Forms.Xaml;
 namespace LORVORIX.MobileCustomer.Views.ContactSolrario
 {
     /// <summary>
-    /// Contact us: calls the call center, as the landing page's contact button does.
+    /// Contact us: calls the call center, as the landing page's contact button does; the head office's location.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContactSolrarioPage : ContentPage
@@ -24,6 +24,11 @@ namespace LORVORIX.MobileCustomer.Views.ContactSolrario
         private async void Call_Clicked(object sender, EventArgs e)
         {
             await LauncherExtension.Launcher(new Uri("tel:5550199"));
+        }
+
+        private async void Location_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new CompanyLocation.CompanyLocationPage());
         }
     }
 }
