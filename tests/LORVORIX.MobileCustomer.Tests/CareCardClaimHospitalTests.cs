@@ -107,20 +107,5 @@ namespace LORVORIX.MobileCustomer.Tests
             Screen.Run("answer OK");
             Assert.Contains("In process", Tap("Past claims"));
         });
-
-        [Fact(Skip = "moves to the phone harness")]
-        public void HospitalsOfAProvince() => FromHome(() =>
-        {
-            // The first time the home page asks for the location (after a second), then opens the search.
-            Tap("Find a hospital");
-            Screen.Run("wait 2");
-            Tap("Continue");
-            Tap("Find a hospital");
-            Assert.Contains("== SearchHospitalPage", Screen.Run("wait 2"));
-            Tap("Select a province");
-            var province = Tap("Bangkok");
-            Assert.Contains("== SelectProvinceDetailPage ==", province);
-            Assert.Contains("City General Hospital", province);
-        });
     }
 }

@@ -1,0 +1,105 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace LORVORIX.MobileCustomer.Tests
+{
+    /// <summary>Finding hospitals, what's new, promotions, the feed and the help pages, as the member reaches them.</summary>
+    [Collection("Member")]
+    public class HospitalsNewsHelpTests
+    {
+        readonly Member member;
+
+        public HospitalsNewsHelpTests(Member member) => this.member = member;
+
+        [Fact]
+        public void HospitalsNearbyByNameAndOfAProvince()
+        {
+            var phone = member.LogIn();
+            // The first time the home page explains the location (after a second); the phone asks where it is.
+            phone.Tap("Find a hospital");
+            phone.Run("wait 2");
+            phone.Tap("Continue");
+            var near = phone.Run("answer 13.7440,100.5400");
+            Assert.Contains("== SearchHospitalPage", near);
+            Assert.Contains("row City General Hospital", near);
+            Assert.DoesNotContain("Northern Hills Hospital", near);
+            var found = phone.Type("Riverside", "Search by name");
+            Assert.Contains("row Riverside Clinic", found);
+            Assert.DoesNotContain("row City General Hospital", found);
+            Assert.Contains("88 Charoen Krung Road", phone.Tap("Riverside Clinic", "entry"));
+            Assert.Contains("! Opened tel:022002000", phone.Tap("(image phone.png)"));
+            phone.Run("back");
+            phone.Tap("Select a province");
+            var province = phone.Tap("Chiang Mai");
+            Assert.Contains("== SelectProvinceDetailPage ==", province);
+            Assert.Contains("Northern Hills Hospital", province);
+            Assert.DoesNotContain("City General Hospital", province);
+            var all = phone.Tap("View all");
+            Assert.Contains("== AffiliatHospitalPage", all);
+            Assert.Contains("Harbour International Hospital", all);
+        }
+
+        [Fact]
+        public void WhatsNewListAndDetail()
+        {
+            var phone = member.LogIn();
+            var list = phone.Tap("What's new");
+            Assert.Contains("Pay claims into your bank account", list);
+            var detail = phone.Tap("Questionnaires earn points");
+            Assert.Contains("== WhatsNewDetailPage ==", detail);
+            Assert.Contains("Answer a short health questionnaire and collect reward points.", detail);
+        }
+
+        [Fact]
+        public void PromotionsListAndDetail()
+        {
+            var phone = member.Launch();
+            var list = phone.Run("link cignaanywhere://promotions");
+            Assert.Contains("== PromotionPage ==", list);
+            Assert.Contains("20% off annual health checks", list);
+            Assert.Contains("One month at a partner gym", phone.Tap("Gym month on us"));
+        }
+
+        [Fact]
+        public void ArticleDetailCountsAView()
+        {
+            var phone = member.LogIn();
+            int Views() => int.Parse(Regex.Match(phone.Screen, @"(\d+) views Back pain at the desk").Groups[1].Value);
+            phone.Tap("Wellness");
+            var before = Views();
+            var detail = phone.Tap("Back pain at the desk");
+            Assert.Contains("Set the screen at eye level", detail);
+            phone.Run("back");
+            Assert.Equal(before + 1, Views());
+            var feed = phone.Run("link cignaanywhere://wellness");
+            Assert.Contains("Sleep, explained", feed);
+            Assert.Contains("Stretches for the neck", phone.Tap("Ten-minute morning stretch"));
+        }
+
+        [Fact]
+        public void HelpAndInformationFromMore()
+        {
+            var phone = member.LogIn();
+            phone.Tap("More");
+            phone.Tap("FAQ");
+            Assert.Contains("attach the bill", phone.Tap("How do I make a claim?"));
+            phone.Run("back");
+            phone.Tap("Download documents");
+            Assert.Contains("Do you want to download this document?", phone.Tap("Claim form"));
+            Assert.Contains("! Opened https://", phone.Tap("Download"));
+            phone.Run("back");
+            phone.Tap("Contact us");
+            Assert.Contains("! Opened tel:", phone.Tap("Call"));
+            Assert.Contains("== CompanyLocationPage", phone.Tap("Head office"));
+            phone.Run("back");
+            phone.Run("back");
+            Assert.Contains("personal data", phone.Tap("Privacy policy"));
+            phone.Run("back");
+            Assert.Contains("== TermsAndConditionsViewPage", phone.Tap("Terms and conditions"));
+            phone.Run("back");
+            phone.Tap("Disclosure");
+            phone.Tap("I do not wish");
+            Assert.Contains("Successful", phone.Tap("Confirm"));
+        }
+    }
+}
