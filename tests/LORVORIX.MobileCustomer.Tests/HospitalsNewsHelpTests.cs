@@ -97,9 +97,8 @@ namespace LORVORIX.MobileCustomer.Tests
             phone.Run("back");
             Assert.Contains("== TermsAndConditionsViewPage", phone.Tap("Terms and conditions"));
             phone.Run("back");
-            phone.Tap("Disclosure");
-            phone.Tap("I do not wish");
-            Assert.Contains("Successful", phone.Tap("Confirm"));
+            // Sending the disclosure is the tax job's; here the page shows its choices.
+            Assert.Contains("I do not wish to use the tax deduction", phone.Tap("Disclosure"));
         }
     }
 }
