@@ -370,6 +370,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                                         if (requestList != null)
                                         {
                                             Showloading = false;
+                                            Constants.BatchNumber = requestList.BatchNo;
                                             // Both attachment lists are replaced with new empty
                                             // collections only on a typed success response. Views
                                             // bound to the old instances keep showing them until
