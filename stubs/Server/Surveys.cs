@@ -19,7 +19,7 @@ internal static class Surveys
         });
         user.MapGet("/SurveyGroups/GetAll", (HttpContext c) => J(c, Groups(s, U(c)).ToArr()));
 
-        // The score: each chosen option's score from the group's own questions; a slider answer scores its value.
+        // The score, as the app adds it up: each answer's option score from the group's own questions.
         user.MapPost("/SurveyGroups", async (HttpContext c) =>
         {
             var (b, u) = (await Body(c), U(c));
