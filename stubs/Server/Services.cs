@@ -41,14 +41,14 @@ internal static class Services
         api.MapGet("/Vas", (HttpContext c) => J(c, s.List("vas").ToArr()));
         api.MapGet("/GameApp", (HttpContext c) => J(c, E(s.List("gameApps").Where(g => g.Bool("activeFlag")).ToArr())));
 
-        // The game's sign-in code for this user, handed to the game page in its query string.
+        // The game's page with this user's sign-in code in its query string: the app opens it as it is.
         user.MapPost("/GameApp/PrepareUser", async (HttpContext c) =>
         {
             var b = await Body(c);
             var game = s.List("gameApps").FirstOrDefault(g => string.Equals(g.Str("id"), b.Str("gameID"), StringComparison.OrdinalIgnoreCase));
             if (game == null) return J(c, E(null, "Game not found", 404), 404);
             var code = Convert.ToBase64String(Encoding.UTF8.GetBytes($"{U(c).Id}:{game.Str("id")}:{DateTime.UtcNow.Ticks}"));
-            return J(c, E($"code={code}"));
+            return J(c, E($"{game.Str("gameLink")}?code={code}"));
         });
         user.MapPost("/GameApp/SaveUserStepNCal", async (HttpContext c) =>
         {
