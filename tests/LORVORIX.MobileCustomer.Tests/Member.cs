@@ -16,6 +16,12 @@ namespace LORVORIX.MobileCustomer.Tests
         public Member()
         {
             BackEnd = new BackEnd();
+            registered = Register("1100100123454", "812345678").Data;
+        }
+
+        /// <summary>Registers a seed customer who has a policy on a fresh phone, as Malee is: the home page.</summary>
+        internal PhoneApp Register(string idCard, string mobile)
+        {
             var phone = new PhoneApp(BackEnd.Api);
             phone.Run("wait 1");
             phone.CloseNews();
@@ -32,9 +38,9 @@ namespace LORVORIX.MobileCustomer.Tests
             phone.Tap("Continue");
             phone.Tap("I have a policy");
             phone.Tap("Continue");
-            phone.Type("1100100123454");
+            phone.Type(idCard);
             phone.Tap("Continue");
-            phone.Key("812345678");
+            phone.Key(mobile);
             phone.Tap("Continue");
             phone.Key(BackEnd.LastOtp());
             phone.Tap("Continue");
@@ -46,7 +52,7 @@ namespace LORVORIX.MobileCustomer.Tests
             phone.Tap("Activate later");
             phone.Tap("Continue");
             Assert.Contains("== HomepageCustomerPage", phone.Tap("Log in"));
-            registered = phone.Data;
+            return phone;
         }
 
         internal BackEnd BackEnd { get; }
