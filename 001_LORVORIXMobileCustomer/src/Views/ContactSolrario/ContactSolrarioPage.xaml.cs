@@ -9,8 +9,8 @@ using Xamarin.Forms.Xaml;
 namespace LORVORIX.MobileCustomer.Views.ContactSolrario
 {
     /// <summary>
-    /// Contact us: calls the call center, as the landing page's contact button does, or leads to the
-    /// chat, a complaint or suggestion, and an e-mail to the insurer.
+    /// Contact us: calls the call center, as the landing page's contact button does; the head office's location;
+    /// the chat, a complaint or suggestion, and an e-mail to the insurer.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ContactSolrarioPage : ContentPage
@@ -28,6 +28,11 @@ namespace LORVORIX.MobileCustomer.Views.ContactSolrario
         private async void Call_Clicked(object sender, EventArgs e)
         {
             await LauncherExtension.Launcher(new Uri("tel:5550199"));
+        }
+
+        private async void Location_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new CompanyLocation.CompanyLocationPage());
         }
 
         private async void Chat_Clicked(object sender, EventArgs e) => await Navigation.PushAsync(new ChatPage());
