@@ -10,7 +10,8 @@ internal static class Points
     public static void Map(RouteGroupBuilder api, RouteGroupBuilder user, Store s)
     {
         // The balance is the sum of the history; points burned use up the oldest earned first, and what is
-        // left of each earning expires at the end of the year after it was earned.
+        // left of each earning is valid until the end of the year after it was earned: the expiration date
+        // sent is the end of the year earned, and the app shows the year after it as "valid until".
         user.MapGet("/Loyalty", (HttpContext c) =>
         {
             var history = History(U(c)).ToList();
@@ -25,7 +26,7 @@ internal static class Points
             return J(c, new
             {
                 Balance = history.Sum(p => p.Int("Balance")),
-                PointDetailList = left.GroupBy(l => new DateTime(l.Date.Year + 1, 12, 31)).Select(g => new { Balance = g.Sum(l => l.Points), EffectiveDate = g.Min(l => l.Date), ExpirationDate = g.Key }),
+                PointDetailList = left.GroupBy(l => new DateTime(l.Date.Year, 12, 31)).Select(g => new { Balance = g.Sum(l => l.Points), EffectiveDate = g.Min(l => l.Date), ExpirationDate = g.Key }),
             });
         });
 
