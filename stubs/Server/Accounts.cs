@@ -57,11 +57,12 @@ internal static class Accounts
         });
 
         // Registration: the person's account (a new one, or theirs again), linked to the member their card or
-        // passport names, and a token for it. Details the app leaves blank come from the member's record.
+        // passport names, and a token for it; a prospect with no policy registers with the mobile number
+        // alone. Details the app leaves blank come from the member's record.
         api.MapPost("/Personal", async (HttpContext c) =>
         {
             var b = await Body(c);
-            if (!b.Has("idCardNo") && !b.Has("passportNo")) return J(c, new { Token = "" });
+            if (!b.Has("idCardNo") && !b.Has("passportNo") && !b.Has("mobileNo")) return J(c, new { Token = "" });
             var u = s.FindUser(b.Str("idCardNo"), b.Str("passportNo")) ?? new User { Id = Guid.NewGuid() };
             u.M = s.FindMember(b.Str("idCardNo"), b.Str("passportNo"));
             u.P = new JsonObject();
