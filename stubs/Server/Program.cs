@@ -23,6 +23,9 @@ public static class Program
 
         var app = builder.Build();
         var store = new Store(Path.Combine(AppContext.BaseDirectory, "seed.json"));
+        // The seed's config as the insurer sets it, overridable at start: --config:maintenance true
+        foreach (var c in builder.Configuration.GetSection("config").GetChildren())
+            store.Seed["config"]![c.Key] = c.Value;
         app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(Path.Combine(AppContext.BaseDirectory, "static")), RequestPath = "/static" });
 
         // One request at a time on the store; the app's fixed Basic credential on every call but the two
