@@ -17,10 +17,11 @@ namespace LORVORIX.MobileCustomer.Tests
         readonly TextWriter console = Console.Out;
         readonly WebApplication server;
 
-        public BackEnd()
+        /// <summary>Starts the server; <paramref name="config"/> overrides its seed's config (e.g. "--config:maintenance", "true").</summary>
+        public BackEnd(params string[] config)
         {
             Console.SetOut(sent);
-            server = Server.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            server = Server.Program.Create(new[] { "--urls", "http://127.0.0.1:0" }.Concat(config).ToArray());
             Task.Run(() => server.StartAsync()).Wait();
         }
 

@@ -1,147 +1,88 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
-using System.Threading.Tasks;
-using Microsoft.AspNetCore.Builder;
-using Phone;
 using Xunit;
 
 namespace LORVORIX.MobileCustomer.Tests
 {
     /// <summary>
-    /// Sign-up and the account pages, driven on the phone's screen against the back-end stand-in; the
-    /// OTPs are read where the back end sends them (its console), as the user would read the SMS.
+    /// Registration on the phone against the back end, from the landing page to the home page; the OTPs
+    /// are read where the back end sends them, as the user reads the SMS.
     /// </summary>
-    public class SignUpAndAccountTests : IDisposable
+    public class SignUpAndAccountTests
     {
-        readonly StringWriter sent = new StringWriter();
-        readonly TextWriter console = Console.Out;
-        readonly WebApplication server;
-        string screen;
-
-        public SignUpAndAccountTests()
+        /// <summary>From the landing page's Register to the terms, as every registration starts.</summary>
+        static PhoneApp Register(BackEnd backEnd, string policy)
         {
-            Console.SetOut(sent);
-            server = Server.Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
-            Task.Run(() => server.StartAsync()).Wait();
-            Screen.Launch(server.Urls.First() + "/api/mobile-api", Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid()));
-            Screen.Settle();
-            screen = Screen.Show();
-        }
-
-        public void Dispose()
-        {
-            Task.Run(() => server.StopAsync()).Wait();
-            Console.SetOut(console);
-        }
-
-        /// <summary>Taps the first usable element after the given text whose line holds the text (or is it, whole).</summary>
-        void Tap(string text, string after = "", bool whole = false)
-        {
-            var pattern = whole ? @"^\[(\d+)\] " + Regex.Escape(text) + @"\r?$" : @"^\[(\d+)\] .*" + Regex.Escape(text);
-            var found = Regex.Match(screen.Substring(screen.IndexOf(after)), pattern, RegexOptions.Multiline);
-            Assert.True(found.Success, $"No \"{text}\" on the screen:\n{screen}");
-            screen = Screen.Run("tap " + found.Groups[1].Value);
-        }
-
-        /// <summary>Keys the digits in on the page's keypad (its keys are the images box0 to box9).</summary>
-        void Key(string digits)
-        {
-            foreach (var digit in digits)
-                Tap($"(image box{digit}.png)");
-        }
-
-        /// <summary>Types the text in the first entry on the screen.</summary>
-        void Type(string text) =>
-            screen = Screen.Run("type " + Regex.Match(screen, @"^\[(\d+)\] entry", RegexOptions.Multiline).Groups[1].Value + " " + text);
-
-        string LastOtp() => Regex.Matches(sent.ToString(), @"Your OTP is (\d+)").Last().Groups[1].Value;
-
-        /// <summary>The day's news may come up over the landing page; back closes it, as on the phone.</summary>
-        void CloseNews()
-        {
-            while (screen.Contains("== popup NewsPopupPage"))
-                screen = Screen.Run("back");
+            var phone = new PhoneApp(backEnd.Api);
+            phone.Run("wait 1");
+            phone.CloseNews();
+            if (phone.Tap("Register").Contains("== popup PushNotificationPopUpPage"))
+                phone.Tap("Allow");
+            phone.Tap("Thai");
+            phone.Tap("Continue");
+            phone.Tap("Accept");
+            phone.Tap("Continue");
+            Assert.Contains("== TermsAndConditionsPageTwo", phone.Screen);
+            phone.Tap("Reject");
+            phone.Tap("Continue");
+            Assert.Contains("== ExistingOrNewCustomerPage", phone.Screen);
+            phone.Tap(policy);
+            phone.Tap("Continue");
+            return phone;
         }
 
         /// <summary>
-        /// One session, as the app is one per process: a new customer signs up (the OTP page refuses
-        /// a wrong code), reads and deletes alerts, and changes the phone number with the OTP sent to
-        /// the e-mail.
+        /// The mobile number and its OTP (the OTP page refuses a wrong code first), the passcode twice, then the
+        /// success page and its log-in: the home page.
         /// </summary>
-        [Fact(Skip = "moves to the phone harness")]
-        public void SignUpThenAlertsAndANewPhoneNumber()
+        static string Finish(PhoneApp phone, BackEnd backEnd, string mobile)
         {
-            CloseNews();
-            Tap("Register");
-            if (screen.Contains("== popup PushNotificationPopUpPage"))
-            {
-                Tap("Allow");
-            }
-            Tap("Thai");
-            Tap("Continue");
-            Tap("Accept");
-            Tap("Continue");
-            Assert.Contains("== TermsAndConditionsPageTwo", screen);
-            Tap("Reject");
-            Tap("Continue");
-            Assert.Contains("== ExistingOrNewCustomerPage", screen);
-            Tap("I have a policy");
-            Tap("Continue");
-            Type("1100100345678");
-            Tap("Continue");
-            Key("834567890");
-            Tap("Continue");
-            Assert.Contains("== KeyOTPNumberPage", screen);
-            Assert.Contains("0834567890", screen);
-            var otp = LastOtp();
-            Key(otp == "000000" ? "111111" : "000000");
-            Tap("Continue");
-            Assert.Contains("The OTP is incorrect", screen);
-            screen = Screen.Run("answer OK");
+            phone.Key(mobile);
+            phone.Tap("Continue");
+            Assert.Contains("== KeyOTPNumberPage", phone.Screen);
+            Assert.Contains("0" + mobile, phone.Screen);
+            var otp = backEnd.LastOtp();
+            phone.Key(otp == "000000" ? "111111" : "000000");
+            Assert.Contains("The OTP is incorrect", phone.Tap("Continue"));
+            phone.Run("answer OK");
             for (var i = 0; i < 6; i++)
-                Tap("(image cross.png)");
-            Key(otp);
-            Tap("Continue");
-            Assert.Contains("== SetUpPasscodePage", screen);
-            Key("111111");
-            Tap("Continue");
-            Key("111111");
-            Tap("Continue");
-            Tap("Activate later");
-            Tap("Continue");
-            Tap("Log in");
-            Assert.Contains("== HomepageCustomerPage", screen);
+                phone.Tap("(image cross.png)");
+            phone.Key(otp);
+            phone.Tap("Continue");
+            for (var i = 0; i < 2; i++)
+            {
+                phone.Key("111111");
+                phone.Tap("Continue");
+            }
+            phone.Tap("Activate later");
+            Assert.Contains("You have registered", phone.Tap("Continue"));
+            return phone.Tap("Log in");
+        }
 
-            // Alerts: opening one counts it read, deleting the ticked one removes it.
-            Tap("Alerts");
-            Assert.Contains("== AlertPage", screen);
-            var unread = int.Parse(Regex.Match(screen, @"^(\d+)\r?$", RegexOptions.Multiline).Groups[1].Value);
-            Tap("row (image");
-            Assert.Contains("== AlertDetailsPage", screen);
-            screen = Screen.Run("back");
-            Assert.Matches($@"(?m)^{unread - 1}\r?$", screen);
-            var rows = Regex.Matches(screen, @"\] row ").Count;
-            Tap("(image greycircle.png)", whole: true);
-            Tap("(image delete.png)");
-            Assert.Equal(rows - 1, Regex.Matches(screen, @"\] row ").Count);
+        /// <summary>A customer with a policy signs up with the ID card.</summary>
+        [Fact]
+        public void ACustomerSignsUpWithTheIdCard()
+        {
+            using var backEnd = new BackEnd();
+            var phone = Register(backEnd, "I have a policy");
+            phone.Type("1100100345678");
+            phone.Tap("Continue");
+            var home = Finish(phone, backEnd, "834567890");
+            Assert.Contains("== HomepageCustomerPage", home);
+            Assert.Contains("Preecha Wongdee", home);
+        }
 
-            // A new phone number takes the OTP sent to the e-mail on the profile.
-            Tap("More");
-            Tap("My Account");
-            Tap("(image pencileblue.png)", after: "Phone number");
-            Type("899999999");
-            Tap("Save");
-            Assert.Contains("== OTPSendWarningPage", screen);
-            Tap("Continue");
-            Assert.Contains("== KeyOTPNumberPage", screen);
-            Assert.Matches(@"E-mail to preecha@example\.com\] Your OTP is", sent.ToString());
-            Key(LastOtp());
-            Tap("Continue");
-            Assert.Contains("== ChangePhoneNumSuccessPage", screen);
-            Tap("Back to my profile");
-            Assert.Contains("xxxxxx9999", screen);
+        /// <summary>Someone with no policy yet registers with a name and the mobile number alone (no card): the account is made.</summary>
+        [Fact]
+        public void AProspectSignsUpWithTheMobileNumberAlone()
+        {
+            using var backEnd = new BackEnd();
+            var phone = Register(backEnd, "I don't have a policy yet");
+            Assert.Contains("== RegisterInfoPage", phone.Screen);
+            phone.Type("สมชาย");
+            phone.Run($"type {phone.Number("entry", after: "Surname")} ใจดี");
+            phone.Tap("Continue");
+            var home = Finish(phone, backEnd, "855555555");
+            Assert.Contains("== HomepageCustomerPage", home);
+            Assert.Contains("สมชาย ใจดี", home);
         }
     }
 }
