@@ -50,7 +50,7 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("Flu vaccine season", alerts);
         }
 
-        /// <summary>Back in the app 15 minutes after it went to the background: the login page.</summary>
+        /// <summary>Back in the app 15 minutes after it went to the background: the login page, then the page the user left.</summary>
         [Fact]
         public void AfterFifteenMinutesAwayTheLoginPageComesBack()
         {
@@ -62,6 +62,8 @@ namespace LORVORIX.MobileCustomer.Tests
             prefs.Root.Elements().Single(e => (string)e.Attribute("name") == "AppTimeOut").Value = DateTime.UtcNow.AddSeconds(-1).ToBinary().ToString();
             prefs.Save(file);
             Assert.Contains("== LoginPage", phone.Run("resume"));
+            phone.Key(Member.Passcode);
+            Assert.Contains("== HomepageCustomerPage", phone.Tap("Continue"));
         }
     }
 }
