@@ -67,6 +67,8 @@ namespace LORVORIX.MobileCustomer.Tests
             run = screen.GetMethod("Run").CreateDelegate<Func<string, string>>();
             // The first screen, before the app settles (the splash).
             Screen = screen.GetMethod("Show").CreateDelegate<Func<string>>()();
+            // The start's repeating font-scale timer first ticks after 6 s: the phone's clock moves on rather than wait.
+            process.LoadFromAssemblyName(new AssemblyName("Phone")).GetType("Phone.MainThread").GetMethod("Advance").Invoke(null, new object[] { TimeSpan.FromSeconds(6) });
         }
 
         public string Data { get; }
