@@ -1,6 +1,5 @@
+using System;
 using System.Threading.Tasks;
-using Acr.UserDialogs;
-using LORVORIX.MobileCustomer.Common;
 using LORVORIX.MobileCustomer.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -20,32 +19,12 @@ namespace LORVORIX.MobileCustomer.Views.ClaimOrSuggestion
         }
     }
 
-    public class ClaimOrSuggestionPageVM : BaseViewModel
+    /// <summary>As e-mail us, sent to the mailbox as a claim suggestion.</summary>
+    public class ClaimOrSuggestionPageVM : SendMessage.SendMessagePageVM
     {
-        public ClaimOrSuggestionPageVM(INavigation _Nav) : base(null)
-        {
-            Navigation = _Nav;
-            BackCommand = new DelegateCommand(async (obj) => await Navigation.PopAsync());
-            SendCommand = new DelegateCommand(SendCommandAsync);
-        }
+        public ClaimOrSuggestionPageVM(INavigation _Nav) : base(_Nav) { }
 
-        public DelegateCommand BackCommand { get; }
-        public DelegateCommand SendCommand { get; }
-        public string Topic { get; set; }
-        public string Message { get; set; }
-
-        /// <summary>
-        /// Sends the message once one is written; the page closes when the mailbox took it.
-        /// </summary>
-        async void SendCommandAsync(object obj)
-        {
-            if (string.IsNullOrWhiteSpace(Message) || _businessCode == null)
-                return;
-            bool sent = false;
-            await Task.Run(() => _businessCode.ClaimSuggestionApi(new ClaimSuggestionRequestModel { topic = Topic, message = Message }, (resObj) => sent = true, (resObj) => { }));
-            await UserDialogs.Instance.AlertAsync(sent ? AppResource.LabelSucceeded : "Something went wrong please try again.", AppResource.txtAlert, AppResource.txtOK);
-            if (sent)
-                await Navigation.PopAsync();
-        }
+        protected override Task Send(Action<object> sent) =>
+            _businessCode.ClaimSuggestionApi(new ClaimSuggestionRequestModel { topic = Topic, message = Message }, sent, (resObj) => { });
     }
 }

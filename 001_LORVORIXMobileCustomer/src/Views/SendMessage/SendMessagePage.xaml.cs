@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using LORVORIX.MobileCustomer.Common;
@@ -42,10 +43,14 @@ namespace LORVORIX.MobileCustomer.Views.SendMessage
             if (string.IsNullOrWhiteSpace(Message) || _businessCode == null)
                 return;
             bool sent = false;
-            await Task.Run(() => _businessCode.SendMessageApi(new SendMessageRequestModel { topic = Topic, message = Message }, (resObj) => sent = true, (resObj) => { }));
+            await Task.Run(() => Send((resObj) => sent = true));
             await UserDialogs.Instance.AlertAsync(sent ? AppResource.LabelSucceeded : "Something went wrong please try again.", AppResource.txtAlert, AppResource.txtOK);
             if (sent)
                 await Navigation.PopAsync();
         }
+
+        /// <summary>Hands the topic and message to the mailbox; <paramref name="sent"/> runs when it took them.</summary>
+        protected virtual Task Send(Action<object> sent) =>
+            _businessCode.SendMessageApi(new SendMessageRequestModel { topic = Topic, message = Message }, sent, (resObj) => { });
     }
 }
