@@ -366,8 +366,8 @@ namespace Phone
                     var text = Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
                     return text == "" ? null : text;
                 case WebView web:
-                    if (web.Source is HtmlWebViewSource html) // the page's text, as the user reads it
-                        return "(web page) " + string.Join(" ", System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(html.Html ?? "", @"(?s)<(head|script|style)\b.*?</\1>", " "), "<[^>]*>", " ")).Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+                    if (web.Source is HtmlWebViewSource html) // the page's embedded frames by their address, and its text, as the user reads it
+                        return "(web page) " + string.Concat(System.Text.RegularExpressions.Regex.Matches(html.Html ?? "", @"<iframe\b[^>]*?\bsrc=""([^""]*)""").Select(m => "(frame " + m.Groups[1].Value + ") ")) + string.Join(" ", System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(html.Html ?? "", @"(?s)<(head|script|style)\b.*?</\1>", " "), "<[^>]*>", " ")).Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
                     return web.Source == null ? null : "(web " + (web.Source is UrlWebViewSource url ? url.Url : "page") + ")";
             }
             var source = element.GetType().GetProperty("Source", typeof(ImageSource))?.GetValue(element);

@@ -61,7 +61,7 @@ namespace LORVORIX.MobileCustomer.Tests
         }
 
         [Fact]
-        public void ArticleDetailCountsAView()
+        public void ArticleDetailCountsAViewAndVideosShowTheirPlayers()
         {
             var phone = member.LogIn();
             int Views() => int.Parse(Regex.Match(phone.Screen, @"(\d+) views Back pain at the desk").Groups[1].Value);
@@ -73,7 +73,11 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Equal(before + 1, Views());
             var feed = phone.Run("link cignaanywhere://wellness");
             Assert.Contains("Sleep, explained", feed);
-            Assert.Contains("Stretches for the neck", phone.Tap("Ten-minute morning stretch"));
+            var video = phone.Tap("Ten-minute morning stretch");
+            Assert.Contains("Stretches for the neck", video);
+            Assert.Contains("(frame https://media.insurer.example/VD-1)", video);
+            phone.Run("back");
+            Assert.Contains("(frame https://media.insurer.example/PD-1?show_teaser=false&hide_related=true)", phone.Tap("Sleep, explained"));
         }
 
         [Fact]
