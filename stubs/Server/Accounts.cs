@@ -83,8 +83,9 @@ internal static class Accounts
             return m == null ? J(c, Info(s, new JsonObject(), null, Guid.Empty), 404) : J(c, Info(s, m, m, Guid.Empty));
         });
 
-        // E-mail, phone, LINE and Facebook changes apply at once; a name change goes in as a request with its
-        // documents (the new name is on them), for the insurer's staff. Each gets a batch number.
+        // E-mail, phone, LINE and Facebook changes apply at once; a name change goes in as a request for the
+        // insurer's staff, with the names it asks for and its documents, and is written to the console as their
+        // mailbox would show it. Each gets a batch number.
         user.MapPut("/Personal", async (HttpContext c) =>
         {
             var (b, u) = (await Body(c), U(c));
@@ -92,7 +93,11 @@ internal static class Accounts
             if (type != "1" && !Changes.ContainsKey(type))
                 return J(c, new { BatchNo = "", IsSuccess = false });
             var batch = s.Next("CH");
-            if (type == "1") u.Requests.Add(new JsonObject { ["batchNo"] = batch, ["change"] = b.DeepClone() });
+            if (type == "1")
+            {
+                u.Requests.Add(new JsonObject { ["batchNo"] = batch, ["change"] = b.DeepClone() });
+                Console.WriteLine($"[Name change {batch}] {b.Str("firstNameTH")} {b.Str("lastNameTH")} / {b.Str("firstNameEN")} {b.Str("lastNameEN")}");
+            }
             else foreach (var k in Changes[type]) u.P[k] = b.Str(k) ?? "";
             u.P["version"] = u.P.Int("version") + 1;
             u.P["modifiedDate"] = DateTime.Now.ToString("s");

@@ -74,7 +74,7 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("xxxxxx9999", phone.Tap("Back to my profile"));
         }
 
-        /// <summary>The Thai name opens without complaint; the change goes in with its documents and gets its batch number.</summary>
+        /// <summary>The Thai name opens without complaint; the typed names go in with the documents and get their batch number.</summary>
         [Fact]
         public void ANameChangeGoesInWithItsDocumentsAndBatchNumber()
         {
@@ -95,7 +95,8 @@ namespace LORVORIX.MobileCustomer.Tests
             }
             phone.Tap("Continue");
             phone.Key(member.BackEnd.LastOtp());
-            Assert.Matches(@"Batch No\. CH\d{10}", phone.Tap("Continue"));
+            var batch = Regex.Match(phone.Tap("Continue"), @"Batch No\. (CH\d{10})").Groups[1].Value;
+            Assert.Contains($"[Name change {batch}] มาลี ใจดี / Malee Srisuk", member.BackEnd.Written);
         }
 
         [Fact]

@@ -30,6 +30,9 @@ namespace LORVORIX.MobileCustomer.Tests
         /// <summary>The last OTP the server sent, as the user reads it in the SMS.</summary>
         public string LastOtp() => Regex.Matches(sent.ToString(), @"Your OTP is (\d+)").Last().Groups[1].Value;
 
+        /// <summary>Everything the server wrote to its console.</summary>
+        public string Written => sent.ToString();
+
         public void Dispose()
         {
             Task.Run(() => server.StopAsync()).Wait();

@@ -111,6 +111,10 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
             }
             else if (PageType == "ChangeNameSurnamePage")
             {
+                Settings.GeneralFirstName = Constants.NewUserRegitration.firstNameTH;
+                Settings.GeneralLastName = Constants.NewUserRegitration.lastNameTH;
+                Settings.GeneralEnglishName = Constants.NewUserRegitration.firstNameEN;
+                Settings.GeneralSureNameEnglish = Constants.NewUserRegitration.lastNameEN;
                 await new ChangeNameSurnameVM(Navigation).PersonalUpdateApi();
                 await Navigation.PushAsync(new ChangeNameSuccessPage());
             }
