@@ -15,19 +15,25 @@ namespace LORVORIX.MobileCustomer.Tests
 
         public G1Tests(Member member) => this.member = member;
 
-        /// <summary>English chosen on the landing page is saved and holds at the next start: the home page greets in English.</summary>
+        /// <summary>Thai chosen on the landing page shows the app's texts in Thai, and holds at the next start; English chosen again shows them in English.</summary>
         [Fact]
         public void TheChosenLanguageIsSavedAndTheTextsFollowIt()
         {
             var phone = member.Launch();
-            phone.Tap("EN");
-            phone.Tap("English");
+            phone.Tap("TH");
+            phone.Tap("ไทย");
             phone.Tap("Confirm");
-            Assert.Contains("== LandingPage ==", phone.CloseNews());
-            Assert.Contains("<String name=\"SelectedLanguage\">English</String>", File.ReadAllText(Path.Combine(phone.Data, "shared_prefs", "SolrarioPreferences.xml")));
+            var thai = phone.CloseNews();
+            Assert.Contains("ค้นหาโรงพยาบาล", thai);
+            Assert.DoesNotContain("Find a hospital", thai);
+            Assert.Contains("<String name=\"SelectedLanguage\">Thai</String>", File.ReadAllText(Path.Combine(phone.Data, "shared_prefs", "SolrarioPreferences.xml")));
             var again = new PhoneApp(member.BackEnd.Api, phone.Data);
             again.Run("wait 1");
-            again.CloseNews();
+            Assert.Contains("ค้นหาโรงพยาบาล", again.CloseNews());
+            again.Tap("EN");
+            again.Tap("English");
+            again.Tap("ยืนยัน");
+            Assert.Contains("Find a hospital", again.CloseNews());
             again.Tap("(image Path.png)");
             again.Key(Member.Passcode);
             var home = again.Tap("Continue");

@@ -52,8 +52,8 @@ namespace LORVORIX.MobileCustomer.Tests
         public void HomeGreetsTheMemberWithPointsMenuAndUnreadAlerts()
         {
             var home = member.LogIn().Screen;
-            Assert.Contains("สวัสดีค่ะ", home);
-            Assert.Contains("คุณมาลี ศรีสุข", home);
+            Assert.Contains("Hello,", home);
+            Assert.Contains("Malee Srisuk", home);
             Assert.Matches(@"\(image heart\.png\) \d+ Points", home);
             Assert.Contains("Care Card Coverage", home);
             Assert.Matches(@"\(image bell\.png\) \d+ Alerts", home);

@@ -61,9 +61,13 @@ namespace LORVORIX.MobileCustomer.Tests
         readonly Process process = new Process();
         readonly Func<string, string> run;
 
-        /// <summary>Starts the app against the back end; a new data folder (the default) is a fresh install.</summary>
-        public PhoneApp(string api, string data = null)
+        /// <summary>
+        /// Starts the app against the back end; a new data folder (the default) is a fresh install, which starts
+        /// in Thai: there the user first chooses <paramref name="language"/> on the landing page (none: stays Thai).
+        /// </summary>
+        public PhoneApp(string api, string data = null, string language = "English")
         {
+            var fresh = data == null;
             Data = data ?? Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid());
             var screen = process.LoadFromAssemblyName(new AssemblyName("Device")).GetType("Phone.Screen");
             screen.GetMethod("Launch").Invoke(null, new object[] { api, Data });
@@ -72,6 +76,14 @@ namespace LORVORIX.MobileCustomer.Tests
             Screen = screen.GetMethod("Show").CreateDelegate<Func<string>>()();
             // The start's repeating font-scale timer first ticks after 6 s: the phone's clock moves on rather than wait.
             process.LoadFromAssemblyName(new AssemblyName("Phone")).GetType("Phone.MainThread").GetMethod("Advance").Invoke(null, new object[] { TimeSpan.FromSeconds(6) });
+            if (fresh && language != null)
+            {
+                Run("wait 1");
+                CloseNews();
+                Tap("EN");
+                Tap(language);
+                Tap("ยืนยัน");
+            }
         }
 
         public string Data { get; }

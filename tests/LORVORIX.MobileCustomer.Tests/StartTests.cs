@@ -8,13 +8,15 @@ namespace LORVORIX.MobileCustomer.Tests
         public void SplashThenTheLandingPageWithItsBanners()
         {
             using var backEnd = new BackEnd();
-            var phone = new PhoneApp(backEnd.Api);
+            var phone = new PhoneApp(backEnd.Api, language: null);
             Assert.Contains("== AnimateSplash ==", phone.Screen);
             phone.Run("wait 1");
             var landing = phone.CloseNews();
             Assert.Contains("== LandingPage ==", landing);
             Assert.Contains("banner.png", landing);
-            var again = new PhoneApp(backEnd.Api);
+            // A fresh install speaks Thai.
+            Assert.Contains("ลงทะเบียน", landing);
+            var again = new PhoneApp(backEnd.Api, language: null);
             Assert.Contains("== AnimateSplash ==", again.Screen);
         }
 
@@ -39,7 +41,7 @@ namespace LORVORIX.MobileCustomer.Tests
         public void TheServerSendsTheAppToMaintenanceOrAnUpdate(string config, string value, string page)
         {
             using var backEnd = new BackEnd("--config:" + config, value);
-            var phone = new PhoneApp(backEnd.Api);
+            var phone = new PhoneApp(backEnd.Api, language: null);
             Assert.Contains(page, phone.Run("wait 1"));
         }
     }

@@ -12,12 +12,11 @@ namespace LORVORIX.MobileCustomer.Tests
         [Fact]
         public void TheXamlExtensionAndTheClassGiveTheResourceText()
         {
-            // Thai has no text of its own yet, so it reads the neutral (English) text.
             CrossMultilingual.Current.CurrentCultureInfo = new CultureInfo("th");
             AppResource.Culture = CrossMultilingual.Current.CurrentCultureInfo;
 
-            Assert.Equal("Next", AppResource.LabelNext);
-            Assert.Equal("Find a hospital", ((IMarkupExtension)new TranslateExtension { Text = "LabelFindHospitalInApp" }).ProvideValue(null));
+            Assert.Equal("ถัดไป", AppResource.LabelNext);
+            Assert.Equal("ค้นหาโรงพยาบาล", ((IMarkupExtension)new TranslateExtension { Text = "LabelFindHospitalInApp" }).ProvideValue(null));
             Assert.Equal("NoSuchKey", ((IMarkupExtension)new TranslateExtension { Text = "NoSuchKey" }).ProvideValue(null));
         }
     }

@@ -94,7 +94,7 @@ namespace LORVORIX.MobileCustomer.Views.OTPNumber
                 res => verified = (res as VerifyOtpResponseModel)?.content == true, err => { }));
             if (!verified)
             {
-                await UserDialog.AlertAsync("The OTP is incorrect or has expired.", "Alert", "OK");
+                await UserDialog.AlertAsync(AppResource.txtOtpIncorrect, AppResource.txtAlert, AppResource.txtOK);
                 return;
             }
             if (PageType == "ChangePhoneNumber")
