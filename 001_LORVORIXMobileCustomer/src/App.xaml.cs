@@ -114,8 +114,10 @@ namespace LORVORIX.MobileCustomer
             }
             catch (Exception ex)
             {
-                // Any startup failure ends here, and MainPage may still be unset.
+                // Any startup failure ends here; an unset MainPage falls back to the splash.
                 UserDialogs.Instance.Alert("Crash App.cs:" + ex.Message);
+                if (MainPage == null)
+                    MainPage = new NavigationPage(new AnimateSplash());
             }
         }
 
