@@ -64,6 +64,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
 
             return apiResult;
@@ -184,6 +185,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
         }
 
@@ -219,6 +221,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
         }
 
@@ -254,6 +257,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
         }
 
@@ -499,6 +503,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
 
             return apiResult;
