@@ -121,7 +121,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
         }
@@ -164,7 +164,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
         }
@@ -202,7 +202,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
         }
@@ -282,7 +282,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
         }
