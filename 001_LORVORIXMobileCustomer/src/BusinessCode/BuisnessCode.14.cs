@@ -14,7 +14,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
 	{
 		public async Task GetVirtualApp(Action<object> success, Action<object> failed)
 		{
-			// Any exception ends this call without invoking either callback.
+			// Any exception invokes the failure callback.
 			try
 			{
 				string url = string.Format("{0}/Telemed/GetVirtualApp",
@@ -55,7 +55,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
 			}
 			catch (Exception ex)
 			{
-				
+				failed(new object());
 			}
 		}
 
