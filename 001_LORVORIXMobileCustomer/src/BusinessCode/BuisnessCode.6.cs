@@ -117,8 +117,8 @@ namespace LORVORIX.MobileCustomer.BusinessCode
         }
 
         /// <summary>
-        /// Unlike ClaimApi, an exception here invokes neither callback. The caller only sees the
-        /// loading indicator hidden.
+        /// As in ClaimApi, an exception here passes the empty model to failed and hides the
+        /// loading indicator.
         /// </summary>
         public async Task<BankAccountContent> SendBankAccountApi(BankAccountRequestModel request, Action<object> success, Action<object> failed)
         {
@@ -152,8 +152,8 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception)
             {
-                // No failed call is made here, so a handler waiting on a callback gets no signal
-                // after an exception.
+                // As in ClaimApi, failed gets the empty model when an exception is thrown.
+                failed(_result);
                 UserDialogs.Instance.HideLoading();
                  
             }
