@@ -175,7 +175,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
             return ret;
@@ -221,7 +221,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
             return ret;
@@ -265,7 +265,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
             return ret;
@@ -312,7 +312,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
-
+                failed("");
             }
 
             return ret;
