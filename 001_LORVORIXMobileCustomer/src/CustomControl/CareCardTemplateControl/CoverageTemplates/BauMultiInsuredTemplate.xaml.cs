@@ -144,9 +144,8 @@ namespace LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.Coverage
         public async Task<MemberInquiryDataInfoResponseModel> GetMemberInquiryBenefitAndCardApi(
              MemberInquiryDataInfoResponseModel member, int index)
         {
-            // MemberPolicy is set to an empty Policy before anything is fetched, so it is never
-            // null after this call, even offline or on failure. The caller's null check therefore
-            // always passes, and the member will not be fetched again on a later tap.
+            // MemberPolicy is set to an empty Policy before anything is fetched. It is set back to
+            // null when offline or on failure, so the member is fetched again on a later tap.
             member.MemberPolicy = new Policy();
             try
             {
@@ -297,8 +296,9 @@ namespace LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.Coverage
                 }
                 else //there is no internet connection 
                 {
-                    // When offline, the member keeps its empty Policy and the alert is the only
+                    // When offline, the member's policy is cleared and the alert is the only
                     // feedback.
+                    member.MemberPolicy = null;
                     await Acr.UserDialogs.UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!", "Alert", "Okay");
                 }
                 // After ConfigureAwait(false) the code may be running off the UI thread, which is
@@ -308,7 +308,8 @@ namespace LORVORIX.MobileCustomer.CustomControl.CareCardTemplateControl.Coverage
             catch (Exception)
             {
                 // Any exception, including one thrown inside Task.Run, ends up here. The member is
-                // returned with whatever was filled in before the failure.
+                // returned with its policy cleared.
+                member.MemberPolicy = null;
                 Acr.UserDialogs.UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
                 return member;
             }
