@@ -147,9 +147,10 @@ namespace LORVORIX.MobileCustomer.Helpers
         {
             try
             {
-                // The location settings screen is opened on every call, before the permission
-                // check and whether or not permission is already granted.
-                Xamarin.Forms.DependencyService.Get<Interfaces.ILocSettings>().OpenSettings();
+                // The location settings screen is opened only when location services are off,
+                // before the permission check.
+                if (!Plugin.Geolocator.CrossGeolocator.Current.IsGeolocationEnabled)
+                    Xamarin.Forms.DependencyService.Get<Interfaces.ILocSettings>().OpenSettings();
                 // When permission is not granted, the method returns at once and the
                 // last-known-location path is not tried.
                 var hasPermission = await Utils.CheckPermissions(Plugin.Permissions.Abstractions.Permission.Location);
