@@ -683,6 +683,7 @@ namespace LORVORIX.MobileCustomer.Helpers
                                     await _navigation.PushAsync(new SubNewFeed("Podcast"));
                                     break;
                                 case MobileAppMenuTypes.Whatsnews:
+                                    checkWhatsnews = true;
                                     await _navigation.PushAsync(new WhatsNewPage(), true);
                                     break;
                             }
@@ -696,9 +697,9 @@ namespace LORVORIX.MobileCustomer.Helpers
                                 _navigation.RemovePage(_navigation.NavigationStack.FirstOrDefault(o => o.GetType().Name == "WhatsNewDetailPage"));
                                 return;
                             }
-                            // Any WhatsNewPage still left in the stack is removed here, whichever
-                            // branch pushed it.
-                            if (_navigation.NavigationStack.Any(o => o.GetType().Name == "WhatsNewPage"))
+                            // Any WhatsNewPage still left in the stack is removed here, unless
+                            // this call has just opened it.
+                            if (_navigation.NavigationStack.Any(o => o.GetType().Name == "WhatsNewPage") && !checkWhatsnews)
                             {
                                 _navigation.RemovePage(_navigation.NavigationStack.FirstOrDefault(o => o.GetType().Name == "WhatsNewPage"));
                                 return;
@@ -1376,16 +1377,12 @@ namespace LORVORIX.MobileCustomer.Helpers
                                 try
                                 {
                                     var response = res as ObservableCollection<ConsentDataResponseModel>;
-                                    // The flag is written from a callback posted to the main
-                                    // thread. The value returned is whatever had been set by the
-                                    // time the awaited call finished.
-                                    Device.BeginInvokeOnMainThread(() =>
+                                    // The flag is written directly in the callback, so it is set
+                                    // by the time the awaited call finishes.
+                                    if (response != null && response.Any())
                                     {
-                                        if (response != null && response.Any())
-                                        {
-                                            ConsentTelemedFlag = true;
-                                        }
-                                    });
+                                        ConsentTelemedFlag = true;
+                                    }
                                 }
                                 catch (Exception e) { }
                             }), new Action<object>(objj => { }));
