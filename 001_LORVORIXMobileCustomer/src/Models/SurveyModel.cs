@@ -108,9 +108,9 @@ namespace LORVORIX.MobileCustomer.Models
             get
             {
                 string heightImg = "0";
-                // Throws if the JSON explicitly sets files to null, because that replaces the
+                // Files is null if the JSON explicitly sets files to null, because that replaces the
                 // instance made by the constructor.
-                if (!string.IsNullOrWhiteSpace(Files.Link))
+                if (!string.IsNullOrWhiteSpace(Files?.Link))
                 {
                     heightImg = "Auto";
                 }
@@ -202,7 +202,7 @@ namespace LORVORIX.MobileCustomer.Models
             get
             {
                 int heightImg = 0;
-                if (!string.IsNullOrWhiteSpace(Files.Link))
+                if (!string.IsNullOrWhiteSpace(Files?.Link))
                 {
                     heightImg = 100;
                 }
