@@ -82,9 +82,13 @@ namespace LORVORIX.MobileCustomer.Popup
             }
             else
             {
-                // Any UrlType other than 0 is treated as an in-app link; new Uri throws
-                // UriFormatException on a null or relative Url, and nothing here catches it.
-                var popupUri = new Uri(NewsPopupData.Url);
+                // Any UrlType other than 0 is treated as an in-app link; a null or relative
+                // Url does nothing and the popup stays open.
+                Uri popupUri;
+                if (!Uri.TryCreate(NewsPopupData.Url, UriKind.Absolute, out popupUri))
+                {
+                    return;
+                }
 
                 if (popupUri.Scheme == "member-anywhere" && popupUri.Host.EndsWith("member-anywhere.example", StringComparison.OrdinalIgnoreCase) && popupUri.Segments != null && popupUri.Segments.Length == 3)
                 {
