@@ -221,7 +221,7 @@ namespace LORVORIX.MobileCustomer.Popup
                                         SurveyCategolyID = questionnairePopupVM.SurveyAnswersCollection.SurveyId,
                                         QuestionComponentID = Data.QuestionComponent.Id,
                                         OptionComponentID = BindingContextData.Id,
-                                        Score = Data.OptionComponents.First().Score
+                                        Score = BindingContextData.Score
                                     };
                                     if (questionnairePopupVM.SurveyAnswersCollection.Questions[0].Answers.Any())
                                     {
@@ -287,7 +287,7 @@ namespace LORVORIX.MobileCustomer.Popup
                                 var BindingContextData = (sender as StackLayout).BindingContext as OptionComponentModel;
                                 // c is the number of options already ranked, and it is taken
                                 // before this tap changes anything.
-                                var c = Data.OptionComponents.Where(x => x.Sequence != 0).Count();
+                                var c = Data.OptionComponents.Where(x => x.Sequence != null && x.Sequence != 0).Count();
                                 // An unranked option gets the lowest rank number not yet used. A
                                 // ranked option is unranked, and the gaps this leaves are filled
                                 // by later taps.
@@ -321,7 +321,7 @@ namespace LORVORIX.MobileCustomer.Popup
                                 // The answer list is rebuilt from scratch on every tap, so it
                                 // always mirrors the options that currently hold a non-zero rank.
                                 questionnairePopupVM.SurveyAnswersCollection.Questions[0].Answers = new List<SurveyGroupAnswerModel>();
-                                foreach (var item in Data.OptionComponents.Where(x => x.Sequence != 0))
+                                foreach (var item in Data.OptionComponents.Where(x => x.Sequence != null && x.Sequence != 0))
                                 {
                                     SurveyGroupAnswerModel SurveyGroupAnswerModelInstance = new SurveyGroupAnswerModel
                                     {
@@ -330,7 +330,7 @@ namespace LORVORIX.MobileCustomer.Popup
                                         SurveyCategolyID = questionnairePopupVM.SurveyAnswersCollection.SurveyId,
                                         QuestionComponentID = Data.QuestionComponent.Id,
                                         OptionComponentID = item.Id,
-                                        Score = Data.OptionComponents.First().Score
+                                        Score = item.Score
                                     };
                                     questionnairePopupVM.SurveyAnswersCollection.Questions[0].Answers.Add(SurveyGroupAnswerModelInstance);
                                 }
@@ -397,7 +397,7 @@ namespace LORVORIX.MobileCustomer.Popup
                                         SurveyCategolyID = questionnairePopupVM.SurveyAnswersCollection.SurveyId,
                                         QuestionComponentID = Data.QuestionComponent.Id,
                                         OptionComponentID = item.Id,
-                                        Score = Data.OptionComponents.First().Score
+                                        Score = item.Score
                                     };
                                     questionnairePopupVM.SurveyAnswersCollection.Questions[0].Answers.Add(SurveyGroupAnswerModelInstance);
                                 }
