@@ -20,6 +20,8 @@ namespace LORVORIX.MobileCustomer.Popup
 
         IEventTracker eventTracker;
 
+        private bool _answerSubmitted;
+
         private string _PageType;
 
         private SurveyGroupModel _SurveyCollection;
@@ -137,11 +139,16 @@ namespace LORVORIX.MobileCustomer.Popup
 
                         await SubmitAnswerApi();
 
+                        if (!_answerSubmitted)
+                        {
+                            FlagClick = true;
+                            return;
+                        }
+
                         #region Point
 
-                        // A null Balance adds nothing. Points are credited locally even when
-                        // offline or when the submit fails, because SubmitAnswerApi swallows its
-                        // errors. Example: 120 points plus a Balance of 50 gives 170.
+                        // A null Balance adds nothing. Points are credited only after the
+                        // answers were submitted. Example: 120 points plus a Balance of 50 gives 170.
                         Settings.GeneralAppPoint = Settings.GeneralAppPoint + (SurveyCollection.Balance.HasValue == false ? 0 : SurveyCollection.Balance.Value);
 
                         #endregion
@@ -207,10 +214,11 @@ namespace LORVORIX.MobileCustomer.Popup
 
         public async Task SubmitAnswerApi()
         {
+            _answerSubmitted = false;
             try
             {
                 // When offline, the user only sees an alert and nothing is queued. The caller
-                // still goes on to credit points and show the score.
+                // then credits no points and shows no score.
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     await Task.Run(async () =>
@@ -220,6 +228,7 @@ namespace LORVORIX.MobileCustomer.Popup
                         {
                             await _businessCode.PostSurveyGroupAnswerApi(SurveyAnswersCollection, new Action<object>(async (resObj) =>
                             {
+                                _answerSubmitted = true;
                                 try
                                 {
                                     Device.BeginInvokeOnMainThread(async () =>
