@@ -83,7 +83,7 @@ namespace LORVORIX.MobileCustomer.Popup
                 dialog.IsVisible = false;
                 dialog.TranslationY = this.PopUpBgLayout.Height;
 
-                this.OnDialogClosing(new EventArgs());
+                this.DialogClosed?.Invoke(this, new EventArgs());
             });
             // Popping starts right after the animations are launched, without waiting for the 200
             // ms slide-out.
