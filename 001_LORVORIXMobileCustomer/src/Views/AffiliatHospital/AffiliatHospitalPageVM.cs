@@ -114,8 +114,8 @@ namespace LORVORIX.MobileCustomer.Views.AffiliatHospital
                 Showloading = true;
                 if (CrossConnectivity.Current.IsConnected)
                 {
-                    // Because of ConfigureAwait(false), the code after this await may resume off
-                    // the UI thread.
+                    // The code after this await resumes on the captured context, the UI thread
+                    // when called from it.
                     await Task.Run(async () =>
                     {
                         // When no business code object is set, no request is made and the list
@@ -178,7 +178,7 @@ namespace LORVORIX.MobileCustomer.Views.AffiliatHospital
                             }, Province, CancelTokenSource.Token);
                         }
                         Showloading = false;
-                    }).ConfigureAwait(false);
+                    });
                     Showloading = false;
                 }
                 else
