@@ -176,6 +176,7 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
 			// The swipe threshold is 10% of the card width, but never below 30. A 400-wide card
 			// gives 40, while a 250-wide card gives 25 and is raised to 30.
 			CardView.ThresholdDistance = ThresholdDistance > 30 ? ThresholdDistance : 30;
+			this.CardItems.Clear();
 			ScrollCardview();
 		}
 
