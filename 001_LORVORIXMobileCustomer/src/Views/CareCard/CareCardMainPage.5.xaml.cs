@@ -21,12 +21,12 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
             {
                 container csIDS=new container();
                 ResourceSet resourceSet = csIDS.cardMainString;
-                ViewModels.careCardViewModel viewModel = (ViewModels.careCardViewModel)this.BindingContext;
                 // Supplies languageData, which the carousel branch reads for the redeem label and
                 // button text. Those keys must exist in the resource set.
                 Helpers.dynamicLingualLabelDefault clmLable = new Helpers.dynamicLingualLabelDefault(resourceSet, containerIDs.containerCSIDs["CareCardMainPageID"], this);
                 
                 this.InitializeComponent();
+                ViewModels.careCardViewModel viewModel = (ViewModels.careCardViewModel)this.BindingContext;
                 // The root Content from the XAML is cast to StackLayout, so the page's root
                 // element must stay a StackLayout.
                 StackLayout stackLayout = (StackLayout)this.Content;
@@ -377,15 +377,16 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
                     // For example, 5 cards give 4 and 7 give 6. A single card gives 0, which the
                     // next branch replaces.
                     int counter = ((int)(cardSuperSet.Count / 2)) * 2;
-                // Falls back to a page of 2 that starts at the first card.
+                // Falls back to a page of up to 2 that starts at the first card.
                 if (counter == 0)
                 {
-                    counter = 2;
+                    counter = Math.Min(2, cardSuperSet.Count);
                     viewModel.xvalue = 0;
                 }
                 // GetRange needs xvalue + counter to be no more than cardSuperSet.Count. Otherwise
-                // it throws ArgumentException, so the stored position must leave room for a full
-                // page.
+                // it throws ArgumentException, so the page is shortened to the cards left after
+                // the stored position.
+                counter = Math.Min(counter, cardSuperSet.Count - (int)viewModel.xvalue);
                 List<careCardDisplayModel> listPaged = cardSuperSet.GetRange((int)viewModel.xvalue, counter);
                 Templates.DynamicCardViewTemplates DCVT = new Templates.DynamicCardViewTemplates();
                 // This query is deferred. It is evaluated again each time it is enumerated, and it
