@@ -334,11 +334,11 @@ namespace LORVORIX.MobileCustomer.Views.CareCard
             if (_careCardMainPageVM.CareCardList != null && _careCardMainPageVM.CareCardList.Count > 0)
             {
                 _careCardMainPageVM.BannerImageCount = _careCardMainPageVM.CareCardList.Count;
-                // The first branch only matches when SelectedIndex is Count + 1; otherwise at
-                // index 0 the result is -1, since C# % keeps the sign of the dividend.
-                if (_careCardMainPageVM.BannerImageCount == LvMainCarouselView.SelectedIndex - 1)
+                // At index 0 the carousel wraps to the last card; e.g. with 3 cards, 0 goes to 2
+                // and 2 goes to 1.
+                if (LvMainCarouselView.SelectedIndex <= 0)
                 {
-                    LvMainCarouselView.SelectedIndex = (0) % _careCardMainPageVM.CareCardList.Count;
+                    LvMainCarouselView.SelectedIndex = _careCardMainPageVM.CareCardList.Count - 1;
                 }
                 else
                 {
