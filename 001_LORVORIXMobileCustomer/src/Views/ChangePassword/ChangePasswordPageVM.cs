@@ -1014,7 +1014,7 @@ namespace LORVORIX.MobileCustomer.Views.ChangePassword
                 {
                     CodeImg6 = "Ellipse_Blue.png";
 
-                    if (!string.IsNullOrEmpty(NewPin) && !string.IsNullOrEmpty(ConfirmPin))
+                    if (NewPin.Length == 6 && ConfirmPin.Length == 6)
                     {
                         ContinueBtnColor = "#150F96";
                         ContinueBtnColorText = Color.FromHex("#FFFFFF");
@@ -1066,6 +1066,8 @@ namespace LORVORIX.MobileCustomer.Views.ChangePassword
                 if (currentPinPos > 0)
                 {
                     currentPinPos -= 1;
+                    ContinueBtnColor = "#D7D7D7";
+                    ContinueBtnColorText = Color.FromHex("#AFAFAF");
                 }
 
                 if (currentPinPos == 0)
@@ -1171,6 +1173,8 @@ namespace LORVORIX.MobileCustomer.Views.ChangePassword
                 if (newCurrentPinPos > 0)
                 {
                     newCurrentPinPos--;
+                    ContinueBtnColor = "#D7D7D7";
+                    ContinueBtnColorText = Color.FromHex("#AFAFAF");
                 }
 
                 if (newCurrentPinPos == 0)
@@ -1276,6 +1280,8 @@ namespace LORVORIX.MobileCustomer.Views.ChangePassword
                 if (ConfirmnewCurrentPinPos > 0)
                 {
                     ConfirmnewCurrentPinPos--;
+                    ContinueBtnColor = "#D7D7D7";
+                    ContinueBtnColorText = Color.FromHex("#AFAFAF");
                 }
 
                 if (ConfirmnewCurrentPinPos == 0)
