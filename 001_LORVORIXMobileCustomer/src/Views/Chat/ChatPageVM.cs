@@ -112,11 +112,13 @@ namespace LORVORIX.MobileCustomer.Views.Chat {
                                     await UserDialogs.Instance.AlertAsync("Something went wrong. Please try again!", "Alert", "Okay");
                                     await Navigation.PopAsync(false);
                                 }
-                            }, async (objj) => {
-                                Showloading = false;
+                            }, (objj) => {
+                                Device.BeginInvokeOnMainThread(async () => {
+                                    Showloading = false;
 
-                                await UserDialogs.Instance.AlertAsync("Something went wrong. Please try again!", "Alert", "Okay");
-                                await Navigation.PopAsync(false);
+                                    await UserDialogs.Instance.AlertAsync("Something went wrong. Please try again!", "Alert", "Okay");
+                                    await Navigation.PopAsync(false);
+                                });
                             }, "CHAT");
 
                         }
