@@ -296,8 +296,10 @@ namespace LORVORIX.MobileCustomer.Views.Claim {
 				// The total spans every item in the shared list, not just the current one, so
 				// photos on other items count against this item's allowance.
 				foreach (Models.Message messageitem in Helpers.Constants.ClaimStatusImageList){
-					// Every item in the shared list must have a non-null AttactmentList here; a
-					// null list throws, and the caller's catch hides it.
+					// An item whose AttactmentList is null has no photos yet and adds nothing to
+					// the total.
+					if (messageitem.AttactmentList == null)
+						continue;
 					foreach(Models.ClaimStatusDocImageList AttachImage in messageitem.AttactmentList){
 						totalFileSize += Convert.FromBase64String (AttachImage.AttachImageBase64).Length;
 					}
