@@ -55,7 +55,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 if (_IndexOfList != value)
                 {
                     _IndexOfList = value;
-                    OnPropertyChanged("_IndexOfList");
+                    OnPropertyChanged("IndexOfList");
                 }
             }
         }
