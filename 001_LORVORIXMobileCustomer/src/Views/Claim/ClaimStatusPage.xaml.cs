@@ -162,7 +162,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             claimStatusPageVM.CancelTokenSource = new CancellationTokenSource();
             await claimStatusPageVM.GetClaimStatus();
 
-            if (!claimStatusPageVM.ClaimYearList.Any())
+            if (claimStatusPageVM.ClaimYearList.Any())
             {
                 claimStatusPageVM.ClaimStatusList = new System.Collections.ObjectModel.ObservableCollection<Result>(claimStatusPageVM.ClaimYearList);
             }
