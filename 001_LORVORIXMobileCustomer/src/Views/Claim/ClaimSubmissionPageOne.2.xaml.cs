@@ -80,6 +80,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             // This local string hides the formUpload field, so the check below uses the SuhaUtils
             // list joined into one string.
             string formUpload = DataManager.SuhaUtils.FormUpload.Join("");
+            formValidation = String.Empty;
 
             try
             {
@@ -112,7 +113,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             {
                 UserDialogs.Instance.Alert("Missing of choice accident or sickness.");
                 formValidation += "1";
-                DataManager.SuhaUtils.FormUpload.RemoveAt(0);
+                if (DataManager.SuhaUtils.FormUpload.Count > 0)
+                    DataManager.SuhaUtils.FormUpload.RemoveAt(0);
             }
 
             // verifyTreatType starts true and is set to true again on every treatment tap, so this
@@ -121,7 +123,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             {
                 UserDialogs.Instance.Alert("Please select Treatment Type.");
                 formValidation += "1";
-                DataManager.SuhaUtils.FormUpload.RemoveAt(0);
+                if (DataManager.SuhaUtils.FormUpload.Count > 0)
+                    DataManager.SuhaUtils.FormUpload.RemoveAt(0);
             }
         }
 
@@ -167,15 +170,15 @@ namespace LORVORIX.MobileCustomer.Views.Claim
         }
 
         /// <summary>
-        /// The selected value is the label's DefaultText, which is stored as ItemGroup. The switch
-        /// compares that text with "Sickness" and "Accident", and each case then replaces
+        /// The selected value is "Sickness" or "Accident" according to the tapped label, and is
+        /// stored as ItemGroup. The switch compares it with those values, and each case then replaces
         /// DefaultText with the translated text.
         /// </summary>
         private void BtnType_Tapped(object sender, System.EventArgs e)
         {
             var frame = sender as Frame;
             var lb = frame.Content as CustomLabel;
-            claimItemsChoice = lb.DefaultText;
+            claimItemsChoice = lb == LblSickness ? "Sickness" : lb == LblAccident ? "Accident" : lb.DefaultText;
             DataManager.ClaimRequest.ItemGroup = claimItemsChoice;
 
             switch (claimItemsChoice)
@@ -229,7 +232,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                     DataManager.ClaimRequest.IsTreatmentOutpatient = false;
                     // Both cases call the same toggle. It swaps whichever grid is open now, so the
                     // result depends on the current heights, not on the button tapped.
-                    ToggleViewOutIn(GrdTreatmentOutPatient, GrdTreatmentInPatient);
+                    if (GrdTreatmentInPatient.Height == 1)
+                        ToggleViewOutIn(GrdTreatmentOutPatient, GrdTreatmentInPatient);
 
                     BtnOutPatient.BackgroundColor = Color.White;
                     LblOutPatient.TextColor = Color.FromHex("#343434");
@@ -338,7 +342,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             string s = datePicker.Date.ToStringBy(DateFormatType.Custom, 
                                                   null,
                                                   "en-US", 
-                                                  "MMM d, yyyy");
+                                                  "MMM dd, yyyy");
 
             // th-TH uses the Thai Buddhist calendar by default, so the year is 543 more than the
             // Gregorian year, for example 2000 becomes 2543.
@@ -375,6 +379,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             else
             {
                 HideAnim(pickerOpen);
+                pickerOpen.IsVisible = false;
             }
         }
 
