@@ -69,7 +69,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 months.Text = dateToday.Date.Month.ToString();
                 years.Text = dateToday.Date.Year.ToString();
                 claimSubmissionPageOneVM.OPDate = dateToday.Date;
-                Constants.ObjClaimRequestModel.treatmentDate = dateToday;
+                if (PatientType != "InPatient")
+                    Constants.ObjClaimRequestModel.treatmentDate = dateToday;
             }
             if (!Dateadmission.NullableDate.HasValue)
             {
@@ -77,9 +78,10 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 monthsAdmission.Text = dateToday.Date.Month.ToString();
                 yearsAdmission.Text = dateToday.Date.Year.ToString();
                 claimSubmissionPageOneVM.IPADate = dateToday.Date;
-                // Both the outpatient and admission defaults write treatmentDate, so the admission
-                // default, applied second, wins.
-                Constants.ObjClaimRequestModel.treatmentDate = dateToday;
+                // The admission default writes treatmentDate unless outpatient care is selected,
+                // in which case the outpatient date is kept.
+                if (PatientType != "OutPatient")
+                    Constants.ObjClaimRequestModel.treatmentDate = dateToday;
             }
             if (!DateDeparture.NullableDate.HasValue)
             {
@@ -238,9 +240,9 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 {
                     // A trailing dot is kept as typed so the user can go on entering decimals;
                     // otherwise the amount is stored as the parsed number, so "012" becomes "12".
-                    // The second Parse uses the current culture, unlike the TryParse above.
+                    // The parsed number is written back with the same invariant culture.
                     if (txtAmount.Text.Last() != '.')
-                        claimSubmissionPageOneVM.Amount = decimal.Parse(txtAmount.Text).ToString();
+                        claimSubmissionPageOneVM.Amount = result.ToString(CultureInfo.InvariantCulture);
                     else
                         claimSubmissionPageOneVM.Amount = txtAmount.Text;
                 }
@@ -360,6 +362,11 @@ namespace LORVORIX.MobileCustomer.Views.Claim
 
 
 
+            if (claimSubmissionPageOneVM.IPDDate <= claimSubmissionPageOneVM.IPADate)
+            {
+                ResetDepartureAfterAdmission();
+            }
+
             // Admission shares treatmentDate with the outpatient picker, so whichever of the two
             // was set last is the value sent.
             Constants.ObjClaimRequestModel.treatmentDate = d;
@@ -478,6 +485,11 @@ namespace LORVORIX.MobileCustomer.Views.Claim
 
 
 
+            if (claimSubmissionPageOneVM.IPDDate <= claimSubmissionPageOneVM.IPADate)
+            {
+                ResetDepartureAfterAdmission();
+            }
+
             Constants.ObjClaimRequestModel.treatmentDate = d;
             await ContinueBtnEnable();
 
@@ -490,8 +502,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             DateTime now = DateTime.Now;
 
             claimSubmissionPageOneVM.IPDDate = DateDeparture.Date;
-            // Same strict rule as on date selection, but here an invalid date is not reset; the
-            // date row is hidden instead and only the alert is shown.
+            // Same strict rule as on date selection; an invalid date is reset to the day after
+            // admission before the alert is shown.
             if (claimSubmissionPageOneVM.IPADate < claimSubmissionPageOneVM.IPDDate)
             {
                 if (now.Date == d.Date)
@@ -516,11 +528,21 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             }
             else
             {
-                GrdDeparturePicker.IsVisible = false;
+                ResetDepartureAfterAdmission();
                 await Acr.UserDialogs.UserDialogs.Instance.AlertAsync("Please check the dates. Departure date can't be before admission date", "Alert", "Okay", default);
             }
             await ContinueBtnEnable();
 
+        }
+        private void ResetDepartureAfterAdmission()
+        {
+            var dayAfterAdmission = claimSubmissionPageOneVM.IPADate.AddDays(1);
+            datesDeparture.Text = dayAfterAdmission.Date.Day.ToString();
+            monthsDeparture.Text = dayAfterAdmission.Date.Month.ToString();
+            yearsDeparture.Text = dayAfterAdmission.Date.Year.ToString();
+            claimSubmissionPageOneVM.IPDDate = dayAfterAdmission.Date;
+            Constants.ObjClaimRequestModel.dischargeDate = claimSubmissionPageOneVM.IPDDate;
+            DateDeparture.Date = claimSubmissionPageOneVM.IPDDate;
         }
     }
 }
