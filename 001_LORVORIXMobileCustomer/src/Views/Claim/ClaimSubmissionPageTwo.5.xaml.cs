@@ -159,7 +159,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
 
         public void ClaimFormListDelete_Tapped(object sender, EventArgs e)
         {
-            string textFilesNumber = ((Label)((Grid)((Grid)((Grid)((Grid)sender).Children[0]).Children[0]).Children[0]).Children[0]).StyleId;
+            var tappedItem = ((View)sender).BindingContext;
+            string textFilesNumber = tappedItem?.GetType().GetProperty("FilesNumber")?.GetValue(tappedItem)?.ToString();
 
             // When no item in a list has this FilesNumber, FirstOrDefault yields null, Remove
             // returns false, and that list is left unchanged. Only the first match in each list is
@@ -261,7 +262,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
         /// </summary>
         public void OtherDocListDelete_Tapped(object sender, EventArgs e)
         {
-            string textFilesNumber = ((Label)((Grid)((Grid)((Grid)((Grid)sender).Children[0]).Children[0]).Children[0]).Children[0]).StyleId;
+            var tappedItem = ((View)sender).BindingContext;
+            string textFilesNumber = tappedItem?.GetType().GetProperty("FilesNumber")?.GetValue(tappedItem)?.ToString();
 
             var val1 = ClaimListRegist.Regists.DocumentList.Remove(ClaimListRegist.Regists.DocumentList.Where(x => x.FilesNumber == textFilesNumber).FirstOrDefault());
 
