@@ -133,7 +133,7 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                         
                         // This shows the loading overlay during capture and processing. It must be
                         // hidden on every exit: cancel at line 287, and success at line 309. On an
-                        // exception, however, only HideLoading runs and the overlay stays visible.
+                        // exception, the catch block hides it and shows an alert.
                         SecondGrd.IsVisible = true;
                         
                         MediaFile file = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
@@ -466,7 +466,9 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                 }
                 catch (Exception ex)
                 {
+                    SecondGrd.IsVisible = false;
                     Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                    Acr.UserDialogs.UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
                 }
             });
         }
@@ -807,7 +809,9 @@ namespace LORVORIX.MobileCustomer.Views.Claim
                  }
                  catch (Exception ex)
                  {
+                     SecondGrd.IsVisible = false;
                      Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                     Acr.UserDialogs.UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
                  }
              });
         }
