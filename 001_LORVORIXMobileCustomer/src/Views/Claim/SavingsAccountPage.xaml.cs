@@ -99,6 +99,8 @@ namespace LORVORIX.MobileCustomer.Views.Claim
             }
             else
             {
+                savingsAccountPageVM.Accountno = txtAccountno.Text;
+                BankAcountDataPre.accountNumber = savingsAccountPageVM.Accountno;
                 await this.ContinueBtnRecord();
             }
         }
