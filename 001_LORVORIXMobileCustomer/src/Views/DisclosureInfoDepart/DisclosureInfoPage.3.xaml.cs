@@ -188,12 +188,12 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
                                     {
                                         Showloading = false;
 
-                                        // A null result makes this line throw inside the
-                                        // main-thread delegate, where the surrounding catch does
-                                        // not see it. Only a response with message "OK" and a
+                                        // A null result is skipped here, since the surrounding
+                                        // catch does not see exceptions from this main-thread
+                                        // delegate. Only a response with message "OK" and a
                                         // non-null content updates the fields; any other response
                                         // just hides the loader.
-                                        if (result.message == "OK" && result.content != null)
+                                        if (result != null && result.message == "OK" && result.content != null)
                                         {
                                             // Tax_Content is kept whole, while the three bindable
                                             // properties are copied out so the view gets change
@@ -338,9 +338,9 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
                                         var result = resObj as UserInfoResponseModel;
                                         Device.BeginInvokeOnMainThread(async () =>
                                         {
-                                            // A null or wrongly typed response leaves the loader
-                                            // showing, because only this branch clears
-                                            // Showloading.
+                                            // The loader is cleared whether or not the response
+                                            // has the expected type.
+                                            Showloading = false;
                                             if (result != null)
                                             {
                                                 UserInfoList = result;                                          
@@ -355,12 +355,14 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
                                     catch (Exception ex)
                                     {
                                         // This error path and the failure callback call
-                                        // HideLoading rather than setting Showloading, so the
-                                        // bound loading image is not cleared here.
+                                        // HideLoading and also clear Showloading, so the
+                                        // bound loading image is hidden here.
+                                        Showloading = false;
                                         UserDialog.HideLoading();
                                     }
                             }), (objj =>
                             {
+                                Showloading = false;
                                 UserDialog.HideLoading();
                             }));
                         }
