@@ -193,7 +193,7 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
                 // TaxNo is copied here because ContinueBtnRecord reads the view model, not the
                 // Entry.
                 _DisclosureInfoPageVM.TaxNo = TxtTaxID.Text;
-                if (TxtTaxID.Text.Length > 0)
+                if (TxtTaxID.Text.Length > 0 && ((Settings.GeneralThaiPeople == "Foreigner" && Settings.GeneralUserPolicy == "HavePolicy") || TxtTaxID.Text.Length == 13))
                 {
                      _DisclosureInfoPageVM.ContinueBtnColor = "#150F96";
                 }
