@@ -31,6 +31,7 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
         void BtnWishes_Tapped(object sender, EventArgs e)
         {
             Constants.IsWishes = true;
+            Constants.IsNoDesire = false;
             GrdWishes.IsVisible = true;
             imgWishesCircle.IsVisible = false;
             imgWishesCheck.IsVisible = true;
@@ -48,6 +49,7 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
         void BtnNoDesire_Tapped(object sender, EventArgs e)
         {
             Constants.IsNoDesire = true;
+            Constants.IsWishes = false;
             GrdNoDesire.IsVisible = true;
             imgDesireCircle.IsVisible = false;
             imgDesireCheck.IsVisible = true;
