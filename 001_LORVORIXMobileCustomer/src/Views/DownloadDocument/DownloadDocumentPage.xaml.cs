@@ -49,13 +49,15 @@ namespace LORVORIX.MobileCustomer.Views.DownloadDocument {
 		}
 
 		/// <summary>
-		/// Selection is not cleared, so tapping the same row again raises no ItemSelected and opens
-		/// no popup. A null SelectedItem or a non-DocumentModel item leaves item null and the event
-		/// code throws.
+		/// Selection is cleared, so tapping the same row again raises ItemSelected and opens the
+		/// popup. A null SelectedItem or a non-DocumentModel item is ignored.
 		/// </summary>
 		async void LvDownloadDocuments_ItemSelected (object sender, SelectedItemChangedEventArgs e)
 		{
 			var item = e.SelectedItem as DocumentModel;
+			if (item == null)
+				return;
+			((Xamarin.Forms.ListView) sender).SelectedItem = null;
 			DownloadDocumentPopup = new DownloadDocumentPopupPage (item);
 			await Navigation.PushPopupAsync (DownloadDocumentPopup);
 			// Sent only after the popup push completes; if the push throws, no event is logged.
