@@ -50,6 +50,7 @@ namespace LORVORIX.MobileCustomer.Views.Game
             else
             {
                 ShowComingSoon.IsVisible = false;
+                GameList.IsVisible = true;
                 // Setting ItemsSource to null first makes the ListView rebuild its rows even when
                 // GameData is the same collection instance.
                 GameList.ItemsSource = null;
