@@ -75,10 +75,11 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                 // Matching is by Id rather than by reference, so the selection carries over to the
                 // refreshed WellnessData items.
                 var tab = this._GoodStoryPageVM.WellnessData.Where(x => x.Id == this._GoodStoryPageVM.HeaderITapndex.Id).FirstOrDefault();
-                // If no refreshed category has the remembered Id, tab is null and reading tab.Sub
-                // throws.
-                this._GoodStoryPageVM.SubData = new System
-                        .Collections.ObjectModel.ObservableCollection<WellnessSubModel>(tab.Sub);
+                // If no refreshed category has the remembered Id, tab is null and the current
+                // SubData is kept.
+                if (tab != null)
+                    this._GoodStoryPageVM.SubData = new System
+                            .Collections.ObjectModel.ObservableCollection<WellnessSubModel>(tab.Sub);
                 LvNews.ItemsSource = null;
                 LvNews.ItemsSource = this._GoodStoryPageVM.SubData;
             }
