@@ -317,7 +317,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                     // only on the main thread.
                                     Device.BeginInvokeOnMainThread(async () =>
                                     {
-                                        if (requestList != null)
+                                        if (requestList != null && requestList.content != null)
                                         {
 
                                             NewFeedData = requestList;
@@ -430,7 +430,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                     var requestList = resObj as ArticlesResponse;
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
-                                        if (requestList.content != null)
+                                        if (requestList != null && requestList.content != null)
                                         {
                                             ObservableCollection<ArticleCategories> articleCategoriesList = new ObservableCollection<ArticleCategories>();
                                             articleCategoriesList = new ObservableCollection<ArticleCategories>(requestList.content.Where(s => s.articleList.Count > 0).ToList());
@@ -438,7 +438,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                             // to the first non-empty category. A silent refresh
                                             // keeps the current HeaderSelectedID, so the tab the
                                             // user picked stays highlighted.
-                                            if (showLoading)
+                                            if (showLoading && articleCategoriesList.Count > 0)
                                                 HeaderSelectedID = articleCategoriesList.First().id;
                                             foreach (ArticleCategories i in articleCategoriesList)
                                             {
@@ -453,7 +453,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                                     i.HeaderBGColors = Color.FromHex("#AFAFAF");
 
                                             }
-                                            if (showLoading)
+                                            if (showLoading && articleCategoriesList.Count > 0)
                                             {
                                                 if (Settings.GeneralSelectedLanguage == "Thai")
                                                 {
@@ -548,11 +548,11 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                     var requestList = resObj as VideosResponse;
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
-                                        if (requestList.content != null)
+                                        if (requestList != null && requestList.content != null)
                                         {
                                             ObservableCollection<VideoCategories> VideoCategoriesList = new ObservableCollection<VideoCategories>();
                                             VideoCategoriesList = new ObservableCollection<VideoCategories>(requestList.content.Where(s => s.videoList.Count > 0).ToList());
-                                            if (showLoading)
+                                            if (showLoading && VideoCategoriesList.Count > 0)
                                                 HeaderSelectedID = VideoCategoriesList.First().id;
                                             foreach (VideoCategories i in VideoCategoriesList)
                                             {
@@ -562,7 +562,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                                     i.HeaderBGColors = Color.FromHex("#AFAFAF");
 
                                             }
-                                            if (showLoading)
+                                            if (showLoading && VideoCategoriesList.Count > 0)
                                             {
                                                 if (Settings.GeneralSelectedLanguage == "Thai")
                                                 {
@@ -643,7 +643,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                     var requestList = resObj as PodcastsResponse;
                                     Device.BeginInvokeOnMainThread(() =>
                                     {
-                                        if (requestList.content != null)
+                                        if (requestList != null && requestList.content != null)
                                         {
                                             ObservableCollection<PodcastCategories> podcastCategoriesList = new ObservableCollection<PodcastCategories>();
 
@@ -659,7 +659,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                             // Unlike articles and videos, podcast categories are
                                             // filtered by their own name in the current language,
                                             // not by whether they hold any items.
-                                            if (showLoading)
+                                            if (showLoading && podcastCategoriesList.Count > 0)
                                                 HeaderSelectedID = podcastCategoriesList.First().id;
 
                                             foreach (PodcastCategories i in podcastCategoriesList)
@@ -670,7 +670,7 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                                                     i.HeaderBGColors = Color.FromHex("#AFAFAF");
 
                                             }
-                                            if (showLoading)
+                                            if (showLoading && podcastCategoriesList.Count > 0)
                                             {
                                                 if (Settings.GeneralSelectedLanguage == "Thai")
                                                 {
