@@ -100,6 +100,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                 // Get gift box details
                 giftBoxWebviewPageVM.CancelTokenSource = new System.Threading.CancellationTokenSource();
                 SecondGrd.IsVisible = true;
+                giftBoxWebviewPageVM.TansactionId = null;
                 // GiftBoxDetails catches its own exceptions and sets TansactionId through
                 // BeginInvokeOnMainThread, so the id may still be empty when this await returns;
                 // in that case no address is loaded.
@@ -126,6 +127,10 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 
                     }
 
+                }
+                else
+                {
+                    SecondGrd.IsVisible = false;
                 }
 
             }
