@@ -137,27 +137,27 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                 // The branches are tested top to bottom and only the first match runs. The
                 // Constants checks come before the plain-text "Promotions" and "Rewards" checks,
                 // so a title matching both goes to the tab command and not to the page.
-                if (HomeLabel.StyleId.Contains("My Card") || Constants.MY_CARD.Contains(HomeLabel.StyleId))
+                if (HomeLabel.Text.Contains("My Card") || Constants.MY_CARD.Contains(HomeLabel.Text))
                 {
                     MyPointsViewModel.Instance.OpenEachTabCommand.Execute(Constants.MY_CARD);
                 }
-                else if (HomeLabel.StyleId.Contains("My Status") || Constants.MY_STATUS.Contains(HomeLabel.StyleId) || HomeLabel.StyleId.Contains(Constants.MY_STATUS))
+                else if (HomeLabel.Text.Contains("My Status") || Constants.MY_STATUS.Contains(HomeLabel.Text) || HomeLabel.Text.Contains(Constants.MY_STATUS))
                 {
                     await AppRootPage.Current.NavPage.Navigation.PushAsync(new MyStatusPage(), true);
                 }
-                else if (Constants.PROMOTIONS.Contains(HomeLabel.StyleId))
+                else if (Constants.PROMOTIONS.Contains(HomeLabel.Text))
                 {
                     MyPointsViewModel.Instance.OpenEachTabCommand.Execute(Constants.PROMOTIONS);
                 }
-                else if (Constants.REWARDS.Contains(HomeLabel.StyleId))
+                else if (Constants.REWARDS.Contains(HomeLabel.Text))
                 {
                     MyPointsViewModel.Instance.OpenEachTabCommand.Execute(Constants.REWARDS);
                 }
-                else if (HomeLabel.StyleId.Contains("Activities") || HomeLabel.Text.Equals("กิจกรรม"))
+                else if (HomeLabel.Text.Contains("Activities") || HomeLabel.Text.Equals("กิจกรรม"))
                 {
                     await AppRootPage.Current.NavPage.Navigation.PushAsync(new ActivitiesPage(), true);
                 }
-                else if (HomeLabel.StyleId.Contains("Promotions") || HomeLabel.Text.Equals("โปรโมชัน"))
+                else if (HomeLabel.Text.Contains("Promotions") || HomeLabel.Text.Equals("โปรโมชัน"))
                 {
                     // The tap is silently ignored when no live user session exists.
                     if (!CoreUser.IsAlive())
@@ -171,18 +171,18 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                     }
                     await AppRootPage.Current.NavPage.Navigation.PushAsync(new PromotionsCustomerPage(), true);
                 }
-                else if (HomeLabel.StyleId.Contains("Rewards") || HomeLabel.Text.Equals("รางวัล"))
+                else if (HomeLabel.Text.Contains("Rewards") || HomeLabel.Text.Equals("รางวัล"))
                 {
                     await AppRootPage.Current.NavPage.Navigation.PushAsync(new RewardsPage(), true);
                 }
-                else if (HomeLabel.StyleId.Contains("Tiers") || HomeLabel.Text.Equals("ระดับสมาชิก"))
+                else if (HomeLabel.Text.Contains("Tiers") || HomeLabel.Text.Equals("ระดับสมาชิก"))
                 {
                 }
-                else if (HomeLabel.StyleId.Contains("ValuesForMe") || HomeLabel.Text.Equals("สิ่งพิเศษเพื่อคุณ"))
+                else if (HomeLabel.Text.Contains("ValuesForMe") || HomeLabel.Text.Equals("สิ่งพิเศษเพื่อคุณ"))
                 {
                     await AppRootPage.Current.NavPage.Navigation.PushAsync(new ValuesForMePage(), true);
                 }
-                else if (HomeLabel.StyleId.Contains("TierCompare") || HomeLabel.Text.Equals("เปรียบเทียบระดับสมาชิก"))
+                else if (HomeLabel.Text.Contains("TierCompare") || HomeLabel.Text.Equals("เปรียบเทียบระดับสมาชิก"))
                 {
                     await AppRootPage.Current.NavPage.Navigation.PushAsync(new MembershipTierExPage(), true);
                 }
