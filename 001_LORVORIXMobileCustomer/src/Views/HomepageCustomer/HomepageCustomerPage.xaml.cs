@@ -168,6 +168,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
             // Live step and calorie updates from MainPage are applied only while a Google Fit or
             // HealthKit link is still stored. This keeps a message that arrives after unlinking
             // from overwriting the display.
+            MessagingCenter.Unsubscribe<MainPage, string>(this, "StepCounter");
             MessagingCenter.Subscribe<MainPage, string>(this, "StepCounter", (sender, arg) =>
             {
                 if (Settings.GeneralGoogleFit != string.Empty || Settings.GeneralHelathKit != string.Empty)
@@ -176,6 +177,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                 }
             });
 
+            MessagingCenter.Unsubscribe<MainPage, string>(this, "CaloriesCounter");
             MessagingCenter.Subscribe<MainPage, string>(this, "CaloriesCounter", (sender, arg) =>
             {
                 if (Settings.GeneralGoogleFit != string.Empty || Settings.GeneralHelathKit != string.Empty)
@@ -184,6 +186,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                 }
             });
 
+            MessagingCenter.Unsubscribe<MainPage, string>(this, "RecevieFIT_HelthKitData");
             MessagingCenter.Subscribe<MainPage, string>(this, "RecevieFIT_HelthKitData", async (sender, arg) =>
             {
 
@@ -196,6 +199,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
             // The notification count is loaded once now. After that it is reloaded on the main
             // thread each time a "GetNotiCount" message arrives.
             await homepageCustomerPageVM.GetNotiCount();
+            MessagingCenter.Unsubscribe<string>(this, "GetNotiCount");
             MessagingCenter.Subscribe<string>(this, "GetNotiCount", (sender) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
@@ -215,6 +219,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
 
             if (Settings.GeneralFitBit != string.Empty)
             {
+                MessagingCenter.Unsubscribe<string, string>(this, "FitbitConnect");
                 MessagingCenter.Subscribe<string, string>(this, "FitbitConnect", async (sender, arg) =>
                 {
                     Device.BeginInvokeOnMainThread(() =>
