@@ -430,6 +430,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
                 }
                 else
                 {
+                    Showloading = false;
                     await UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!",
                                                            "Alert",
                                                            "Okay");
@@ -437,6 +438,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
             }
             catch (Exception ex)
             {
+                Showloading = false;
                 UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
             }
         }
@@ -639,6 +641,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
                 }
                 else
                 {
+                    Showloading = false;
                     await UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!",
                                                            "Alert",
                                                            "Okay");
@@ -646,6 +649,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
             }
             catch (Exception ex)
             {
+                Showloading = false;
                 FlagClick = true;
                 UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
             }
@@ -703,6 +707,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
                 }
                 else
                 {
+                    Showloading = false;
                     await UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!",
                                                            "Alert",
                                                            "Okay");
@@ -710,6 +715,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
             }
             catch (Exception ex)
             {
+                Showloading = false;
                 UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
             }
         }
