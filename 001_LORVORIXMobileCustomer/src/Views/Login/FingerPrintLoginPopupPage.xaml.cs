@@ -71,8 +71,9 @@ namespace LORVORIX.MobileCustomer.Views.Login
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            // The view-model login starts each time the popup appears, not only once.
-            FingerVM.FingerLoginCommandAsync(null);
+            // Unless the device flag is set, the view-model login starts each time the popup appears, not only once.
+            if (!Helpers.Constants.IsiPhoneX)
+                FingerVM.FingerLoginCommandAsync(null);
         }
 
         public void HideDialog()
