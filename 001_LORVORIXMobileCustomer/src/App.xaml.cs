@@ -144,13 +144,13 @@ namespace LORVORIX.MobileCustomer
             if (isUpdate)
                 return;
             // The timeout check is skipped while the root page is LandingPage. Pages are compared
-            // by type name, so each check builds a throwaway page instance.
-            if (MainPage.Navigation.NavigationStack.First().GetType().Name != new LandingPage().GetType().Name)
+            // by type name.
+            if (MainPage.Navigation.NavigationStack.First().GetType().Name != nameof(LandingPage))
                 if (DateTime.Compare(LORVORIX.MobileCustomer.Helpers.Settings.GeneralAppTimeOut, DateTime.UtcNow) < 0)
                 {
                     // Prevents stacking a second LoginPage when the app resumes repeatedly after
                     // the deadline.
-                    if (MainPage.Navigation.NavigationStack.Last().GetType().Name != new LoginPage().GetType().Name)
+                    if (MainPage.Navigation.NavigationStack.Last().GetType().Name != nameof(LoginPage))
                         await MainPage.Navigation.PushAsync(new LoginPage(true));
                 }
         }

@@ -18,6 +18,7 @@ namespace LORVORIX.MobileCustomer.Views.Login
 
         LoginErrorPopupPage _loginErrorPopupPage;
         protected LoginVM LoginVM;
+        static readonly object AuthSubscriber = new object();
         public LoginPage()
         {
             InitializeComponent();
@@ -25,11 +26,11 @@ namespace LORVORIX.MobileCustomer.Views.Login
             this.BindingContext = LoginVM;
             On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
 
-            // Each constructor subscribes to "SuccessfullyAuthenticated" with this page as
-            // subscriber and the message carries a string sender. The handler fires on every
-            // broadcast of that message for as long as this page stays subscribed, and no
-            // unsubscribe appears here.
-            MessagingCenter.Subscribe<string>(this, "SuccessfullyAuthenticated", sender =>
+            // Each constructor subscribes to "SuccessfullyAuthenticated" with a shared subscriber
+            // key and the message carries a string sender. Any earlier handler is removed first,
+            // so only the most recently created page handles the message.
+            MessagingCenter.Unsubscribe<string>(AuthSubscriber, "SuccessfullyAuthenticated");
+            MessagingCenter.Subscribe<string>(AuthSubscriber, "SuccessfullyAuthenticated", sender =>
                                               {
                                                   // The handler replaces Application.Current.MainPage,
                                                   // so it is marshalled to the UI thread. The message
@@ -149,7 +150,8 @@ namespace LORVORIX.MobileCustomer.Views.Login
 
             On<Xamarin.Forms.PlatformConfiguration.iOS>().SetUseSafeArea(true);
 
-            MessagingCenter.Subscribe<string>(this, "SuccessfullyAuthenticated", sender =>
+            MessagingCenter.Unsubscribe<string>(AuthSubscriber, "SuccessfullyAuthenticated");
+            MessagingCenter.Subscribe<string>(AuthSubscriber, "SuccessfullyAuthenticated", sender =>
                                               {
                                                   Device.BeginInvokeOnMainThread(async () =>
                                                                                  {
