@@ -18,8 +18,8 @@ namespace LORVORIX.MobileCustomer.Views.Maintenance
         /// </summary>
         private void OkCommandAsync(object obj)
         {
-            // Closing the process's main window is what ends the app from the maintenance screen.
-            System.Diagnostics.Process.GetCurrentProcess().CloseMainWindow();
+            // Quitting the application is what ends the app from the maintenance screen.
+            Xamarin.Forms.Application.Current.Quit();
         }
 
      }
