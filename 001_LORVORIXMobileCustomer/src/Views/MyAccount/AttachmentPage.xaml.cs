@@ -173,8 +173,8 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 
 									newIDCardviewAttachmentImageLists.Add(newIDCardviewAttachmentImageList);
 
-									attachmentPageVM.NewIdAttachmentList = new System.Collections.ObjectModel.ObservableCollection<NewAttachmentImageList>(newIDCardviewAttachmentImageLists);
 									Constants.newAttachmentImageLists = new System.Collections.ObjectModel.ObservableCollection<NewAttachmentImageList>(newIDCardviewAttachmentImageLists);
+									attachmentPageVM.NewIdAttachmentList = Constants.newAttachmentImageLists;
 								}
 								else
 								{
@@ -217,8 +217,8 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 
 									AttachmentImageLists.Add(AttachmentImageList);
 
-									attachmentPageVM.AttachmentPictureList = new System.Collections.ObjectModel.ObservableCollection<AttachmentImageList>(AttachmentImageLists);
 									Constants.attachmentImageLists = new System.Collections.ObjectModel.ObservableCollection<AttachmentImageList>(AttachmentImageLists);
+									attachmentPageVM.AttachmentPictureList = Constants.attachmentImageLists;
 								}
 								else
 								{
@@ -245,12 +245,15 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 						}
 					}
 
-					// These run whenever permission was granted and the flow did not return early,
-					// including after a rejected size check or the cap alert, so the continue
-					// button is shown even if nothing was added.
-					BtnContinue.IsVisible = true;
-					GrdNoAttachment.IsVisible = false;
-					GrdAttachment.IsVisible = true;
+					// These run only when the list the page reads holds an attachment, so a refused
+					// permission or a rejected size check with nothing added leaves the continue button
+					// hidden.
+					if ((Constants.IsNewAttatchment ? Constants.newAttachmentImageLists.Count : Constants.attachmentImageLists.Count) > 0)
+					{
+						BtnContinue.IsVisible = true;
+						GrdNoAttachment.IsVisible = false;
+						GrdAttachment.IsVisible = true;
+					}
 
 					// HideLoading is called on both paths, but no ShowLoading appears in this
 					// page; it only matters if a loading dialog was already open.
@@ -258,6 +261,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 				}
 				catch (Exception)
 				{
+					SecondGrd.IsVisible = false;
 					UserDialogs.Instance.HideLoading();
 				}
 
@@ -335,8 +339,8 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 										newIDCardviewAttachmentImageList.WaterMarkTxt = AppResource.txtUseOnly;
 										newIDCardviewAttachmentImageLists.Add(newIDCardviewAttachmentImageList);
 
-										attachmentPageVM.NewIdAttachmentList = new System.Collections.ObjectModel.ObservableCollection<NewAttachmentImageList>(newIDCardviewAttachmentImageLists);
 										Constants.newAttachmentImageLists = new System.Collections.ObjectModel.ObservableCollection<NewAttachmentImageList>(newIDCardviewAttachmentImageLists);
+										attachmentPageVM.NewIdAttachmentList = Constants.newAttachmentImageLists;
 									}
 									else
 									{
@@ -376,8 +380,8 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 										AttachmentImageList.WaterMarkTxt = AppResource.txtUseOnly;
 										AttachmentImageLists.Add(AttachmentImageList);
 
-										attachmentPageVM.AttachmentPictureList = new System.Collections.ObjectModel.ObservableCollection<AttachmentImageList>(AttachmentImageLists);
 										Constants.attachmentImageLists = new System.Collections.ObjectModel.ObservableCollection<AttachmentImageList>(AttachmentImageLists);
+										attachmentPageVM.AttachmentPictureList = Constants.attachmentImageLists;
 									}
 									else
 									{
@@ -404,14 +408,18 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 							}
 						}
 
-						BtnContinue.IsVisible = true;
-						GrdNoAttachment.IsVisible = false;
-						GrdAttachment.IsVisible = true;
+						if ((Constants.IsNewAttatchment ? Constants.newAttachmentImageLists.Count : Constants.attachmentImageLists.Count) > 0)
+						{
+							BtnContinue.IsVisible = true;
+							GrdNoAttachment.IsVisible = false;
+							GrdAttachment.IsVisible = true;
+						}
 
 						UserDialogs.Instance.HideLoading();
 					}
 					catch (Exception)
 					{
+						SecondGrd.IsVisible = false;
 						UserDialogs.Instance.HideLoading();
 					}
 				}
