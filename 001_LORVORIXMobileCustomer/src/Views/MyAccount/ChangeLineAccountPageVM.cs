@@ -189,7 +189,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                                     {
                                         if (res != null)
                                         {
-                                            FlagSuccess = true;
+                                            FlagSuccess = false;
                                             Showloading = false;
                                             if (res.IsSuccess)
                                             {
@@ -197,7 +197,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                                                 Showloading = false;
                                                 // BatchNo is kept in the shared Constants only when
                                                 // the server reports success; a non-null but
-                                                // unsuccessful response still sets FlagSuccess.
+                                                // unsuccessful response clears FlagSuccess.
                                                 Constants.BatchNumber = res.BatchNo;
                                             }
                                         }
