@@ -244,18 +244,21 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                     if (!string.IsNullOrEmpty(changeNameSurnameVM.FirstName) && !string.IsNullOrEmpty(changeNameSurnameVM.LastName) && !string.IsNullOrEmpty(changeNameSurnameVM.SureNameEnglish) && !string.IsNullOrEmpty(changeNameSurnameVM.NameEnglish) && changeNameSurnameVM.AttachmentPictureList.Count != 0 && changeNameSurnameVM.NewIdAttachmentList.Count != 0)
                     {
                         lblBtnRecord.IsEnabled = true;
+                        btnRecord.IsEnabled = true;
                         btnRecord.BackgroundColor = Color.FromHex("#150F96");
                         lblBtnRecord.TextColor = Color.FromHex("#FFFFFF");
                     }
                     else if (!string.IsNullOrEmpty(changeNameSurnameVM.FirstName) && !string.IsNullOrEmpty(changeNameSurnameVM.LastName) && changeNameSurnameVM.AttachmentPictureList.Count != 0 && changeNameSurnameVM.NewIdAttachmentList.Count != 0)
                     {
                         lblBtnRecord.IsEnabled = true;
+                        btnRecord.IsEnabled = true;
                         btnRecord.BackgroundColor = Color.FromHex("#150F96");
                         lblBtnRecord.TextColor = Color.FromHex("#FFFFFF");
                     }
                     else if (!string.IsNullOrEmpty(changeNameSurnameVM.SureNameEnglish) && !string.IsNullOrEmpty(changeNameSurnameVM.NameEnglish) && changeNameSurnameVM.AttachmentPictureList.Count != 0 && changeNameSurnameVM.NewIdAttachmentList.Count != 0)
                     {
                         lblBtnRecord.IsEnabled = true;
+                        btnRecord.IsEnabled = true;
                         btnRecord.BackgroundColor = Color.FromHex("#150F96");
                         lblBtnRecord.TextColor = Color.FromHex("#FFFFFF");
                     }
@@ -280,6 +283,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                     if (!string.IsNullOrWhiteSpace(changeNameSurnameVM.FirstName) || !string.IsNullOrWhiteSpace(changeNameSurnameVM.LastName) || !string.IsNullOrWhiteSpace(changeNameSurnameVM.NameEnglish) || !string.IsNullOrWhiteSpace(changeNameSurnameVM.SureNameEnglish))
                     {
                         lblBtnRecord.IsEnabled = true;
+                        btnRecord.IsEnabled = true;
                         btnRecord.BackgroundColor = Color.FromHex("#150F96");
                         lblBtnRecord.TextColor = Color.FromHex("#FFFFFF");
                     }
