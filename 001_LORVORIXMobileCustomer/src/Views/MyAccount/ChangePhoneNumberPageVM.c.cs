@@ -175,10 +175,9 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                             },
                             (object objj) =>
                             {
-                                // When the error object is not a PersonalUpdateResponseModel, res
-                                // is null and res.ToString() throws.
-                                var res = objj as PersonalUpdateResponseModel;
-                                UserDialogs.Instance.Alert(res.ToString(), "Alert", "Ok");
+                                // A string error object is shown as is; any other error object
+                                // gets the generic message.
+                                UserDialogs.Instance.Alert(objj as string ?? "Something went wrong please try again.", "Alert", "Ok");
                                 // Set on the callback's thread rather than through
                                 // BeginInvokeOnMainThread as in the success path.
                                 Showloading = false;
