@@ -227,6 +227,8 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
 				if (!string.IsNullOrWhiteSpace(Constants.NewUserRegitration.idCardNo))
 				{
 					await VerifyUserWhenForgotAndUpgrade();
+					if (!CrossConnectivity.Current.IsConnected)
+						return;
 
                     // In the forgot-password path MismatchFlag is not consulted. A verified user
                     // goes to mobile verification, and any other result shows the popup.
@@ -247,6 +249,8 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                 if (!string.IsNullOrWhiteSpace(Constants.NewUserRegitration.idCardNo))
                 {
                     await VerifyUserWhenForgotAndUpgrade();
+                    if (!CrossConnectivity.Current.IsConnected)
+                        return;
 
                     if (Verify)
                     {
@@ -278,6 +282,8 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                 if (!string.IsNullOrWhiteSpace(Constants.NewUserRegitration.idCardNo))
                 {
                     await VerifyUserWhenRegister();
+                    if (!CrossConnectivity.Current.IsConnected)
+                        return;
 
                     if (Verify)
                     {
@@ -406,7 +412,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                 {
                     Showloading = false;
                     // When offline, no request is sent and the flags are not reset. The caller
-                    // still goes on to choose a page from the current flag values.
+                    // then stops without choosing a page.
                     await UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!", "Alert", "Okay");
                 }
             }
@@ -487,8 +493,9 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                             },
                             (objj) =>
                             {
-                                // Unlike registration, the forgot/upgrade error callback leaves
-                                // Verify and MismatchFlag untouched.
+                                // Like registration, the forgot/upgrade error callback clears
+                                // Verify, and it leaves MismatchFlag untouched.
+                                Verify = false;
                                 Showloading = false;
                             });
                         }
