@@ -947,6 +947,7 @@ namespace LORVORIX.MobileCustomer.Views.NewCustomer
                                 }
                             }, (objj) =>
                             {
+                                Verify = false;
                                 Showloading = false;
                             });
                         }
