@@ -280,16 +280,16 @@ namespace LORVORIX.MobileCustomer.Views.News
                                 UserDialog.HideLoading();
                             }, NewsId);
                             // This runs once GetWellnessByIdApi has returned, whatever the result.
-                            // It does not wait for work that the success callback queued to the
-                            // main thread, so it can run before WellnessSubData is set.
-                            Showloading = false;
+                            // It is queued to the main thread behind work that the success
+                            // callback queued there, so it runs after WellnessSubData is set.
+                            Device.BeginInvokeOnMainThread(() => Showloading = false);
                         }
                     }).ConfigureAwait(false);
 
                     #endregion
                     // Because of ConfigureAwait(false) above, this line and anything after it may
                     // run on a pool thread rather than the UI thread.
-                    Showloading = false;
+                    Device.BeginInvokeOnMainThread(() => Showloading = false);
                 }
                 else
                 {
