@@ -15,7 +15,7 @@ namespace LORVORIX.MobileCustomer.Views.NoPolicy
         /// Lower-case only, with no IgnoreCase, so any upper-case letter fails this pattern.
         /// </summary>
         private const string _emailRegex = @"^[a-z][a-z|0-9|]*([_][a-z|0-9]+)*([.][a-z|0-9]+([_][a-z|0-9]+)*)?@[a-z][a-z|0-9|]*\.([a-z][a-z|0-9]*(\.[a-z][a-z|0-9]*)?)$";
-        private const string _englishText = @"^[a-zA-Z0-9$@$!%*?&#^-_. +]+$";
+        private const string _englishText = @"^[a-zA-Z0-9$@$!%*?&#^\-_. +]+$";
         /// <summary>
         /// Anchored only at the end, so a match means the text ends in a run of Thai characters,
         /// commas, dots, whitespace or dashes. Earlier characters are not checked.
