@@ -36,6 +36,7 @@ namespace LORVORIX.MobileCustomer.Views.Other
         private bool _Showloading;
         private long _NotiCount;
         private bool _HasBauCate;
+        private Timer _notiTimer;
         /// <summary>
         /// This tag is passed to the terms and profile pages as the screen they were opened from.
         /// </summary>
@@ -74,7 +75,7 @@ namespace LORVORIX.MobileCustomer.Views.Other
             // The callback runs on a thread-pool thread, so GetNotiCount hands UI updates to the
             // main thread. A dueTime of zero fires the first count at once, then every five
             // minutes.
-            var timer = new Timer(async (e) => {
+            _notiTimer = new Timer(async (e) => {
                 await GetNotiCount();
             }, null, dueTime, interval);
         }
@@ -428,6 +429,7 @@ namespace LORVORIX.MobileCustomer.Views.Other
                             },
                             (objj) =>
                             {
+                                this.Showloading = false;
                                 UserDialog.HideLoading();
                             }, CancelTokenSource.Token);
                         }
