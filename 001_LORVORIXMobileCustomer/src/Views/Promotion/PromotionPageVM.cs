@@ -193,6 +193,7 @@ namespace LORVORIX.MobileCustomer.Views.Promotion
                 else
                 {
                     await Acr.UserDialogs.UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!", "Alert", "Okay");
+                    Showloading = false;
                 }
             }
             catch (Exception)
