@@ -73,7 +73,13 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
                             {
                                 // On the last index the answers are submitted instead of
                                 // advancing.
-                                await questionnaireDetailPageVM.SubmitAnswerApi();
+                                try
+                                {
+                                    await questionnaireDetailPageVM.SubmitAnswerApi();
+                                }
+                                catch (Exception)
+                                {
+                                }
                             }
                             questionnaireDetailPageVM.FlagClick = true;
                         }
