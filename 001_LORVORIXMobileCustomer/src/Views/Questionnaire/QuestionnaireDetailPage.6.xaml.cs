@@ -230,8 +230,9 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
         {
 
             // The current popup is popped before the ranking popup is pushed, so only one popup
-            // stays on the stack. When no popup is open, this pop is still issued.
-            PopupNavigation.PopAsync();
+            // stays on the stack. When no popup is open, the pop is skipped.
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+                PopupNavigation.PopAsync();
             PopupNavigation.PushAsync(new RankingTicketScorePopup());
 
 
