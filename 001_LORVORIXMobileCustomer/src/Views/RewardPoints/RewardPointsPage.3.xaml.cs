@@ -163,6 +163,7 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints
         {
             public string NameShow { get; set; }
             public string TitleShow { get; set; }
+            public string Balance { get; set; }
 
 
             public string DateString { get; set; }
