@@ -192,8 +192,7 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
 
             AllHospitalList.ItemsSource = searchHospitalPageVM.AllHospitalList;
 
-            // When the list is non-null, pins are added to those already on the map. Only a null
-            // list clears them.
+            // MapPin clears the existing pins and redraws them from the current list.
             await MapPin();
 
             // The list is shown only when it has at least one item and flaxNetworkid is not true.
@@ -264,6 +263,8 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
         {
             if (searchHospitalPageVM.AllHospitalList != null)
             {
+                this.MyMap.Pins.Clear();
+
                 int i = 1;
                 foreach (var item in searchHospitalPageVM.AllHospitalList)
                 {
@@ -446,7 +447,10 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
 
                             var matchingorg = searchHospitalPageVM.AllHospitalList;
 
-                            searchHospitalPageVM.HospitalList = matchingorg;
+                            foreach (var org in matchingorg)
+                            {
+                                searchHospitalPageVM.HospitalList.Add(org);
+                            }
 
                             matchingHospitals.AddRange(matchingorg);
                         }
@@ -497,7 +501,10 @@ namespace LORVORIX.MobileCustomer.Views.SearchHospital
 
                             var matchingorg = searchHospitalPageVM.AllHospitalList;
 
-                            searchHospitalPageVM.HospitalList = matchingorg;
+                            foreach (var org in matchingorg)
+                            {
+                                searchHospitalPageVM.HospitalList.Add(org);
+                            }
 
                             matchingHospitals.AddRange(matchingorg);
                         }
