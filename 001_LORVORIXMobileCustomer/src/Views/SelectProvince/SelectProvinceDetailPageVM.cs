@@ -215,7 +215,6 @@ namespace LORVORIX.MobileCustomer.Views.SelectProvince
                                         // first.
                                         Showloading = false;
                                     });
-                                    Showloading = false;
                                     }
                                     catch (Exception)
                                     {
@@ -227,10 +226,10 @@ namespace LORVORIX.MobileCustomer.Views.SelectProvince
                                     Showloading = false;
                                     UserDialog.HideLoading();
                                 }, Province);
-                        Showloading = false;
                     }).ConfigureAwait(false);
 
-                    Showloading = false;
+                    // Queued after the list update, so it also ends loading when no callback ran.
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() => Showloading = false);
                 }
                 else
                 {
