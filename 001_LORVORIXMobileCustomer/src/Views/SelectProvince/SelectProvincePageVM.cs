@@ -81,7 +81,7 @@ namespace LORVORIX.MobileCustomer.Views.SelectProvince
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     // ConfigureAwait(false) means the code after this await may resume off the UI
-                    // thread, including the Showloading setter below.
+                    // thread, so the Showloading update below is posted to the main thread.
                     await Task.Run(async () =>
                     {
                         // When no business object is available, loading simply ends with the list
@@ -143,12 +143,9 @@ namespace LORVORIX.MobileCustomer.Views.SelectProvince
                                 UserDialogs.Instance.HideLoading();
                             }, CancelTokenSource.Token);
                         }
-                        // This runs as soon as GetProvinceApi returns, possibly before the queued
-                        // main-thread callback finishes, so the indicator can hide before the list
-                        // appears.
-                        Showloading = false;
                     }).ConfigureAwait(false);
-                    Showloading = false;
+                    // Queued after the list update, so it also ends loading when no callback ran.
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(() => Showloading = false);
                 }
                 else
                 {
