@@ -665,6 +665,10 @@ namespace LORVORIX.MobileCustomer.Views.Telemed
                             },
                             objj =>
                             {
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
+                                });
                             });
                     }).ConfigureAwait(false);
                 }
