@@ -195,7 +195,7 @@ namespace LORVORIX.MobileCustomer.Views.VAS
             catch (Exception ex)
             {
                 // Any failure while requesting the config also closes this screen.
-                await Navigation.PopAsync(false);
+                Device.BeginInvokeOnMainThread(async () => await Navigation.PopAsync(false));
                 System.Diagnostics.Debug.WriteLine(ex.Message);
             }
         }
