@@ -469,12 +469,14 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
                 else
                 {
                     UserDialogs.Instance.Loading().Hide();
+                    Showloading = false;
                     await UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!", "Alert", "Okay");
                     return;
                 }
             }
             catch (Exception)
             {
+                Showloading = false;
                 UserDialogs.Instance.HideLoading();
                 UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
             }
@@ -491,6 +493,8 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
             try
             {
                 Showloading = true;
+                Verify = false;
+                MismatchFlag = false;
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     await Task.Run(async () =>
@@ -639,6 +643,8 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
             try
             {
                 Showloading = true;
+                Verify = false;
+                MismatchFlag = false;
                 if (CrossConnectivity.Current.IsConnected)
                 {
                     await Task.Run(async () =>
@@ -792,9 +798,17 @@ namespace LORVORIX.MobileCustomer.Views.VerifyEmail
             }
 
             // The 250 ms timeout bounds the matching time; if it is exceeded, Regex.IsMatch throws
-            // RegexMatchTimeoutException instead of returning false, and this method does not
-            // catch it.
-            if (!Regex.IsMatch(Email, _mail, RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250)))
+            // RegexMatchTimeoutException, which is treated here as an invalid email.
+            bool isMatch;
+            try
+            {
+                isMatch = Regex.IsMatch(Email, _mail, RegexOptions.IgnoreCase, TimeSpan.FromMilliseconds(250));
+            }
+            catch (RegexMatchTimeoutException)
+            {
+                isMatch = false;
+            }
+            if (!isMatch)
             {
                 UserDialogs.Instance.HideLoading();
                 UserDialogs.Instance.Alert("Email is not valid.");
