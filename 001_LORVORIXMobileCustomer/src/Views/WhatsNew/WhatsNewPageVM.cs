@@ -82,7 +82,7 @@ namespace LORVORIX.MobileCustomer.Views.WhatsNew
         {
             try
             {
-                // Set before the connectivity check, and not cleared on the offline path.
+                // Set before the connectivity check, and cleared before the offline alert.
                 Showloading = true;
                 if (CrossConnectivity.Current.IsConnected)
                 {
@@ -107,8 +107,8 @@ namespace LORVORIX.MobileCustomer.Views.WhatsNew
                                             // these exact strings is treated as the placeholder
                                             // headline image and dropped, so the screen shows no
                                             // main item; both titles must match, and a null
-                                            // TitleTh or TitleEn here throws.
-                                            if (result.Main != null && result.Main.TitleTh.Equals("รูปของ Solrario") && result.Main.TitleEn.Equals("Image of Solrario"))
+                                            // TitleTh or TitleEn does not match.
+                                            if (result.Main != null && "รูปของ Solrario".Equals(result.Main.TitleTh) && "Image of Solrario".Equals(result.Main.TitleEn))
                                             {
                                                 result.Main = null;
                                             }
@@ -137,6 +137,7 @@ namespace LORVORIX.MobileCustomer.Views.WhatsNew
                     // offline.
                     return;
                 }
+                Showloading = false;
                 await Acr.UserDialogs.UserDialogs.Instance.AlertAsync("No Network Connection found, Please try again!", "Alert", "Okay");
 
             }
