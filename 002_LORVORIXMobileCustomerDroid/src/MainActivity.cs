@@ -162,9 +162,9 @@ namespace LORVORIX.MobileCustomer.Droid
                 if (!string.IsNullOrWhiteSpace(todaysDateStringFullDateSaved))
                 {
                     // An unparseable saved date is left untouched, not replaced with today.
-                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
+                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture2, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
                     {
-                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture);
+                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture2);
                         Settings.GeneralStepsCountDate = todaysDate.ToString(UsCulture2);
                     }
                 }
@@ -178,14 +178,14 @@ namespace LORVORIX.MobileCustomer.Droid
                 System.Globalization.Calendar myNewCal = new System.Globalization.GregorianCalendar();
                 DateTime myDateTime = DateTime.Now;
                 myDateTime = myDateTime.Date;
-                todaysDateString = myDateTime.ToString();
-                // Here todaysDateString uses the current culture's default format, while a parsed
-                // saved date is rewritten with en-US rules.
+                todaysDateString = myDateTime.ToString(UsCulture2);
+                // Here todaysDateString uses en-US rules, and a parsed saved date is rewritten
+                // with en-US rules too.
                 if (!string.IsNullOrWhiteSpace(todaysDateStringFullDateSaved))
                 {
-                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
+                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture2, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
                     {
-                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture);
+                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture2);
                         Settings.GeneralStepsCountDate = todaysDate.ToString(UsCulture2);
                     }
                 }
