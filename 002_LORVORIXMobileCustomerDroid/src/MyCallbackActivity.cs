@@ -11,7 +11,7 @@ namespace LORVORIX.MobileCustomer.Droid
     [Activity(NoHistory = true, LaunchMode = LaunchMode.SingleTop, Exported = true)]
     [IntentFilter(new[] { Android.Content.Intent.ActionView },
       Categories = new[] { Android.Content.Intent.CategoryDefault, Android.Content.Intent.CategoryBrowsable },
-      DataScheme = "MobileCustomer")]
+      DataScheme = "mobilecustomer")]
     public class MyCallbackActivity : SimpleAuth.Droid.CustomTabs.SimpleAuthCallbackActivity
     {
     }
