@@ -30,11 +30,12 @@ namespace LORVORIX.MobileCustomer.Droid.Renderer
             if (e.NewElement != null)
             {
 
-                // Placeholder is read from CustomEditor, so every Editor reaching this renderer is
-                // expected to be one.
+                // Placeholder is read from CustomEditor; a plain Editor reaching this renderer
+                // keeps its hint as set.
                 var element = e.NewElement as CustomControl.CustomEditor;
 
-                Control.Hint = element.Placeholder;
+                if (element != null)
+                    Control.Hint = element.Placeholder;
                 Control.Background = null;//Remove entry boarder
 
 
@@ -147,7 +148,8 @@ namespace LORVORIX.MobileCustomer.Droid.Renderer
             if (e.PropertyName == CustomControl.CustomEditor.PlaceholderProperty.PropertyName)
             {
                 var element = Element as CustomControl.CustomEditor;
-                Control.Hint = element.Placeholder;
+                if (element != null)
+                    Control.Hint = element.Placeholder;
                 Control.Background = null;//Remove entry boarder
             }
         }
