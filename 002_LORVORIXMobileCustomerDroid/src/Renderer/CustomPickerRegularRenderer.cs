@@ -31,7 +31,7 @@ namespace LORVORIX.MobileCustomer.Droid.Renderer
             if (Control != null)
             {
 
-                // FontSize is read from this cast, so every Picker is expected to be a
+                // FontSize is read from this cast when the Picker is a
                 // CustomPickerRegular.
                 var element = e.NewElement as CustomControl.CustomPickerRegular;
 
@@ -41,7 +41,8 @@ namespace LORVORIX.MobileCustomer.Droid.Renderer
                 Control.Gravity = GravityFlags.Start;
                 // TextView.TextSize in float form is taken as scaled pixels, and FontSize is
                 // passed through unchanged.
-                Control.TextSize = (float)element.FontSize;
+                if (element != null)
+                    Control.TextSize = (float)element.FontSize;
             }
         }
     }
