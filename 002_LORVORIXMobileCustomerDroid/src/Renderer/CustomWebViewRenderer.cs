@@ -49,7 +49,12 @@ namespace LORVORIX.MobileCustomer.Droid.Renderer
 
                 // With no cache, every load goes back to the network.
                 Control.Settings.CacheMode = CacheModes.NoCache;
-                Control.Settings.AllowUniversalAccessFromFileURLs = true;
+                Control.Settings.AllowUniversalAccessFromFileURLs = false;
+
+                if (element == null)
+                {
+                    return;
+                }
 
                 if (!element.IsPdf)
                 {
