@@ -62,6 +62,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
 
             return BenefitList;
@@ -111,6 +112,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
 
             return MemberListInquiryByPolicyList;
@@ -316,6 +318,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
 
         }
@@ -357,6 +360,7 @@ namespace LORVORIX.MobileCustomer.BusinessCode
             }
             catch (Exception ex)
             {
+                failed("");
             }
 
         }
