@@ -284,7 +284,7 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
                         var bind = (sender as StackLayout).BindingContext as OptionComponentModel;
                         // Counts options that already hold a rank. It is taken before this tap
                         // changes anything, so it checks the limit against the earlier state.
-                        var MaxCount = currentQuestion.OptionComponents.Where(x => x.Sequence != 0).Count();
+                        var MaxCount = currentQuestion.OptionComponents.Where(x => x.Sequence != null && x.Sequence != 0).Count();
                         if (!bind.Sequence.HasValue || bind.Sequence == 0)
                         {
                             // Picks the lowest rank number not yet held by another option, so
@@ -334,7 +334,7 @@ namespace LORVORIX.MobileCustomer.Views.Questionnaire
                         // Rebuilds the answer list from scratch, with one answer per ranked option
                         // carrying its rank as Sequence. Clearing it first drops options that were
                         // unranked by this tap.
-                        foreach (var Item in currentQuestion.OptionComponents.Where(x => x.Sequence != 0))
+                        foreach (var Item in currentQuestion.OptionComponents.Where(x => x.Sequence != null && x.Sequence != 0))
                         {
                             var surveyItem = new SurveyGroupAnswerModel
                             {
