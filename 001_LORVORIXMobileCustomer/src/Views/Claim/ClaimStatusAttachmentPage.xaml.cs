@@ -160,7 +160,9 @@ namespace LORVORIX.MobileCustomer.Views.Claim {
 					GrdAttachment.IsVisible = true;
 					Acr.UserDialogs.UserDialogs.Instance.HideLoading();
 				} catch (Exception f) {
+					SecondGrd.IsVisible = false;
 					Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+					Acr.UserDialogs.UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
 				}
 
 			});
@@ -261,7 +263,9 @@ namespace LORVORIX.MobileCustomer.Views.Claim {
 					GrdAttachment.IsVisible = true;
 					Acr.UserDialogs.UserDialogs.Instance.HideLoading();
 				} catch (Exception ex) {
+					SecondGrd.IsVisible = false;
 					Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+					Acr.UserDialogs.UserDialogs.Instance.Alert("Something went wrong please try again.", "Alert", "OK");
 				}
 
 			});
