@@ -252,10 +252,9 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                                 }
                             }, (objj) =>
                             {
-                                // The failure callback assumes a PersonalUpdateResponseModel; any
-                                // other object makes res null and res.ToString() throws.
-                                PersonalUpdateResponseModel res = objj as PersonalUpdateResponseModel;
-                                Acr.UserDialogs.UserDialogs.Instance.Alert(res.ToString(), "Alert", "Ok");
+                                // A string error object is shown as is; any other error object
+                                // gets the generic message.
+                                Acr.UserDialogs.UserDialogs.Instance.Alert(objj as string ?? "Something went wrong please try again.", "Alert", "Ok");
                                 Showloading = false;
                             });
                         }
