@@ -119,13 +119,21 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Matches(@"Notifications\r?\n\[\d+\] switch off", settings);
         }
 
-        /// <summary>A wrong current passcode gets the app's message; the new one logs in after logging out; a deleted account must register again.</summary>
+        /// <summary>A one-digit new passcode is not taken; a wrong current passcode gets the app's message; the new one logs in after logging out; a deleted account must register again.</summary>
         [Fact]
         public void ANewPasscodeLogsInAfterLogOutAndADeletedAccountMustRegister()
         {
             var phone = member.LogIn();
             phone.Tap("More");
             phone.Tap("Settings");
+            // A one-digit new passcode typed before the current one leaves Continue off.
+            phone.Tap("Change passcode");
+            phone.Tap("Current passcode");
+            Enter(phone, "New passcode", "3");
+            Enter(phone, "Confirm the new passcode", "3");
+            Enter(phone, "Current passcode", Member.Passcode);
+            Assert.Contains("== ChangePasswordPage", phone.Tap("button Continue"));
+            phone.Tap("button Back");
             foreach (var current in new[] { "999999", Member.Passcode })
             {
                 phone.Tap("Change passcode");

@@ -26,6 +26,8 @@ namespace LORVORIX.MobileCustomer.Tests
             var found = phone.Type("Riverside", "Search by name");
             Assert.Contains("row Riverside Clinic", found);
             Assert.DoesNotContain("row City General Hospital", found);
+            // An emptied search keeps the last matches listed.
+            Assert.Contains("row Riverside Clinic", phone.Type("", "Search by name"));
             Assert.Contains("88 Charoen Krung Road", phone.Tap("Riverside Clinic", "entry"));
             Assert.Contains("! Opened tel:022002000", phone.Tap("(image phone.png)"));
             phone.Run("back");

@@ -43,6 +43,8 @@ namespace LORVORIX.MobileCustomer.Tests
             using var backEnd = new BackEnd("--config:" + config, value);
             var phone = new PhoneApp(backEnd.Api, language: null);
             Assert.Contains(page, phone.Run("wait 1"));
+            if (config == "maintenance")
+                Assert.Contains("(the app is closed)", phone.Tap("ตกลง"));
         }
     }
 }
