@@ -142,8 +142,8 @@ namespace LORVORIX.MobileCustomer.Droid
             }
 
 
-            var UsCulture = System.Globalization.CultureInfo.CreateSpecificCulture("th-TH");
-            var UsCulture2 = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
+            var ThaiCulture = System.Globalization.CultureInfo.CreateSpecificCulture("th-TH");
+            var UsCulture = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
             // The saved step date is rewritten in en-US form so later comparisons against
             // todaysDateString use one format.
             string todaysDateStringFullDateSaved = Settings.GeneralStepsCountDate;
@@ -157,15 +157,15 @@ namespace LORVORIX.MobileCustomer.Droid
                 System.Globalization.Calendar myNewCal = new System.Globalization.ThaiBuddhistCalendar();
                 DateTime myDateTime = DateTime.Now;
                 myDateTime = myDateTime.Date;
-                myDateTime = System.Convert.ToDateTime(myDateTime.ToString(), UsCulture);
-                todaysDateString = myDateTime.ToString(UsCulture2);
+                myDateTime = System.Convert.ToDateTime(myDateTime.ToString(), ThaiCulture);
+                todaysDateString = myDateTime.ToString(UsCulture);
                 if (!string.IsNullOrWhiteSpace(todaysDateStringFullDateSaved))
                 {
                     // An unparseable saved date is left untouched, not replaced with today.
-                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture2, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
+                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
                     {
-                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture2);
-                        Settings.GeneralStepsCountDate = todaysDate.ToString(UsCulture2);
+                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture);
+                        Settings.GeneralStepsCountDate = todaysDate.ToString(UsCulture);
                     }
                 }
                 else
@@ -178,15 +178,15 @@ namespace LORVORIX.MobileCustomer.Droid
                 System.Globalization.Calendar myNewCal = new System.Globalization.GregorianCalendar();
                 DateTime myDateTime = DateTime.Now;
                 myDateTime = myDateTime.Date;
-                todaysDateString = myDateTime.ToString(UsCulture2);
+                todaysDateString = myDateTime.ToString(UsCulture);
                 // Here todaysDateString uses en-US rules, and a parsed saved date is rewritten
                 // with en-US rules too.
                 if (!string.IsNullOrWhiteSpace(todaysDateStringFullDateSaved))
                 {
-                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture2, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
+                    if (DateTime.TryParse(todaysDateStringFullDateSaved, UsCulture, (new System.Globalization.DateTimeStyles()), out DateTimeValue))
                     {
-                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture2);
-                        Settings.GeneralStepsCountDate = todaysDate.ToString(UsCulture2);
+                        todaysDate = System.Convert.ToDateTime(todaysDateStringFullDateSaved, UsCulture);
+                        Settings.GeneralStepsCountDate = todaysDate.ToString(UsCulture);
                     }
                 }
                 else
