@@ -215,7 +215,7 @@ namespace LORVORIX.MobileCustomer
                                                         isUpdate = true;
                                                         // Maintenance replaces the whole navigation root,
                                                         // unless MaintenancePage is already on top.
-                                                        if (MainPage.Navigation.NavigationStack.Last().GetType().Name != new MaintenancePage().GetType().Name)
+                                                        if (MainPage.Navigation.NavigationStack.Last().GetType().Name != nameof(MaintenancePage))
                                                             Application.Current.MainPage = new NavigationPage(new MaintenancePage());
                                                     }
                                                     else if (response.content.isUpdate)
@@ -226,7 +226,7 @@ namespace LORVORIX.MobileCustomer
                                                         // nothing is pushed.
                                                         if (PopupNavigation.Instance.PopupStack.Any())
                                                         {
-                                                            if (PopupNavigation.Instance.PopupStack.Last().GetType().Name != new AppVersionPopupPage().GetType().Name)
+                                                            if (PopupNavigation.Instance.PopupStack.Last().GetType().Name != nameof(AppVersionPopupPage))
                                                             {
                                                                 await PopupNavigation.Instance.PopAllAsync(true);
                                                                 AppVersionPopupPage appVersionPopupPage = new AppVersionPopupPage();
