@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LORVORIX.MobileCustomer.Tests
 {
-    /// <summary>The care card, tax disclosure, claims and e-policy jobs, as the member reaches them from home.</summary>
+    /// <summary>The care card, tax disclosure, claims and e-policy, as the member reaches them from home.</summary>
     [Collection("Member")]
     public class CareCardClaimTests
     {

@@ -103,7 +103,7 @@ namespace LORVORIX.MobileCustomer.Tests
             phone.Run("back");
             Assert.Contains("== TermsAndConditionsViewPage", phone.Tap("Terms and conditions"));
             phone.Run("back");
-            // Sending the disclosure is the tax job's; here the page shows its choices.
+            // Sending the disclosure is tested with the care card; here the page shows its choices.
             Assert.Contains("I do not wish to use the tax deduction", phone.Tap("Disclosure"));
         }
     }

@@ -6,7 +6,7 @@ namespace LORVORIX.MobileCustomer.Tests
 {
     /// <summary>
     /// Malee, a customer of the back end's seed with a group policy, registered once on a phone through the
-    /// app (the register job's path); each test starts the app on a copy of that phone and logs in.
+    /// app (the sign-up path); each test starts the app on a copy of that phone and logs in.
     /// </summary>
     public sealed class Member : IDisposable
     {

@@ -9,11 +9,11 @@ namespace LORVORIX.MobileCustomer.Tests
 {
     /// <summary>The language, app links and the time-out, on the member's phone.</summary>
     [Collection("Member")]
-    public class G1Tests
+    public class LanguageLinksAndTimeOutTests
     {
         readonly Member member;
 
-        public G1Tests(Member member) => this.member = member;
+        public LanguageLinksAndTimeOutTests(Member member) => this.member = member;
 
         /// <summary>Thai chosen on the landing page shows the app's texts in Thai, and holds at the next start; English chosen again shows them in English.</summary>
         [Fact]

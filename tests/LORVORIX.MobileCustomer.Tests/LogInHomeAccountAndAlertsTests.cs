@@ -7,11 +7,11 @@ namespace LORVORIX.MobileCustomer.Tests
 {
     /// <summary>Log in, home, my account, settings and alerts, on the member's phone against the back end.</summary>
     [Collection("Member")]
-    public class G2Tests
+    public class LogInHomeAccountAndAlertsTests
     {
         readonly Member member;
 
-        public G2Tests(Member member) => this.member = member;
+        public LogInHomeAccountAndAlertsTests(Member member) => this.member = member;
 
         static int Unread(string screen) => int.Parse(Regex.Match(screen, @"\(image bell\.png\) (\d+) Alerts").Groups[1].Value);
 
