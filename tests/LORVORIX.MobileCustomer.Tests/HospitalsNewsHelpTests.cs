@@ -80,6 +80,8 @@ namespace LORVORIX.MobileCustomer.Tests
             Assert.Contains("(frame https://media.insurer.example/VD-1)", video);
             phone.Run("back");
             Assert.Contains("(frame https://media.insurer.example/PD-1?show_teaser=false&hide_related=true)", phone.Tap("Sleep, explained"));
+            phone.Run("back");
+            Assert.Contains("(frame https://media.insurer.example/VD-2)", phone.Tap("Desk workout"));
         }
 
         [Fact]

@@ -198,9 +198,11 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                     }
                 }
             }
+            else
+            {
+                rr = b;
+            }
 
-            // When there is no width attribute, rr is still "", so every later step works on an
-            // empty string and only the empty container div is returned.
             var c = "height=\"";
             var result = rr.Split(new[] { c }, StringSplitOptions.None);
 
@@ -219,6 +221,10 @@ namespace LORVORIX.MobileCustomer.Views.GoodStory
                         xx += result[i];
                     }
                 }
+            }
+            else
+            {
+                xx = rr;
             }
 
             var youtube = xx.Replace("></iframe>", " class=\"video\"></iframe>");
