@@ -101,8 +101,7 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                 {
                     if (!Plugin.Media.CrossMedia.Current.IsPickPhotoSupported)
                     {
-                        // Returning here skips HideLoading, so any loading indicator shown by the
-                        // caller stays up on devices without photo picking.
+                        UserDialogs.Instance.HideLoading();
                         return;
                     }
                     var file = await Plugin.Media.CrossMedia.Current.PickPhotoAsync(new Plugin.Media.Abstractions.PickMediaOptions
@@ -111,9 +110,12 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
                     });
 
                     // A cancelled pick yields null and returns early, leaving AttachmentPhoto
-                    // unchanged and, as above, skipping HideLoading.
+                    // unchanged.
                     if (file == null)
+                    {
+                        UserDialogs.Instance.HideLoading();
                         return;
+                    }
 
                     // Only the file path is kept; setting it raises AttachmentPhoto change so a
                     // bound image can refresh.
