@@ -117,9 +117,8 @@ namespace LORVORIX.MobileCustomer.Views.MyAccount
 
            
 
-            // The account page is pushed after the update call returns whether or not it
-            // succeeded, including after the offline alert.
-            await Navigation.PushAsync(new MyAccountPage(null));
+            // As the page's own Save does, the result page shows whether the update succeeded.
+            await Navigation.PushAsync(FlagSuccess ? new ChangeFacebookSuccessPage(FacebookId) : new ChangeFacebookSuccessPage(FacebookId, false));
             
         }
 
