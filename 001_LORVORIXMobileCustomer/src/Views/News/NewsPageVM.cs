@@ -118,7 +118,7 @@ namespace LORVORIX.MobileCustomer.Views.News
 
         /// <summary>
         /// Showloading is set to true first and cleared on each handled outcome. If _businessCode
-        /// is null, or the error callback runs, nothing here sets it back to false.
+        /// is null, nothing here sets it back to false.
         /// </summary>
         public async Task GetNewsList()
         {
@@ -204,6 +204,7 @@ namespace LORVORIX.MobileCustomer.Views.News
                                         }, failed: objj =>
                                        {
                                            UserDialog.HideLoading();
+                                           Showloading = false;
                                        });
                                     }
                                
