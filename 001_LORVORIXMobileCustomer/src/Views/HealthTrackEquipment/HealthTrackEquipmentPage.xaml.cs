@@ -77,17 +77,15 @@ namespace LORVORIX.MobileCustomer.Views.HealthTrackEquipment
             if (AppleHealthSwitch.IsToggled)
             {
                 Settings.GeneralHelathKit = "true";
-                healthTrackEquipmentVM.appleHealth.ConnectHealthKit();
-
                 // Removing the handler before adding it keeps a single subscription, so toggling
                 // the switch on several times does not run the authorization callback more than
                 // once.
                 if (healthTrackEquipmentVM.appleHealth != null)
                 {
+                    healthTrackEquipmentVM.appleHealth.ConnectHealthKit();
                     healthTrackEquipmentVM.appleHealth.OnDailyRequestAuthorization -= AppleHealth_OnDailyRequestAuthorization;
+                    healthTrackEquipmentVM.appleHealth.OnDailyRequestAuthorization += AppleHealth_OnDailyRequestAuthorization;
                 }
-
-                healthTrackEquipmentVM.appleHealth.OnDailyRequestAuthorization += AppleHealth_OnDailyRequestAuthorization;
 
                 // GetSwitchToggleColor returns the thumb colour as Item1 and the on colour as
                 // Item2 for the new state.

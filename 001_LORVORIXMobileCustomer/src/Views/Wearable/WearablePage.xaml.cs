@@ -28,16 +28,16 @@ namespace LORVORIX.MobileCustomer.Views.Wearable
             if (SwitchAppleHealthKit.IsToggled)
             {
                 LORVORIX.MobileCustomer.Helpers.Settings.GeneralHelathKit = "true";
-                wearablePageVM.appleHealth.ConnectHealthKit();
                 if (wearablePageVM.appleHealth != null)
                 {
+                    wearablePageVM.appleHealth.ConnectHealthKit();
                     // Removing the handler before adding it keeps one subscription however often
                     // the switch is turned on, so GetHealthData runs once per authorization
                     // result.
                     wearablePageVM.appleHealth.OnDailyRequestAuthorization -= AppleHealth_OnDailyRequestAuthorization;
+                    wearablePageVM.appleHealth.OnDailyRequestAuthorization += AppleHealth_OnDailyRequestAuthorization;
                 }
 
-                wearablePageVM.appleHealth.OnDailyRequestAuthorization += AppleHealth_OnDailyRequestAuthorization;
                 // The thumb and on colours come from the new toggle state, as a pair from one
                 // helper.
                 SwitchAppleHealthKit.ThumbColor = Utility.Utility.GetSwitchToggleColor(e.Value).Item1;
