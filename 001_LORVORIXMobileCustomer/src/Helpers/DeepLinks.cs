@@ -1185,7 +1185,7 @@ namespace LORVORIX.MobileCustomer.Helpers
                                     {
                                         // A count of zero means no telemedicine app is available,
                                         // and a popup replaces the services page.
-                                        if (obj.content == 0)
+                                        if (obj == null || obj.content == 0)
                                         {
                                             var page = new NoTelemedAppAvailablePopup();
                                             await Application.Current.MainPage.Navigation.PushPopupAsync(page);

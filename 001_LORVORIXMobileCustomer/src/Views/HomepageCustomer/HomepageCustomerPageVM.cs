@@ -725,10 +725,8 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                                     {
                                         this.Showloading = false;
                                         // A content value of zero means no telemedicine app is
-                                        // available. If the cast fails, result is null, and
-                                        // dereferencing it inside the main-thread lambda is not
-                                        // caught by the surrounding try.
-                                        if (result.content == 0)
+                                        // available; a missing answer says none is either.
+                                        if (result == null || result.content == 0)
                                         {
                                             NoTelemedAppAvailablePopup noApppage = new NoTelemedAppAvailablePopup();
                                             await this.Navigation.PushPopupAsync(noApppage);

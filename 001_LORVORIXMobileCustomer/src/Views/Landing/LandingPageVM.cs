@@ -469,7 +469,7 @@ namespace LORVORIX.MobileCustomer.Views.Landing
                                         Showloading = false;
                                         // A content of 0 means the server reported no telemed
                                         // service available, so only the notice popup is shown.
-                                        if (result.content == 0)
+                                        if (result == null || result.content == 0)
                                         {
                                             NoTelemedAppAvailablePopup _noTelemedApp = new NoTelemedAppAvailablePopup();
                                             await Navigation.PushPopupAsync(_noTelemedApp);
