@@ -262,7 +262,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                                     Device.BeginInvokeOnMainThread(async () =>
                                     {
                                         //Assigning the transaction id
-                                        TansactionId = result.transactionID;
+                                        TansactionId = result?.transactionID;
 
                                     });
                                 }

@@ -911,8 +911,8 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
         }
 
         /// <summary>
-        /// Fetches the gift box and keeps its transaction id in TansactionId. A null response or
-        /// null content throws inside the main-thread lambda, outside this catch.
+        /// Fetches the gift box and keeps its transaction id in TansactionId; null content leaves
+        /// it empty.
         /// </summary>
         public async Task GiftBoxDetails()
         {
@@ -935,7 +935,7 @@ namespace LORVORIX.MobileCustomer.Views.HomepageCustomer
                                     {
                                         this.Showloading = false;
 
-                                        this.TansactionId = result.transactionID;
+                                        this.TansactionId = result?.transactionID;
                                     });
                                 }
                                 catch (Exception ex)

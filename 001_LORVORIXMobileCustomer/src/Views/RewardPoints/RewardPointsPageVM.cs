@@ -387,7 +387,7 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints
                                 {
                                     // A response that is not a GiftBoxResponseModel makes this
                                     // line throw, which leads to the alert below. A null content
-                                    // makes the main-thread callback throw instead.
+                                    // leaves the link empty.
                                     var result = (resObj as GiftBoxResponseModel).content;
                                     Device.BeginInvokeOnMainThread(async () =>
                                     {
@@ -396,7 +396,7 @@ namespace LORVORIX.MobileCustomer.Views.RewardPoints
                                         Showloading = false;
                                         // The page binds its link to transactionID from the
                                         // response content.
-                                        Giftboxurl = result.transactionID;
+                                        Giftboxurl = result?.transactionID;
                                     });
                                 }
                                 catch (Exception ex)
