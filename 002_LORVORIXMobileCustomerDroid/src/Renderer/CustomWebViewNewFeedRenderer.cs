@@ -3,12 +3,11 @@ using LORVORIX.MobileCustomer.Droid.Renderer;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(WebView), typeof(CustomWebViewNewFeedRenderer))]
+[assembly: ExportRenderer(typeof(LORVORIX.MobileCustomer.CustomControl.CustomWebViewNewFeed), typeof(CustomWebViewNewFeedRenderer))]
 namespace LORVORIX.MobileCustomer.Droid.Renderer
 {
     /// <summary>
-    /// Exported for the same WebView type as CustomWebViewRenderer and adds nothing over
-    /// WebViewRenderer.
+    /// Renders the news-feed web view; it adds nothing over WebViewRenderer.
     /// </summary>
     public class CustomWebViewNewFeedRenderer : WebViewRenderer
     {
