@@ -212,13 +212,12 @@ namespace LORVORIX.MobileCustomer.Views.Login
 
                                     Device.BeginInvokeOnMainThread(async () =>
                                     {
-                                        if (requestList != null)
+                                        if (requestList != null && requestList.Count > 0)
                                         {
                                             // Setting the flag to "true" before the splash ends
                                             // makes later checks treat the landing data as ready.
                                             Constants.CurrentPageLanding = "true";
-                                            // Only the first content entry's images are kept; an
-                                            // empty list throws here on the main thread.
+                                            // Only the first content entry's images are kept.
                                             Constants.BannerImages = new System.Collections.Generic.List<LORVORIX.MobileCustomer.Models.Image>(requestList[0].images);
 
                                             // The loading dialog stays up until the splash has
