@@ -287,13 +287,21 @@ namespace LORVORIX.MobileCustomer.Views.DisclosureInfoDepart
                               {
                                   try
                                   {
+                                      TaxModel result = resObj as TaxModel;
                                       // The callback runs off the main thread after Task.Run, so
                                       // the loader change and navigation are marshalled to the UI
-                                      // thread.
+                                      // thread. Only an "OK" answer shows the success page.
                                       Device.BeginInvokeOnMainThread(async () =>
                                     {
                                         Showloading = false;
-                                        await Navigation.PushAsync(new DisclosureInfoSuccessPage());
+                                        if (result != null && result.message == "OK")
+                                        {
+                                            await Navigation.PushAsync(new DisclosureInfoSuccessPage());
+                                        }
+                                        else
+                                        {
+                                            await Acr.UserDialogs.UserDialogs.Instance.AlertAsync("Something went wrong. Please try again!", "Alert", "Okay");
+                                        }
                                     });
                                   }
                                   catch (Exception ex)
