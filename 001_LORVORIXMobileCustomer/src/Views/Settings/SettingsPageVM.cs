@@ -228,15 +228,14 @@ namespace LORVORIX.MobileCustomer.Views.Setting
                                     var requestList = (resObj as SettingModel).content;
 
                                     // The callback runs off the UI thread because of Task.Run, so
-                                    // bound properties are set on the main thread. Showloading is
-                                    // cleared only when at least one settings row comes back; an
-                                    // empty or null list leaves the loading indicator showing.
+                                    // bound properties are set on the main thread. The toggles
+                                    // change only when at least one settings row comes back.
                                     Device.BeginInvokeOnMainThread(
                                     async () =>
                                     {
+                                        Showloading = false;
                                         if (requestList != null && requestList.Count > 0)
                                         {
-                                            Showloading = false;
                                             IsNotification = requestList[0].noti;
                                             IsShowInformation = requestList[0].showInformation;
 
