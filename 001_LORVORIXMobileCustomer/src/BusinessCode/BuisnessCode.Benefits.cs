@@ -6,6 +6,7 @@ using LORVORIX.MobileCustomer.Models;
 using LORVORIX.MobileCustomer.ServiceClasses;
 using Newtonsoft.Json;
 using LORVORIX.MobileCustomer.Helpers;
+using System.Net;
 using System.Net.Http;
 using System.Threading;
 using Acr.UserDialogs;
@@ -284,9 +285,9 @@ namespace LORVORIX.MobileCustomer.BusinessCode
 
                 // Unlike the other calls, this one sends only the user token with no
                 // Authorization or api-version header, and puts the member identifiers from
-                // Settings into the query string unencoded. No policy number is stored, so
-                // policyNo goes empty.
-                string url = string.Format("{0}/Benefit/CheckAnyTelemedAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.BaseUri, Settings.GeneralMobileNo, string.Empty, Settings.GeneralEmailAddress, Settings.GeneralMemberNo);
+                // Settings into the query string. No policy number is stored, so policyNo goes
+                // empty.
+                string url = string.Format("{0}/Benefit/CheckAnyTelemedAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.BaseUri, WebUtility.UrlEncode(Settings.GeneralMobileNo), string.Empty, WebUtility.UrlEncode(Settings.GeneralEmailAddress), WebUtility.UrlEncode(Settings.GeneralMemberNo));
 
                 // This replaces the shared _apiProvider field with a new ApiProvider, so calls
                 // made afterwards through this instance, including the consent and benefit calls,
@@ -331,9 +332,9 @@ namespace LORVORIX.MobileCustomer.BusinessCode
 
                 headers.Add("ApiUserToken", Settings.GeneralAccessToken);
 
-                // Same target, header set and unencoded query string as the telemedicine check;
-                // only the endpoint path differs.
-                string url = string.Format("{0}/Benefit/CheckAnyVirtualAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.BaseUri, Settings.GeneralMobileNo, string.Empty, Settings.GeneralEmailAddress, Settings.GeneralMemberNo);
+                // Same target, header set and query string as the telemedicine check; only the
+                // endpoint path differs.
+                string url = string.Format("{0}/Benefit/CheckAnyVirtualAppAvailable?mobileNo={1}&policyNo={2}&email={3}&membershipNo={4}", WebServiceDetails.BaseUri, WebUtility.UrlEncode(Settings.GeneralMobileNo), string.Empty, WebUtility.UrlEncode(Settings.GeneralEmailAddress), WebUtility.UrlEncode(Settings.GeneralMemberNo));
 
                 // As in the telemedicine check, this replaces the shared _apiProvider used by the
                 // other calls on this instance.
